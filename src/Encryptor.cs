@@ -1,0 +1,68 @@
+using System.Security.Cryptography;
+using System.IO;
+
+public class Encryptor 
+{
+    private RijndaelManaged CryptoProvider;
+    public Encryptor(byte[] key, byte[] iv)
+    {
+        RijndaelManaged cryptoProvider = new RijndaelManaged();
+		// Block size follows the IV length in bits, so a 16-byte IV gives a 128-bit block; key
+		// size follows the key the same way.
+		cryptoProvider.BlockSize = iv.Length * 8;
+		cryptoProvider.KeySize = key.Length * 8;
+        cryptoProvider.Key = key;
+        cryptoProvider.IV = iv;
+        cryptoProvider.Mode = CipherMode.CBC;
+        cryptoProvider.Padding = PaddingMode.PKCS7;
+        this.CryptoProvider = cryptoProvider;
+    }	
+    
+    /// <summary>
+    /// Returns null if serializing or encrypting throws, so callers must check for null.
+    /// </summary>
+    public byte[] Encrypt<TSource>(TSource encryptThis)
+    {
+		try
+		{
+	        using(MemoryStream msEncrypt = new MemoryStream())
+	        {
+	        	using(CryptoStream csEncrypt = new CryptoStream(msEncrypt, CryptoProvider.CreateEncryptor(), CryptoStreamMode.Write))
+	            {
+	         		byte[] test = Serializer<TSource>.Serialize(encryptThis);
+	                csEncrypt.Write(test, 0, test.Length);
+	                // FlushFinalBlock writes the PKCS7 padding; the stream is read before
+	                // disposal, so it must be called here.
+	                csEncrypt.FlushFinalBlock();
+	                return msEncrypt.ToArray();       
+	            }
+	        }
+		}
+		catch { return null;	}
+}
+    
+    /// <summary>
+    /// Returns the type's default on any failure, such as a wrong key or damaged bytes.
+    /// </summary>
+    public TSource Decrypt<TSource>(byte[] decryptThis)
+    {
+		try 
+		{
+	        using (MemoryStream msDecrypt = new MemoryStream(decryptThis))
+	        {
+	            using (CryptoStream csDecrypt = new CryptoStream(msDecrypt, CryptoProvider.CreateDecryptor(), CryptoStreamMode.Read))
+	            {
+					// The buffer is as long as the ciphertext, which is at least as long as the
+					// plaintext, so a single read fits.
+					byte[] buffer = new byte[msDecrypt.Length];
+	                csDecrypt.Read(buffer, 0, decryptThis.Length);
+					csDecrypt.Flush();
+
+					return Serializer<TSource>.Deserialize(buffer);
+	            }
+	        }
+		}
+		catch {	return default(TSource); }
+    }
+	
+}

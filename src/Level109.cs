@@ -1,0 +1,40 @@
+using UnityEngine;
+/// <summary>
+/// Level109 class.
+/// </summary>
+public class Level109 : MonoBehaviour 
+{
+	/// <summary>
+	/// called by the level script when level has loaded.
+	/// </summary>
+	public void OnLevelLoad()
+	{
+		// Every hook only prints a log line; the printed text names Level110.
+		print("Level110 Loaded");
+	}
+
+	/// <summary>
+	/// called by the level script when level has been started.
+	/// </summary>
+	public  void OnLevelStart()
+	{
+		print("Level110 Started");
+	}
+
+	/// <summary>
+	/// called by the level script when level has failed.
+	/// </summary>
+	public void OnLevelFailed()
+	{
+		print("Level110 Failed");
+	}
+
+	/// <summary>
+	/// called by the level script when level has finished.
+	/// </summary>
+	public void OnLevelComplete()
+	{
+		print("Level110 Completed");
+	}
+
+}

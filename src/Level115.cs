@@ -1,0 +1,34 @@
+using UnityEngine;
+/// <summary>
+/// Level115 class.
+/// </summary>
+public class Level115 : MonoBehaviour 
+{
+	/// <summary>
+	/// called by the level script when level has loaded.
+	/// </summary>
+	public void OnLevelLoad()
+	{
+	}
+
+	/// <summary>
+	/// called by the level script when level has been started.
+	/// </summary>
+	public  void OnLevelStart()
+	{
+	}
+
+	/// <summary>
+	/// called by the level script when level has failed.
+	/// </summary>
+	public void OnLevelFailed()
+	{
+	}
+
+	/// <summary>
+	/// called by the level script when level has finished.
+	/// </summary>
+	public void OnLevelComplete()
+	{
+	}
+}

@@ -1,0 +1,27 @@
+using System.Collections;
+using System.Collections.Generic;
+
+public static class MiniJsonExtensions
+{
+    public static string toJson(this Hashtable obj)
+    {
+        return MiniJSON.jsonEncode(obj);
+    }
+
+    public static string toJson(this Dictionary<string, string> obj)
+    {
+        return MiniJSON.jsonEncode(obj);
+    }
+
+    public static ArrayList arrayListFromJson(this string json)
+    {
+        // Gives null, not an exception, if the JSON root is not an array.
+        return MiniJSON.jsonDecode(json) as ArrayList;
+    }
+
+    public static Hashtable hashtableFromJson(this string json)
+    {
+        // Gives null if the JSON root is not an object.
+        return MiniJSON.jsonDecode(json) as Hashtable;
+    }
+}
