@@ -101,6 +101,7 @@ public class CritterEscape : MonoBehaviour
     public static bool UnlockedNewChapter = false;
 
     public static float SleepDistance = 4800;
+    public static int AstarLayer = 13;
 
     public static InterLevelController InterLevelControl;
     public static bool ContinueMoving = false;
@@ -1847,6 +1848,7 @@ public class CritterEscape : MonoBehaviour
 
     public static void ActivateRalvinexAlarm()
     {
+        Game.StartCoroutine("RalvinexAlarmSequence");
     }
 
     public System.Collections.IEnumerator RalvinexAlarmSequence()

@@ -52,13 +52,10 @@ public class Encryptor
 	        {
 	            using (CryptoStream csDecrypt = new CryptoStream(msDecrypt, CryptoProvider.CreateDecryptor(), CryptoStreamMode.Read))
 	            {
-					// The buffer is as long as the ciphertext, which is at least as long as the
-					// plaintext, so a single read fits.
-					byte[] buffer = new byte[msDecrypt.Length];
-	                csDecrypt.Read(buffer, 0, decryptThis.Length);
-					csDecrypt.Flush();
+					MemoryStream plain = new MemoryStream();
+					csDecrypt.CopyTo(plain);
 
-					return Serializer<TSource>.Deserialize(buffer);
+					return Serializer<TSource>.Deserialize(plain.ToArray());
 	            }
 	        }
 		}

@@ -135,7 +135,7 @@ public class HUD : MonoBehaviour {
 	}
 	
 	public static void UpdateJoystick() {
-		if( CritterEscape.ControlScheme == CritterEscape.ControlSchemes.JoystickFixed || CritterEscape.ControlScheme == CritterEscape.ControlSchemes.JoystickFloating ) {
+		if( CritterEscape.ControlScheme == CritterEscape.ControlSchemes.JoystickFixed || CritterEscape.ControlScheme == CritterEscape.ControlSchemes.JoystickLoose ) {
 			if( DFocused == true ) {
 				Joystick.ScreenPosition = new Rect( CritterEscape.DFocus.x - Joystick.TexturePosition.width * .5f * GUIAtlas.AspectMod.x, CritterEscape.DFocus.y - Joystick.TexturePosition.height * .5f * GUIAtlas.AspectMod.y, Joystick.TexturePosition.width * GUIAtlas.AspectMod.x, Joystick.TexturePosition.height * GUIAtlas.AspectMod.y );
 			} else {
@@ -170,7 +170,7 @@ public class HUD : MonoBehaviour {
 				} else {
 					JoystickToggle.ScreenPosition = new Rect( 0, 0, 0, 0 );
 				}
-			} else if( CritterEscape.ControlScheme == CritterEscape.ControlSchemes.JoystickFloating ) {
+			} else if( CritterEscape.ControlScheme == CritterEscape.ControlSchemes.JoystickLoose ) {
 				if( DFocused == true ) {
 					JoystickToggle.ScreenPosition = new Rect( CritterEscape.DTouch.x - JoystickToggle.TexturePosition.width * .5f * GUIAtlas.AspectMod.x, CritterEscape.DTouch.y - JoystickToggle.TexturePosition.height * .5f * GUIAtlas.AspectMod.y, JoystickToggle.TexturePosition.width * GUIAtlas.AspectMod.x, JoystickToggle.TexturePosition.height * GUIAtlas.AspectMod.y );
 				} else {
@@ -279,7 +279,7 @@ public class HUD : MonoBehaviour {
 			CritterEscape.ContinueMoving = false;
 			DTimer = 0;
 			DFocused = true;		
-			if( CritterEscape.ControlScheme == CritterEscape.ControlSchemes.JoystickFixed || CritterEscape.ControlScheme == CritterEscape.ControlSchemes.JoystickFloating ) {
+			if( CritterEscape.ControlScheme == CritterEscape.ControlSchemes.JoystickFixed || CritterEscape.ControlScheme == CritterEscape.ControlSchemes.JoystickLoose ) {
 				CritterEscape.DFocus = new Vector2( newTouch.x, newTouch.y );
 				UpdateJoystick();
 			}

@@ -48,6 +48,6 @@ public class Level1 : MonoBehaviour
         if (CritterEscape.Player != null)
             CritterEscape.Player.ActivateMinorCrystalPower();
 
-        CritterEscape.ActivateStephenAlarm();
+        CritterEscape.ActivateRalvinexAlarm();
     }
 }

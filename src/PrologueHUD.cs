@@ -246,7 +246,7 @@ public class PrologueHUD : MonoBehaviour
     {
         if (!HideHudElements)
         {
-            if ((CritterEscape.ControlScheme == CritterEscape.ControlSchemes.JoystickFixed) || (CritterEscape.ControlScheme == CritterEscape.ControlSchemes.Joystick))
+            if ((CritterEscape.ControlScheme == CritterEscape.ControlSchemes.JoystickFixed) || (CritterEscape.ControlScheme == CritterEscape.ControlSchemes.JoystickLoose))
             {
                 if (DFocused)
                 {
@@ -303,7 +303,7 @@ public class PrologueHUD : MonoBehaviour
                     JoystickToggle.ScreenPosition = new Rect(0f, 0f, 0f, 0f);
                 }
             }
-            else if (CritterEscape.ControlScheme == CritterEscape.ControlSchemes.Joystick)
+            else if (CritterEscape.ControlScheme == CritterEscape.ControlSchemes.JoystickLoose)
             {
                 if (DFocused)
                 {
@@ -947,7 +947,7 @@ public class PrologueHUD : MonoBehaviour
                 // re-centred when the press lands elsewhere.
                 if ((!Pause.ScreenPosition.Contains(mousePos)))
                 {
-                    if ((CritterEscape.ControlScheme == CritterEscape.ControlSchemes.JoystickFixed) || (CritterEscape.ControlScheme == CritterEscape.ControlSchemes.Joystick))
+                    if ((CritterEscape.ControlScheme == CritterEscape.ControlSchemes.JoystickFixed) || (CritterEscape.ControlScheme == CritterEscape.ControlSchemes.JoystickLoose))
                     {
                         CritterEscape.DFocus = new Vector2(mousePos.x, mousePos.y);
                         UpdateJoystick();

@@ -355,7 +355,7 @@ public class StartMenu : MonoBehaviour
 			{
 				if(ButtonInfo.ScreenPosition.Contains(mouseUp) == true)
 				{					
-					CritterEscape.PlaySound(CritterEscape.sClick);
+					CritterEscape.PlaySound(CritterEscape.sClick, Vector3.zero);
 					CritterEscape.DisplayMenu("AboutPage");
 					return;
 				}
@@ -365,7 +365,7 @@ public class StartMenu : MonoBehaviour
 			{
 				if(ButtonOptions.ScreenPosition.Contains(mouseUp) == true)
 				{
-					CritterEscape.PlaySound(CritterEscape.sClick);
+					CritterEscape.PlaySound(CritterEscape.sClick, Vector3.zero);
 					CritterEscape.DisplayMenu("SettingsMenu");
 					return;
 				}
@@ -375,7 +375,7 @@ public class StartMenu : MonoBehaviour
 			{
 				if(ButtonMedia.ScreenPosition.Contains(mouseUp) == true)
 				{
-					CritterEscape.PlaySound(CritterEscape.sClick);
+					CritterEscape.PlaySound(CritterEscape.sClick, Vector3.zero);
 					Application.OpenURL("http://www.baidu.com");
 					return;
 				}
@@ -385,7 +385,7 @@ public class StartMenu : MonoBehaviour
 			{
 				if(ButtonCrystal.ScreenPosition.Contains(mouseUp) == true)
 				{
-						CritterEscape.PlaySound(CritterEscape.sClick);
+						CritterEscape.PlaySound(CritterEscape.sClick, Vector3.zero);
 						SelrolinGUIInterpolation.InterpolateGUI(ButtonCrystal, SelrolinGUIInterpolation.ModTypes.SCALE, SelrolinGUIInterpolation.InterpolationTypes.SHORTTHUMP, 
 															   new Vector3(1f, 0f, 0), new Vector3(1f, 0f, 0f), 2);
 						return;
@@ -519,7 +519,7 @@ public class StartMenu : MonoBehaviour
 						   						   new Vector3(0f, 0f, 0), new Vector3(0f * xMod, 120f * yMod, 0f), 0.5f);
 			}
 			
-			CritterEscape.PlaySound(CritterEscape.sClick);
+			CritterEscape.PlaySound(CritterEscape.sClick, Vector3.zero);
 			
 			ButtonGearAnimate = true;
 			// The direction flips right away, so the next tap after the lock clears plays the
@@ -554,7 +554,7 @@ public class StartMenu : MonoBehaviour
 		SelrolinGUIInterpolation.InterpolateGUI(ButtonPlay, SelrolinGUIInterpolation.ModTypes.SCALE, SelrolinGUIInterpolation.InterpolationTypes.SHORTTHUMP, 
 														   new Vector3(1f, 0f, 0), new Vector3(1f, 0f, 0f), 2);
 			
-		CritterEscape.PlaySound(CritterEscape.sClick);
+		CritterEscape.PlaySound(CritterEscape.sClick, Vector3.zero);
 			
 		yield return new WaitForSeconds(0.4f);
 

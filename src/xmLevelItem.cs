@@ -27,11 +27,11 @@ public class xmLevelItem : MonoBehaviour {
 			xmGameData.selectChapterLevelNum = levelLabelNum;
 			
 			if(xmGameData.selectChapterNum == 1 && xmGameData.selectLevelNum == 1){
-				Menu.instance.OpenPage(Menu.MenuPageType.loading);
+				Menu.instance.OpenPage((int)Menu.MenuPageType.startLoading);
 				xmtransLoading.loadTo = "Level" + levelId + "";
 				Application.LoadLevelAsync("Loading");
 			}else{
-				Menu.instance.OpenPage(Menu.MenuPageType.loading);
+				Menu.instance.OpenPage((int)Menu.MenuPageType.startLoading);
 				Application.LoadLevelAsync("Level" + levelId + "");
 			}
 		}

@@ -1,0 +1,241 @@
+// Stand-in for the Unity player: boots a scene, runs frames and carries out the commands (frames, click, drag, key, hold, load, screen, quit).
+using System;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using UnityEngine;
+
+namespace PlayerHost
+{
+	public static class Player
+	{
+		public static bool Finished { get; private set; }
+
+		public static string Boot(string scene, bool online)
+		{
+			return Capture(() =>
+			{
+				Engine.Reset();
+				Finished = false;
+				Application.Online = online;
+				Application.LevelNames.Clear();
+				Application.LevelNames.AddRange(Scenes.Names);
+				Application.SceneLoader = Scenes.Build;
+				Resources.PrefabLoader = Prefabs.Build;
+				string name = scene ?? Scenes.StartScene;
+				if (Scenes.Has(name))
+				{
+					Engine.LoadScene(name);
+				}
+				else
+				{
+					Console.WriteLine("Scene '" + name + "' is not registered yet.");
+				}
+			});
+		}
+
+		public static string Run(string commands)
+		{
+			return Capture(() =>
+			{
+				foreach (string line in commands.Split('\n'))
+				{
+					if (Finished)
+					{
+						break;
+					}
+					Execute(line.Trim());
+				}
+			});
+		}
+
+		static string Capture(Action action)
+		{
+			TextWriter original = Console.Out;
+			StringWriter output = new StringWriter();
+			Console.SetOut(output);
+			try
+			{
+				action();
+			}
+			finally
+			{
+				Console.SetOut(original);
+			}
+			return output.ToString();
+		}
+
+		static void Execute(string line)
+		{
+			if (line.Length == 0)
+			{
+				return;
+			}
+			string[] a = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+			switch (a[0])
+			{
+				case "frames":
+					Frames(Int(a, 1, 1));
+					break;
+				case "click":
+					Click(Int(a, 1, 0), Int(a, 2, 0));
+					break;
+				case "drag":
+					Drag(Int(a, 1, 0), Int(a, 2, 0), Int(a, 3, 0), Int(a, 4, 0), Int(a, 5, 10));
+					break;
+				case "key":
+					Hold(KeyArg(line), 1);
+					break;
+				case "hold":
+					Hold(KeyArg(string.Join(" ", a, 0, a.Length - 1)), Int(a, a.Length - 1, 1));
+					break;
+				case "load":
+					Application.LoadLevel(line.Substring(4).Trim());
+					Frames(1);
+					break;
+				case "screen":
+					PrintScreen();
+					break;
+				case "quit":
+					Quit();
+					break;
+				default:
+					Console.WriteLine("unknown command: " + line);
+					break;
+			}
+			if (Application.QuitRequested && !Finished)
+			{
+				Quit();
+			}
+		}
+
+		static int Int(string[] a, int index, int fallback)
+		{
+			int v;
+			if (index < a.Length && int.TryParse(a[index], NumberStyles.Integer, CultureInfo.InvariantCulture, out v))
+			{
+				return v;
+			}
+			return fallback;
+		}
+
+		static KeyCode KeyArg(string line)
+		{
+			int space = line.IndexOf(' ');
+			string name = space < 0 ? "" : line.Substring(space + 1).Trim();
+			KeyCode key = Input.KeyFromName(name);
+			if (key == KeyCode.None)
+			{
+				Console.WriteLine("unknown key: " + name);
+			}
+			return key;
+		}
+
+		public static void Frames(int count)
+		{
+			for (int i = 0; i < count && !Application.QuitRequested; i++)
+			{
+				Engine.Step();
+			}
+		}
+
+		static void MouseAt(int x, int y)
+		{
+			Input.mousePosition = new Vector3(x, Screen.height - y, 0f);
+		}
+
+		static void Click(int x, int y)
+		{
+			MouseAt(x, y);
+			Input.SetKey(KeyCode.Mouse0, true);
+			Frames(1);
+			Input.SetKey(KeyCode.Mouse0, false);
+			Frames(1);
+		}
+
+		static void Drag(int x1, int y1, int x2, int y2, int steps)
+		{
+			if (steps < 1)
+			{
+				steps = 1;
+			}
+			MouseAt(x1, y1);
+			Input.SetKey(KeyCode.Mouse0, true);
+			Frames(1);
+			for (int i = 1; i <= steps; i++)
+			{
+				MouseAt(x1 + (x2 - x1) * i / steps, y1 + (y2 - y1) * i / steps);
+				Frames(1);
+			}
+			Input.SetKey(KeyCode.Mouse0, false);
+			Frames(1);
+		}
+
+		static void Hold(KeyCode key, int frames)
+		{
+			if (key == KeyCode.None)
+			{
+				return;
+			}
+			Input.SetKey(key, true);
+			Frames(Math.Max(1, frames));
+			Input.SetKey(key, false);
+			Frames(1);
+		}
+
+		static void Quit()
+		{
+			Engine.Quit();
+			Console.WriteLine("quit");
+			Finished = true;
+		}
+
+		static void PrintScreen()
+		{
+			Console.WriteLine("scene: " + Application.loadedLevelName);
+			PrintSprites();
+			PrintDfControls();
+			PrintOnGUI();
+			PrintRenderers();
+			PrintObjects();
+		}
+
+		static void PrintSprites()
+		{
+		}
+
+		static void PrintDfControls()
+		{
+		}
+
+		static void PrintOnGUI()
+		{
+		}
+
+		static void PrintRenderers()
+		{
+		}
+
+		static void PrintObjects()
+		{
+			foreach (GameObject go in Engine.Objects)
+			{
+				if (!go.activeInHierarchy)
+				{
+					continue;
+				}
+				StringBuilder line = new StringBuilder("object: " + go.name);
+				if (go.tag != "Untagged")
+				{
+					line.Append(" [" + go.tag + "]");
+				}
+				Camera cam = go.GetComponent<Camera>();
+				if (cam != null && cam.enabled && cam.ReplacementShader != null)
+				{
+					line.Append(" replacement shader " + cam.ReplacementShader.name);
+				}
+				Console.WriteLine(line.ToString());
+			}
+		}
+	}
+}
