@@ -247,7 +247,7 @@ public class NPC_TCB3 : CEEnemy {
 			blast.transform.position = CachedTransform.position + new Vector3( 0, 3.8f, 0 );
 
 			// Retrieve the components from the laser blast
-			LaserBlast mtt = blast.GetComponent<LaserBlast>();
+			LaserBlastIntro mtt = blast.GetComponent<LaserBlastIntro>();
 
 			// Set the target
 			mtt.Target = target.CachedTransform;

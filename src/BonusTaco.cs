@@ -1,0 +1,4 @@
+public class BonusTaco
+{
+	public static int scid = 0;
+}

@@ -1,0 +1,9 @@
+public class ChallangeData
+{
+	public int gameType;
+
+	public ChallangeData(int gametype)
+	{
+		gameType = gametype;
+	}
+}

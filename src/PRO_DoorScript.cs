@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PRO_DoorScript : MonoBehaviour
+{
+	public bool IsEnabled;
+}

@@ -1,0 +1,4 @@
+public class Pickup_Present
+{
+	public static int scid = 0;
+}

@@ -1,0 +1,4 @@
+public class ProTaco
+{
+	public static int scid = 0;
+}

@@ -1,0 +1,4 @@
+// Stand-in for the UnityMaps plug-in: the game only imports its namespace.
+namespace UnityMaps
+{
+}
