@@ -1,5 +1,6 @@
-// Stand-in for the Unity player: boots a scene, runs frames and carries out the commands (frames, click, drag, key, hold, load, screen, quit).
+// Stand-in for the Unity player: boots a scene, runs frames and carries out the commands (frames, click, drag, key, hold, load, dfclick, screen, quit).
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text;
@@ -95,6 +96,9 @@ namespace PlayerHost
 					break;
 				case "screen":
 					PrintScreen();
+					break;
+				case "dfclick":
+					DfClick(line.Substring(7).Trim());
 					break;
 				case "quit":
 					Quit();
@@ -202,18 +206,78 @@ namespace PlayerHost
 
 		static void PrintSprites()
 		{
+			SpriteCamera.Describe(Console.Out);
+		}
+
+		static void DfClick(string name)
+		{
+			GameObject go = GameObject.Find(name);
+			dfControl control = go == null ? null : go.GetComponent<dfControl>();
+			if (control == null)
+			{
+				Console.WriteLine("dfclick: no dfGUI control named " + name);
+				return;
+			}
+			control.DoClick();
+			Frames(1);
 		}
 
 		static void PrintDfControls()
 		{
+			foreach (GameObject go in Engine.Objects)
+			{
+				dfControl c = go.GetComponent<dfControl>();
+				if (c == null || !go.activeInHierarchy)
+				{
+					continue;
+				}
+				bool shown = true;
+				float alpha = 1f;
+				for (Transform t = go.transform; t != null && shown; t = t.parent)
+				{
+					dfControl p = t.GetComponent<dfControl>();
+					if (p != null)
+					{
+						shown = p.IsVisible;
+						alpha *= p.Opacity;
+					}
+				}
+				if (!shown || alpha <= 0f)
+				{
+					continue;
+				}
+				string content = c is dfLabel ? " \"" + ((dfLabel)c).Text + "\"" : c is dfTextbox ? " \"" + ((dfTextbox)c).Text + "\"" : c is dfSprite ? " sprite " + ((dfSprite)c).SpriteName : c is dfButton ? " sprite " + ((dfButton)c).BackgroundSprite : "";
+				Console.WriteLine("dfGUI: " + c.GetType().Name + " " + go.name + content + " alpha " + alpha.ToString("0.##", CultureInfo.InvariantCulture));
+			}
 		}
 
 		static void PrintOnGUI()
 		{
+			foreach (string drawn in GUI.Drawn)
+			{
+				Console.WriteLine("gui: " + drawn);
+			}
 		}
 
 		static void PrintRenderers()
 		{
+			if (!Application.loadedLevelName.StartsWith("Level"))
+			{
+				return;
+			}
+			List<string> lines = new List<string>();
+			foreach (GameObject go in Engine.Objects)
+			{
+				if (go.activeInHierarchy && Array.Exists(go.GetComponents<Renderer>(), r => r.enabled))
+				{
+					lines.Add("renderer: " + go.name + " " + go.transform.position);
+				}
+			}
+			lines.Sort(StringComparer.Ordinal);
+			foreach (string line in lines)
+			{
+				Console.WriteLine(line);
+			}
 		}
 
 		static void PrintObjects()

@@ -5,9 +5,24 @@ using UnityEngine;
 
 namespace PlayerHost
 {
-	public static class Prefabs
+	public static partial class Prefabs
 	{
 		static readonly Dictionary<string, Func<GameObject>> builders = new Dictionary<string, Func<GameObject>>();
+
+		static Prefabs()
+		{
+			RegisterMenuPrefabs();
+			RegisterLevelPrefabs();
+		}
+
+		static partial void RegisterMenuPrefabs();
+
+		static partial void RegisterLevelPrefabs();
+
+		public static void Register(string path, Func<GameObject> build)
+		{
+			builders[path] = build;
+		}
 
 		public static GameObject Build(string path)
 		{

@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace PlayerHost
 {
-	public static class Scenes
+	public static partial class Scenes
 	{
 		public const string StartScene = "Start";
 
@@ -15,9 +15,15 @@ namespace PlayerHost
 		static Scenes()
 		{
 			Register("EffectTest", EffectTest);
+			RegisterMenuScenes();
+			RegisterLevelScenes();
 		}
 
-		static void Register(string name, Action build)
+		static partial void RegisterMenuScenes();
+
+		static partial void RegisterLevelScenes();
+
+		public static void Register(string name, Action build)
 		{
 			names.Add(name);
 			builders[name] = build;

@@ -327,6 +327,29 @@ public class CritterEscape : MonoBehaviour
     private static Dictionary<string, int> levelTable5;
     private static Dictionary<string, int> levelTable6;
 
+    void Awake()
+    {
+        Game = this;
+        DontDestroyOnLoad(gameObject);
+        PlayerPrefab = (GameObject)Resources.Load("Prefabs/Player");
+        PlayerGHPrefab = (GameObject)Resources.Load("Prefabs/PlayerGH");
+        PoofPrefab = (GameObject)Resources.Load("Effects/Poof");
+        SmokePrefab = (GameObject)Resources.Load("Effects/Smoke");
+        StaticSpherePrefab = (GameObject)Resources.Load("Effects/StaticSphere");
+        SnowPrefab = (GameObject)Resources.Load("Effects/Snow");
+        foreach (System.Reflection.FieldInfo clip in typeof(CritterEscape).GetFields())
+        {
+            if (clip.FieldType == typeof(AudioClip))
+            {
+                clip.SetValue(null, Resources.Load("Sounds/" + clip.Name, typeof(AudioClip)));
+            }
+        }
+        LoadGameData();
+        BuildZoneLibrary();
+        InverseResolution = new Vector2(1f / Screen.width, 1f / Screen.height);
+        Initialized = true;
+    }
+
     void Start()
     {
         // Store callbacks are hooked up only if the store instance already exists when Start runs.

@@ -5,6 +5,7 @@ public class xmMovieScene : MonoBehaviour {
 	// Use this for initialization
 	IEnumerator Start () {
 		yield return new WaitForSeconds(1f);
+		PlayMovies();
 	}
 
 	void PlayMovies()

@@ -80,6 +80,9 @@ namespace UnityEngine
 			Screen.Reset();
 			Application.Reset();
 			Resources.Reset();
+			Physics.Reset();
+			AudioSource.Reset();
+			GUI.Reset();
 			PlayerPrefs.Save();
 			PlayerPrefs.Reload();
 		}

@@ -122,6 +122,13 @@ namespace UnityEngine
 				Debug.LogError("AddComponent: '" + componentType + "' is not a component type");
 				return null;
 			}
+			foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+			{
+				if (GetComponent(rc.required) == null)
+				{
+					AddComponent(rc.required);
+				}
+			}
 			Component c = (Component)Activator.CreateInstance(componentType, true);
 			Attach(c);
 			Engine.ComponentAdded(c);

@@ -5,6 +5,6 @@ public class dfTweenVector3 : dfTweenComponent<Vector3>
 {
 	protected override Vector3 Lerp(Vector3 from, Vector3 to, float t)
 	{
-		return Vector3.Lerp(from, to, t);
+		return from + (to - from) * t;
 	}
 }

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SelrolinGUIInterpolationDriver : MonoBehaviour
+{
+	void Update()
+	{
+		SelrolinGUIInterpolation.Step();
+	}
+}

@@ -1,0 +1,11 @@
+// Stand-in for UnityEngine.RaycastHit (Unity 4 API): where a ray met a collider.
+namespace UnityEngine
+{
+	public struct RaycastHit
+	{
+		public Vector3 point;
+		public Vector3 normal;
+		public float distance;
+		public Collider collider;
+	}
+}
