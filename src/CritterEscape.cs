@@ -337,7 +337,7 @@ public class CritterEscape : MonoBehaviour
         SmokePrefab = (GameObject)Resources.Load("Effects/Smoke");
         StaticSpherePrefab = (GameObject)Resources.Load("Effects/StaticSphere");
         SnowPrefab = (GameObject)Resources.Load("Effects/Snow");
-        foreach (System.Reflection.FieldInfo clip in typeof(CritterEscape).GetFields())
+        foreach (System.Reflection.FieldInfo clip in typeof(CritterEscape).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
         {
             if (clip.FieldType == typeof(AudioClip))
             {

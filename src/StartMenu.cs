@@ -84,12 +84,9 @@ public class StartMenu : MonoBehaviour
 		ButtonGearAnimate = false;
 		ButtonGearAnimateOut = false;
 		
-		if(UseIntroBG)
-		{
-			IntroBG = new Sprite(pMaterial);
-			SpriteCollection.PushBack(pLayer, IntroBG);
-			IntroBG.TexturePosition = GUIAtlas.TitleAtlas_GRAPHIC_WhiteSpace;
-		}
+		IntroBG = new Sprite(pMaterial);
+		SpriteCollection.PushBack(pLayer, IntroBG);
+		IntroBG.TexturePosition = GUIAtlas.TitleAtlas_GRAPHIC_WhiteSpace;
 		
 		if(UseIntroBG)
 		{
