@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Text;
 using UnityEngine;
 
 namespace PlayerHost
@@ -284,21 +283,11 @@ namespace PlayerHost
 		{
 			foreach (GameObject go in Engine.Objects)
 			{
-				if (!go.activeInHierarchy)
-				{
-					continue;
-				}
-				StringBuilder line = new StringBuilder("object: " + go.name);
-				if (go.tag != "Untagged")
-				{
-					line.Append(" [" + go.tag + "]");
-				}
 				Camera cam = go.GetComponent<Camera>();
-				if (cam != null && cam.enabled && cam.ReplacementShader != null)
+				if (go.activeInHierarchy && cam != null && cam.enabled && cam.ReplacementShader != null)
 				{
-					line.Append(" replacement shader " + cam.ReplacementShader.name);
+					Console.WriteLine("camera: " + go.name + " replacement shader " + cam.ReplacementShader.name);
 				}
-				Console.WriteLine(line.ToString());
 			}
 		}
 	}
