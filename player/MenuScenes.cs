@@ -105,14 +105,17 @@ namespace PlayerHost
 			menu.pathfindBt = MenuKit.Button("ClickPathFinding", group.transform, menu.ClickPathFinding);
 
 			Transform chapters = pages[(int)Menu.MenuPageType.SelectChapter].transform;
-			menu.chapterItems = new xmChapterItem[5];
+			menu.chapterItems = new xmChapterItem[3];
 			for (int i = 1; i <= 5; i++)
 			{
 				dfButton button = MenuKit.Button("Chapter" + i, chapters, null);
 				xmChapterItem item = button.gameObject.AddComponent<xmChapterItem>();
 				item.chapterId = i;
 				item.lockSprite = MenuKit.Control<dfSprite>("Lock", button.transform);
-				menu.chapterItems[i - 1] = item;
+				if (i >= 2 && i <= 4)
+				{
+					menu.chapterItems[i - 2] = item;
+				}
 			}
 			MenuKit.Caption(MenuKit.Button("Btn_BackToMenu", chapters, () => menu.OpenPage((int)Menu.MenuPageType.Menu)), "menu_back");
 

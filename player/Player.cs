@@ -246,7 +246,9 @@ namespace PlayerHost
 					continue;
 				}
 				string content = c is dfLabel ? " \"" + ((dfLabel)c).Text + "\"" : c is dfTextbox ? " \"" + ((dfTextbox)c).Text + "\"" : c is dfSprite ? " sprite " + ((dfSprite)c).SpriteName : c is dfButton ? " sprite " + ((dfButton)c).BackgroundSprite : "";
-				Console.WriteLine("dfGUI: " + c.GetType().Name + " " + go.name + content + " alpha " + alpha.ToString("0.##", CultureInfo.InvariantCulture));
+				Color32 back = c is dfButton ? ((dfButton)c).NormalBackgroundColor : new Color32(255, 255, 255, 255);
+				string colour = back.r == 255 && back.g == 255 && back.b == 255 && back.a == 255 ? "" : " background " + back.r + "," + back.g + "," + back.b + "," + back.a;
+				Console.WriteLine("dfGUI: " + c.GetType().Name + " " + go.name + content + " alpha " + alpha.ToString("0.##", CultureInfo.InvariantCulture) + colour);
 			}
 		}
 

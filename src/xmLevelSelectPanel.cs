@@ -62,6 +62,7 @@ public class xmLevelSelectPanel : MonoBehaviour {
 		// Arrays are indexed from 1 by chapter and by level.
 		int levelNum = xmGameData.chapterLevelNums[xmGameData.selectChapterNum];
 		mChapterName.Text = xmGameData.chapterNames[xmGameData.selectChapterNum];
+		chapter5NextNeed.IsVisible = false;
 		for(int i = 1; i <= levelNum; i++){
 			xmLevelItem levelBt =  new xmLevelItem();
 			if(allLevelButtons[i].gameObject != null && allLevelButtons[i].GetComponent<xmLevelItem>() != null){
