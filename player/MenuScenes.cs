@@ -141,7 +141,10 @@ namespace PlayerHost
 
 			Blanks.Fill(menu);
 			new GameObject("MenuPlayer").AddComponent<MenuPlayer>();
-			Blanks.Fill(new GameObject("QuitCtrl").AddComponent<QuitCtrl>());
+			QuitCtrl quit = new GameObject("QuitCtrl").AddComponent<QuitCtrl>();
+			quit.canShow = true;
+			quit.box = quit.gameObject;
+			Blanks.Fill(quit);
 		}
 
 		static void LevelPage(Menu menu, dfPanel page)

@@ -465,8 +465,8 @@ public class AchievementsManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Runs a single batch five seconds after the manager starts. Reports that arrive later wait
-	/// until another manager instance starts.
+	/// Runs a single batch five seconds after the manager starts, then removes the manager, so the
+	/// next report starts a new one.
 	/// </summary>
 	private IEnumerator BeginBatching()
 	{
@@ -475,5 +475,6 @@ public class AchievementsManager : MonoBehaviour
 		{
 			BatchUpdateAchievements();
 		}
+		Destroy(gameObject);
 	}
 }

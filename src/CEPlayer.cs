@@ -223,7 +223,6 @@ public class CEPlayer : CECharacter
 		//step sound go
 		StartCoroutine("FootstepsRoutine");
 
-		// ActivateHat currently has an empty body, so this call has no effect.
 		ActivateHat(CritterEscape.ActiveHat);
 	}
 	
@@ -2091,6 +2090,53 @@ public class CEPlayer : CECharacter
 
 	public void ActivateHat(string type)
 	{
+		// The first call comes from Start, with no earlier hat on this critter to take off.
+		if(!FirstHatLoad)
+		{
+			DeactivateHat(CritterEscape.ActiveHat);
+			if(type == "Winged")
+			{
+				Speed += 4;
+			}
+		}
+		FirstHatLoad = false;
+		CritterEscape.ActiveHat = type;
+		switch(type)
+		{
+			case "Clown":
+				CritterEscape.SetTheme(CritterEscape.sClownTheme);
+				break;
+			case "Cowboy":
+				CritterEscape.SetTheme(CritterEscape.sCowboyTheme);
+				break;
+			case "Fruit":
+				CritterEscape.SetTheme(CritterEscape.sFruitTheme);
+				break;
+			case "Headphones":
+				CritterEscape.SetTheme(CritterEscape.sHeadphonesTheme);
+				break;
+			case "Tophat":
+				CritterEscape.SetTheme(CritterEscape.sTophatTheme);
+				break;
+			case "Viking":
+				CritterEscape.SetTheme(CritterEscape.sVikingTheme);
+				break;
+			case "Ninjette":
+				CritterEscape.SetTheme(CritterEscape.sNinjetteTheme);
+				break;
+			case "Brutus":
+				CritterEscape.SetTheme(CritterEscape.sBrutusTheme);
+				break;
+			case "Santa":
+				CritterEscape.SetTheme(CritterEscape.sHolidayTheme);
+				break;
+			case "Pirate":
+				CritterEscape.SetTheme(CritterEscape.sPirateTheme);
+				break;
+			case "Goggles":
+				HUD.CrystalGogglesActive = true;
+				break;
+		}
 	}
 
 	//deactivate the hat - only used with critters that have special gameobject on them.

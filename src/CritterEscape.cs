@@ -761,7 +761,7 @@ public class CritterEscape : MonoBehaviour
         LevelData = new Dictionary<string, Dictionary<string, int>>();
 
         // load level data
-        for (int i = 1; i <= FinalLevel; i++)
+        for (int i = 1; i <= 147; i++) // through L147, the last bonus level, as the menus read past FinalLevel
         {
 
             // Level 1 defaults to unlocked and every other level defaults to locked. Keys already
@@ -958,9 +958,8 @@ public class CritterEscape : MonoBehaviour
 
 
 
-        // LevelData must hold L1..FinalLevel, which LoadGameData builds. Saving earlier would
-        // throw on the first missing key.
-        for (int i = 1; i <= FinalLevel; i++)
+        // Every level that LoadGameData built is saved, bonus levels included.
+        for (int i = 1; i <= LevelData.Count; i++)
         {
             PlayerPrefs.SetInt("L" + i + "L", LevelData["L" + i]["L"]);
             PlayerPrefs.SetInt("L" + i + "C", LevelData["L" + i]["C"]);
@@ -1400,8 +1399,8 @@ public class CritterEscape : MonoBehaviour
 
                 // For example, level 40 in chapter 1 gives 40 - 36 = 4.
                 int sceneLevel1 = CurrentLevel - ((CurrentChapter) * 36);
-				xmGameData.selectChapterNum = 1;
-				xmGameData.selectLevelNum = 1;
+				xmGameData.selectChapterNum = CurrentChapter;
+				xmGameData.selectLevelNum = CurrentLevel;
                 Application.LoadLevel("Level" + xmGameData.selectLevelNum);
             }
         }
@@ -1727,8 +1726,12 @@ public class CritterEscape : MonoBehaviour
 
     public static int GetAchievementCount()
     {
-        Debug.Log("GetAchieventCount debug");
-        return 0;
+        int c = 0;
+        foreach (KeyValuePair<string, Dictionary<string, int>> pair in LevelData)
+        {
+            c += pair.Value["A"];
+        }
+        return c;
     }
 
     public static int GetCompletedCount()
@@ -2188,15 +2191,18 @@ public class CritterEscape : MonoBehaviour
 
     public static void ShowAlert(string title, string msg, string button)
     {
+        NativeAlert.Show(Game.gameObject, title, msg, button);
     }
 
     public static void ShowAlert(string title, string msg, List<string> buttons)
     {
         if (buttons.Count == 1)
         {
+            NativeAlert.Show(Game.gameObject, title, msg, buttons[0]);
         }
         if (buttons.Count == 2)
         {
+            NativeAlert.Show(Game.gameObject, title, msg, buttons[0], buttons[1]);
         }
     }
 	

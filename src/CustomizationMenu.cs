@@ -391,6 +391,7 @@ public class CustomizationMenu : MonoBehaviour {
 		CustomizationMenuInstance = this;
 		startTime = 0;
 		lastTime = Time.realtimeSinceStartup;
+		StartCoroutine(CoroutineUpdate());
 	}
 
 	void Start() 
@@ -432,6 +433,7 @@ public class CustomizationMenu : MonoBehaviour {
 				StartCoroutine(PurchaseItem(ConfirmationId)); 
 			} else if(text=="No") {
 				ConfirmationId = -1;
+				ActiveDialogue = false;
 			}
 		} else if(!CannotSkipDialogue) {
 			ActiveDialogue = false;
@@ -736,6 +738,7 @@ public class CustomizationMenu : MonoBehaviour {
 	
 	void ConfirmPurchaseItem(int id) {
 		ConfirmationId = id;
+		CritterEscape.ShowAlert("Purchase", "Buy the " + GetNameForHatId(id) + " hat for 200 crystals?", new List<string> { "Yes", "No" });
 	}
 	
 	/// <summary>

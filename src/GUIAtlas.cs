@@ -192,6 +192,7 @@ public static class GUIAtlas
 	public static readonly Dictionary<string, Rect> HUDAtlas_9SLICE_Dark = NineSlice(1);
 	public static readonly Dictionary<string, Rect> HUDAtlas_9SLICE_DarkWhiteStroked = NineSlice(2);
 	public static readonly Dictionary<string, Rect> HUDAtlas_9SLICE_Standard = NineSlice(3);
+	public static readonly Rect HUDAtlas_GRAPHIC_AlarmOverlay = new Rect(256, 1216, 64, 64);
 	public static readonly Rect HUDAtlas_GRAPHIC_AngledDownwardBar = new Rect(896, 384, 64, 64);
 	public static readonly Rect HUDAtlas_GRAPHIC_AngledUpwardBar = new Rect(960, 384, 64, 64);
 	public static readonly Rect HUDAtlas_GRAPHIC_BlackSpace = new Rect(0, 448, 64, 64);

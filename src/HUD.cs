@@ -63,7 +63,7 @@ public class HUD : MonoBehaviour {
 	
 	/// <summary>
 	/// Builds the HUD sprites on a new layer and returns that layer id. Sprites are pushed in
-	/// creation order: pause, joystick ring, knob, then fader.
+	/// creation order: pause, joystick ring, knob, fader, then the alarm overlay.
 	/// </summary>
 	public static int Setup() {
 		int HUDLayer = SpriteCollection.AddLayer();
@@ -96,6 +96,12 @@ public class HUD : MonoBehaviour {
 		SpriteCollection.PushBack( HUDLayer, Fader );
 		Fader.TexturePosition = new Rect( GUIAtlas.HUDAtlas_GRAPHIC_Fader );
 		
+		Alarm = new Sprite( HUDMat );
+		SpriteCollection.PushBack( HUDLayer, Alarm );
+		Alarm.TexturePosition = new Rect( GUIAtlas.HUDAtlas_GRAPHIC_AlarmOverlay );
+		Alarm.ScreenPosition = new Rect( 0, 0, Screen.width, Screen.height );
+		Alarm.Alpha = 0;
+		
 		// These are statics, so they keep their values from the previous level unless they are
 		// reset here.
 		DFocused = false;
@@ -119,6 +125,17 @@ public class HUD : MonoBehaviour {
 	}
 
 	public static void Redraw( int screenWidth, int screenHeight ) {
+		if( HideHudElements == true ) {
+			Pause.Alpha = 0;
+			Joystick.Alpha = 0;
+			JoystickToggle.Alpha = 0;
+		} else {
+			Fader.ScreenPosition = new Rect( 0, 0, screenWidth, screenHeight );
+			Pause.ScreenPosition = new Rect( 10, 10, Pause.TexturePosition.width * GUIAtlas.AspectMod.x, Pause.TexturePosition.height * GUIAtlas.AspectMod.y );
+			Pause.Alpha = 1;
+			UpdateJoystick();
+			UpdateJoystickToggle();
+		}
 	}
 	
 	public static void FoundCrystal() {
@@ -209,9 +226,6 @@ public class HUD : MonoBehaviour {
 		instance = this;
 		LastTouchPosition = new Vector2( 0, 0 );
 		DTimer= 0;
-		StartCoroutine( CoroutineUpdate() );
-		StartCoroutine( CoroutineRefresh() );
-		StartCoroutine( ReadyDelay() );
 		// Call the goggles powerup routine as needed
 		if (CrystalGogglesActive == true)
 		{

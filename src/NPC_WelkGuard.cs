@@ -700,6 +700,9 @@ public class NPC_WelkGuard : CEEnemy {
 			// the attack animation.
 			yield return new WaitForSeconds( .3f );
 
+			if ( target == null )
+				yield break;
+
 			// Create the instance
 			GameObject lastingEffect = ( GameObject ) Instantiate( pAttack,
 				target.CachedTransform.position +

@@ -257,7 +257,7 @@ public class NPC_WelkScientist : CEEnemy
         // Stops a scientist already killed in rampage mode from being counted again.
         if (!HasDied)
         {
-            AchievementsManager.CheckForAchievement("ScientistsAlerted", ++CritterEscape.ScientistsAlerted);
+            AchievementsManager.CheckForAchievement("ScientistsKOd", ++CritterEscape.ScientistsKOd);
             CurrentAnimationState = RECharacter.AnimationStates.ACTION;
             CritterEscape.EnemiesDefeated++;
             HasDied = true;

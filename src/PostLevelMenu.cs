@@ -616,7 +616,7 @@ public class PostLevelMenu : MonoBehaviour {
 					CritterEscape.ReloadPrologueLevel();
 				} else {
 					CritterEscape.TrackEvent("Levels Replayed", true);
-					CritterEscape.ReloadLevel();
+					CritterEscape.LoadLevel(CritterEscape.CurrentLevel);
 				}
 				newSceneLoading = true;
 			} else {
@@ -737,6 +737,7 @@ public class PostLevelMenu : MonoBehaviour {
 		if (PlayerPrefs.GetInt("RVWDON") != 1 && PlayerPrefs.GetInt("RVWCTR") >= 3) {
 			PlayerPrefs.SetInt("RVWCTR", 0);
 			AskingForRating = true;
+			CritterEscape.ShowAlert("Rate this app", "Enjoying the game? Please take a moment to rate it.", new List<string> { "Awesome", "Later" });
 			// The level load is held here until AlertButtonClicked clears AskingForRating through
 			// "Awesome" or "Later".
 			while (AskingForRating) {

@@ -10,6 +10,7 @@ public class REObject : MonoBehaviour
 
 	private void Awake ()
 	{
+		REGame.Disabled = false;
 		CachedTransform = transform;
 		CachedCollider = collider;
 	}

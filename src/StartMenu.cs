@@ -128,6 +128,10 @@ public class StartMenu : MonoBehaviour
 		ButtonInfo.ScreenPosition = new Rect(screenWidthAsFloat - ButtonInfo.TexturePosition.width * xMod, 0.1f, ButtonInfo.TexturePosition.width * xMod, ButtonInfo.TexturePosition.height * yMod);
 		ButtonMedia.ScreenPosition = new Rect(0.1f, screenHeightAsFloat - ButtonMedia.TexturePosition.height * yMod, ButtonMedia.TexturePosition.width * xMod, ButtonMedia.TexturePosition.height * yMod);
 		ButtonOptions.ScreenPosition = new Rect(screenWidthAsFloat - ButtonOptions.TexturePosition.width * 1.0f * xMod, screenHeightAsFloat - ButtonOptions.TexturePosition.height * 1.0f * yMod, ButtonOptions.TexturePosition.width * xMod, ButtonOptions.TexturePosition.height * yMod);
+		ButtonGear.ScreenPosition = new Rect(0.1f, 0.1f, ButtonGear.TexturePosition.width * xMod, ButtonGear.TexturePosition.height * yMod);
+		ButtonCrystal.ScreenPosition = new Rect(0.1f + ButtonGear.ScreenPosition.width, 0.1f, ButtonCrystal.TexturePosition.width * xMod, ButtonCrystal.TexturePosition.height * yMod);
+		ButtonStore.ScreenPosition = new Rect(screenWidthAsFloat - ButtonStore.TexturePosition.width * xMod, screenHeightHalf - ButtonStore.TexturePosition.height * 0.5f * yMod, ButtonStore.TexturePosition.width * xMod, ButtonStore.TexturePosition.height * yMod);
+		StoreButton.ScreenPosition = new Rect(screenWidthHalf - StoreButton.TexturePosition.width * xMod * 0.5f, ButtonPlay.ScreenPosition.y + ButtonPlay.ScreenPosition.height, StoreButton.TexturePosition.width * xMod, StoreButton.TexturePosition.height * yMod);
 	}
 	
 	public static Sprite ButtonPlay;

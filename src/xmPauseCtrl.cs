@@ -40,6 +40,7 @@ public class xmPauseCtrl : MonoBehaviour {
         joystickBt.NormalBackgroundColor = new Color(1,1,1,1);
         pathfindBt.NormalBackgroundColor = new Color(1,1,1,0);
         CritterEscape.ControlScheme = CritterEscape.ControlSchemes.JoystickFixed;
+        xmHelpMenu.instance.Init();
         PlayerPrefs.SetInt("GameCtrl",2);
         // Joystick mode drops the line drawer and its target marker, and the camera goes back to
         // following the player.
@@ -56,6 +57,7 @@ public class xmPauseCtrl : MonoBehaviour {
         joystickBt.NormalBackgroundColor = new Color(1,1,1,0);
         pathfindBt.NormalBackgroundColor = new Color(1,1,1,1);
         CritterEscape.ControlScheme = CritterEscape.ControlSchemes.PathDrawing;
+        xmHelpMenu.instance.Init();
         // A fresh LineDrawer is added on each call, so clicking twice adds two components.
         CritterEscape.ActiveLineDrawer = GameObject.Find("Main").AddComponent<LineDrawer>();
         PlayerPrefs.SetInt("GameCtrl",1);

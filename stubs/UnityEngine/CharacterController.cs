@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.CharacterController (Unity 4 API): an upright capsule collider that Move shifts without collision response.
+// Stand-in for UnityEngine.CharacterController (Unity 4 API): an upright capsule collider that Move shifts; a downward move stops on the first solid collider below, with no other collision response.
 using System;
 
 namespace UnityEngine
@@ -11,6 +11,15 @@ namespace UnityEngine
 
 		public void Move(Vector3 motion)
 		{
+			if (motion.y < 0f)
+			{
+				Bounds b = WorldBounds();
+				RaycastHit hit;
+				if (Physics.Raycast(b.center, Vector3.down, out hit, b.extents.y - motion.y, ~0))
+				{
+					motion.y = Math.Max(motion.y, Math.Min(0f, hit.point.y - b.min.y));
+				}
+			}
 			transform.position += motion;
 		}
 
