@@ -202,7 +202,7 @@ public class CritterEscape : MonoBehaviour
     public static int CurrentZone = 0;
     public static int CurrentChapter = 0;
     public static int CurrentLevel = 0;
-    public static int FinalLevel = 36;
+    public static int FinalLevel = 147;
 
     public static bool GHP1 = false;
     public static bool GHP2 = false;
@@ -761,7 +761,7 @@ public class CritterEscape : MonoBehaviour
         LevelData = new Dictionary<string, Dictionary<string, int>>();
 
         // load level data
-        for (int i = 1; i <= 147; i++) // through L147, the last bonus level, as the menus read past FinalLevel
+        for (int i = 1; i <= FinalLevel; i++)
         {
 
             // Level 1 defaults to unlocked and every other level defaults to locked. Keys already
@@ -1348,8 +1348,7 @@ public class CritterEscape : MonoBehaviour
 
     public static void LoadLevel(int LevelNumber)
     {
-		// Only numbers 1..FinalLevel get through. With FinalLevel at 36, anything higher is
-		// ignored here before any chapter branch is reached.
+		// Only numbers 1..FinalLevel get through.
 		if(LevelNumber > 0 && LevelNumber <= FinalLevel)
         {
 			ResetLevelStats();
