@@ -145,8 +145,8 @@ namespace PlayerHost
 			root.AddComponent<Animation>();
 			Art(root.AddComponent<MeshRenderer>());
 			CEPlayer p = root.AddComponent<CEPlayer>();
-			p.Speed = 10f;
-			p.RunSpeed = 10f;
+			p.Speed = 15f;
+			p.RunSpeed = 15f;
 			p.players = new GameObject[6];
 			p.materials = new SkinnedMeshRenderer[6];
 			p.crystalMats = new SkinnedMeshRenderer[6];

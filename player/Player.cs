@@ -49,7 +49,7 @@ namespace PlayerHost
 			});
 		}
 
-		static string Capture(Action action)
+		public static string Capture(Action action)
 		{
 			TextWriter original = Console.Out;
 			StringWriter output = new StringWriter();

@@ -26,11 +26,6 @@ namespace UnityEngine
 			get { return true; }
 		}
 
-		public static RuntimePlatform platform
-		{
-			get { return RuntimePlatform.Android; }
-		}
-
 		public static NetworkReachability internetReachability
 		{
 			get { return Online ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; }
@@ -117,16 +112,6 @@ namespace UnityEngine
 			pendingOperation = null;
 			QuitRequested = false;
 		}
-	}
-
-	public enum RuntimePlatform
-	{
-		OSXEditor = 0,
-		OSXPlayer = 1,
-		WindowsPlayer = 2,
-		WindowsEditor = 7,
-		IPhonePlayer = 8,
-		Android = 11
 	}
 
 	public enum NetworkReachability

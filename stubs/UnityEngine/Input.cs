@@ -131,11 +131,6 @@ namespace UnityEngine
 			axes[axisName] = value;
 		}
 
-		public static void SetTouches(Touch[] value)
-		{
-			currentTouches = value ?? new Touch[0];
-		}
-
 		internal static void EndFrame()
 		{
 			heldLastFrame = new HashSet<KeyCode>(held);

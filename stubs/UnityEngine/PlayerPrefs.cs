@@ -73,11 +73,6 @@ namespace UnityEngine
 			Put(key, "float", value.ToString("R", System.Globalization.CultureInfo.InvariantCulture));
 		}
 
-		public static void SetString(string key, string value)
-		{
-			Put(key, "string", value ?? "");
-		}
-
 		public static int GetInt(string key)
 		{
 			return GetInt(key, 0);
@@ -114,14 +109,6 @@ namespace UnityEngine
 		public static bool HasKey(string key)
 		{
 			return Store.ContainsKey(key);
-		}
-
-		public static void DeleteKey(string key)
-		{
-			if (Store.Remove(key))
-			{
-				dirty = true;
-			}
 		}
 
 		public static void DeleteAll()

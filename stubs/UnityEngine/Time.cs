@@ -20,11 +20,6 @@ namespace UnityEngine
 			get { return inFixedStep ? (float)fixedNow : (float)now; }
 		}
 
-		public static float fixedTime
-		{
-			get { return (float)fixedNow; }
-		}
-
 		public static float deltaTime
 		{
 			get { return inFixedStep ? fixedDeltaTime : frameDelta; }

@@ -31,6 +31,17 @@ public class LevelJobsTests
 		return xmGameUI.instance.gameUIPanel[(int)page].IsVisible;
 	}
 
+	static int FramesFor(float units)
+	{
+		CEPlayer p = CritterEscape.Player;
+		return (int)System.Math.Round(units * 30f / (p.Speed + p.BonusSpeed));
+	}
+
+	static void Walk(string key, float units)
+	{
+		Player.Run("hold " + key + " " + FramesFor(units));
+	}
+
 	static void RunUntil(System.Func<bool> done, int maxFrames)
 	{
 		for (int i = 0; i < maxFrames && !done(); i++)
@@ -78,7 +89,8 @@ public class LevelJobsTests
 		Assert.Equal(0f, Time.timeScale);
 		Assert.False(xmGameUI.instance.buttomPanel.IsVisible);
 
-		Player.Run("dfclick StartTabBtn\nhold D 15");
+		Player.Run("dfclick StartTabBtn");
+		Walk("D", 5f);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(PageShown(xmGameUI.GameUIType.HUD));
 		Assert.True(CritterEscape.Player.transform.position.x > 4f);
@@ -88,13 +100,14 @@ public class LevelJobsTests
 	public void B2_KeysWalkThePlayerUnlessAPathIsDrawn()
 	{
 		StartLevel(2);
-		Player.Run("hold D 15\nhold up 15");
+		Walk("D", 5f);
+		Walk("up", 5f);
 		Vector3 p = CritterEscape.Player.transform.position;
 		Assert.InRange(p.x, 4.5f, 6f);
 		Assert.InRange(p.z, 4.5f, 6f);
 
 		StartLevel(1);
-		Player.Run("hold D 15");
+		Walk("D", 5f);
 		Assert.Equal(0f, CritterEscape.Player.transform.position.x);
 	}
 
@@ -123,8 +136,8 @@ public class LevelJobsTests
 	[Fact]
 	public void DrawnPathIsWalkedByThePlayer()
 	{
-		StartLevel(1, 1);
-		Player.Run("dfclick BuyItem1\nframes 5");
+		StartLevel(1);
+		Assert.Equal(0f, CritterEscape.Player.BonusSpeed);
 		LineDrawer drawer = CritterEscape.ActiveLineDrawer;
 
 		Player.Run("drag 480 320 250 150 20");
@@ -132,7 +145,12 @@ public class LevelJobsTests
 		Vector3 end = drawer.Path[drawer.Path.Count - 1];
 		Assert.True(end.x < -15f && end.z > 15f, "path ends at " + end);
 
-		Player.Run("frames 60");
+		float length = (drawer.Path[0] - CritterEscape.Player.transform.position).magnitude;
+		for (int i = 1; i < drawer.Path.Count; i++)
+		{
+			length += (drawer.Path[i] - drawer.Path[i - 1]).magnitude;
+		}
+		Player.Run("frames " + (FramesFor(length) + 10));
 		Vector3 p = CritterEscape.Player.transform.position;
 		Assert.True((new Vector3(p.x, 1f, p.z) - end).magnitude < 4f, "player at " + p + ", path end " + end);
 		Assert.Equal(1f, Time.timeScale);
@@ -192,7 +210,8 @@ public class LevelJobsTests
 	public void B5_PauseStopsTimeAndPlay_ResumeRestoresThem_MusicTogglesInPause()
 	{
 		StartLevel(2);
-		Player.Run("dfclick Pause\nhold D 15");
+		Player.Run("dfclick Pause");
+		Walk("D", 5f);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.False(CritterEscape.GameplayActive);
 		Assert.True(PageShown(xmGameUI.GameUIType.Pause));
@@ -204,7 +223,8 @@ public class LevelJobsTests
 		Player.Run("dfclick PauseMusic");
 		Assert.Equal(0f, CritterEscape.Game.ActiveTheme.volume);
 
-		Player.Run("dfclick Resume\nhold D 15");
+		Player.Run("dfclick Resume");
+		Walk("D", 5f);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(CritterEscape.GameplayActive);
 		Assert.True(CritterEscape.Player.transform.position.x > 4f);
@@ -235,7 +255,9 @@ public class LevelJobsTests
 	public void B6_FinishPadShowsTheEndScreenSavesStarsAndOpensTheNextLevel()
 	{
 		StartLevel(2);
-		Player.Run("hold D 48\nhold W 48\nframes 70");
+		Walk("D", 16f);
+		Walk("W", 16f);
+		Player.Run("frames 70");
 		Assert.True(PageShown(xmGameUI.GameUIType.End));
 		Assert.Equal(2, xmGameData.level1StarNum[1]);
 		Assert.Equal(2, PlayerPrefs.GetInt("xmStar1_1"));
@@ -252,13 +274,18 @@ public class LevelJobsTests
 	public void ChapterFiveFinishShowsTheSecondEndScreenAndGivesItsCrystalsOnce()
 	{
 		StartLevel("Level109", 5, 109, 1, 2);
-		Player.Run("hold D 48\nhold W 48\nframes 5");
+		Walk("D", 16f);
+		Walk("W", 16f);
+		Player.Run("frames 5");
 		Assert.True(PageShown(xmGameUI.GameUIType.End2));
 		Assert.Equal(1, xmGameData.level5StarNum[1]);
 		Assert.Equal("25", xmGameData.currentCrystal);
 
 		Player.Boot("Level109", false);
-		Player.Run("frames 40\nhold D 48\nhold W 48\nframes 5");
+		Player.Run("frames 40");
+		Walk("D", 16f);
+		Walk("W", 16f);
+		Player.Run("frames 5");
 		Assert.True(PageShown(xmGameUI.GameUIType.End2));
 		Assert.Equal("25", xmGameData.currentCrystal);
 	}
@@ -269,7 +296,8 @@ public class LevelJobsTests
 		StartLevel(2);
 		CEPlayer first = CritterEscape.Player;
 		float restarts = CritterEscape.LevelsRestartedThisSession;
-		Player.Run("hold A 24\nhold S 24");
+		Walk("A", 8f);
+		Walk("S", 8f);
 		Assert.True(first.HasDied);
 
 		RunUntil(() => CritterEscape.LevelFadeAlpha >= 1f, 90);

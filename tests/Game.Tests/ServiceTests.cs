@@ -26,22 +26,6 @@ public class ServiceTests
 		}
 	}
 
-	static string Printed(Action action)
-	{
-		TextWriter original = Console.Out;
-		StringWriter output = new StringWriter();
-		Console.SetOut(output);
-		try
-		{
-			action();
-		}
-		finally
-		{
-			Console.SetOut(original);
-		}
-		return output.ToString();
-	}
-
 	[Fact]
 	public void PrologueShowsIntroAndTooltipThenChainsThreeLevelsToLoading()
 	{
@@ -258,9 +242,9 @@ public class ServiceTests
 		Assert.Contains("dfLabel GameMessageLabel \"Welcome back\"", Player.Run("frames 5\nscreen"));
 		Assert.True(xmGameMessage.instance.messageOut.IsPlaying);
 
-		Assert.Contains(".OnEventGetProps(\"99\", 99, 6, 1, 1)", Printed(() => xmStoreSDK.instance.RaiseSuccessForTest("buyCharacter2Success")));
+		Assert.Contains(".OnEventGetProps(\"99\", 99, 6, 1, 1)", Player.Capture(() => xmStoreSDK.instance.RaiseSuccessForTest("buyCharacter2Success")));
 		Assert.Equal(5, xmGameData.rolesPlayerHave[3]);
-		Assert.Contains(".CompleteGame(\"1\", 1, 2)", Printed(xmAnalysis.tw_CompleteGame));
+		Assert.Contains(".CompleteGame(\"1\", 1, 2)", Player.Capture(xmAnalysis.tw_CompleteGame));
 
 		string menu = Player.Run("load Menu\nframes 2\nscreen");
 		Assert.Contains(".FirstInit(", menu);
