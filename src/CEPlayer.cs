@@ -2176,7 +2176,7 @@ public class CEPlayer : CECharacter
 					PrimaryCritterRenderer.material = BaseCritterMaterial;				
 				}
 
-				CritterEscape.EnemyViewMod = 0.8f;
+				CritterEscape.EnemyViewMod = 1;
 				
 				break;
 			case "Tophat":

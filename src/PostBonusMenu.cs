@@ -300,7 +300,7 @@ public class PostBonusMenu : MonoBehaviour
 			else if(isLoadingSameLevel)
 			{
 				CritterEscape.TrackEvent("Levels Replayed", true);
-				CritterEscape.ReloadLevel();
+				CritterEscape.LoadLevel(CritterEscape.CurrentLevel);
 			}
 			else
 			{			
