@@ -213,6 +213,11 @@ namespace PlayerHost
 				item.ItemBg = MenuKit.Control<dfSprite>("ItemBg", go.transform);
 				item.LockBg = MenuKit.Control<dfSprite>("LockBg", go.transform);
 				item.CharacterIcon = MenuKit.Control<dfSprite>("CharacterIcon", go.transform);
+				if (i > 1)
+				{
+					string product = "Character" + (i - 1);
+					MenuKit.Button("Buy" + product, go.transform, () => xmStoreSDK.instance.Buy(product));
+				}
 			}
 			MenuKit.Caption(MenuKit.Button("StoreBack", page.transform, menu.StoreBack), "menu_back");
 		}

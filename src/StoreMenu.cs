@@ -14,6 +14,7 @@ public class StoreMenu : MonoBehaviour
 	public static bool ReturnToCustomizationMenu = false;
 	public static Sprite BG;
 	public static Sprite BackButton;
+	public static Sprite BuyButton;
 
 	public static int Setup()
 	{
@@ -39,6 +40,15 @@ public class StoreMenu : MonoBehaviour
 												sH - (70.0f+BackButton.TexturePosition.height*0.5f)*yMod, 
 												BackButton.TexturePosition.width*xMod, 
 												BackButton.TexturePosition.height*yMod);
+
+		Material HUDMat = Resources.Load("GUI/Materials/"+CritterEscape.CurrentLanguage+"/mHUDAtlas_"+CritterEscape.CurrentLanguage) as Material;
+		BuyButton = new Sprite(HUDMat);
+		SpriteCollection.PushBack(layer,BuyButton);
+		BuyButton.TexturePosition = GUIAtlas.HUDAtlas_TEXT_BuyMoreNowButton;
+		BuyButton.ScreenPosition = new Rect(	(sW - BuyButton.TexturePosition.width*xMod)*0.5f, 
+												(sH - BuyButton.TexturePosition.height*yMod)*0.5f, 
+												BuyButton.TexturePosition.width*xMod, 
+												BuyButton.TexturePosition.height*yMod);
 
 		return layer;
 	}
@@ -129,6 +139,16 @@ public class StoreMenu : MonoBehaviour
 				{
 					StartCoroutine("BackHit");
 					return;
+				}
+			}
+
+			if(BuyButton.ScreenPosition.Contains(mouseDown))
+			{
+				if(BuyButton.ScreenPosition.Contains(mouseUp))
+				{
+					SelrolinGUIInterpolation.InterpolateGUI(BuyButton,SelrolinGUIInterpolation.ModTypes.SCALE,SelrolinGUIInterpolation.InterpolationTypes.SHORTTHUMP,new Vector3(1.0f,0.0f,0.0f),new Vector3(1.0f,0.0f,0.0f),2.0f);
+					CritterEscape.PlaySound(CritterEscape.sClick,new Vector3(0.0f,0.0f,0.0f));
+					xmStoreSDK.instance.Buy("Crystal1");
 				}
 			}
 		}

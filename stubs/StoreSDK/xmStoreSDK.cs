@@ -48,6 +48,11 @@ public class xmStoreSDK : MonoBehaviour
 		Menu.instance.OpenPage((int)Menu.MenuPageType.startLoading);
 	}
 
+	public void Buy(string product)
+	{
+		Debug.Log("xmStoreSDK: " + product + " not paid");
+	}
+
 	public void RaiseSuccessForTest(string eventName)
 	{
 		var handler = (Action)GetType().GetField(eventName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(this);

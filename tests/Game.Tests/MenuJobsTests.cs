@@ -199,6 +199,8 @@ public class MenuJobsTests
 		Assert.Equal("使用中", first.ButtonStateLabel.Text);
 		Assert.Equal("888金币", second.ItemStateLabel.Text);
 		Assert.Equal("解锁", second.ButtonStateLabel.Text);
+		Assert.Contains("Character1 not paid", Player.Run("dfclick BuyCharacter1\nframes 10"));
+		Assert.Equal("解锁", second.ButtonStateLabel.Text);
 		Assert.Equal(0, xmGameData.rolesPlayerHave[2]);
 		Assert.Equal("0", xmGameData.currentCoins);
 

@@ -433,6 +433,8 @@ public class SpriteMenuTests
 		Tap(AboutPage.BackButton, 15);
 		Assert.Equal("StartMenu", CritterEscape.CurrentMenu);
 		CritterEscape.DisplayMenu("StoreMenu");
+		Assert.Contains("Crystal1 not paid", Tap(StoreMenu.BuyButton, 15));
+		Assert.Equal("StoreMenu", CritterEscape.CurrentMenu);
 		Tap(StoreMenu.BackButton, 15);
 		Assert.Equal("StartMenu", CritterEscape.CurrentMenu);
 
