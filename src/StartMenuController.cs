@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 [RequireComponent(typeof(AudioSource))]
@@ -7,9 +8,13 @@ public class StartMenuController : MonoBehaviour
 
 	public static bool PasswordAccepted = false;
 
-	void Start()
+	IEnumerator Start()
 	{
 		audio.volume = CritterEscape.Setting_MusicEnabled ? 1f : 0f;
+		while (!PasswordAccepted)
+		{
+			yield return null;
+		}
 		CritterEscape.DisplayMenu(CritterEscape.DefaultMenu);
 	}
 }

@@ -197,11 +197,14 @@ public class ServiceTests
 	}
 
 	[Fact]
-	public void PasswordGateAsksForAPasswordAndRefusesAny()
+	public void PasswordGateOpensNoMenuAndRefusesAnyPassword()
 	{
 		StartMenuController.PasswordAccepted = false;
+		CritterEscape.CurrentMenu = "NONE";
+		CritterEscape.DefaultMenu = "StartMenu";
 		Play.FirstLaunch("MainMenu");
-		Assert.Contains("You must enter a password to play.", Player.Run("frames 5\nkey Return"));
+		Assert.Contains("You must enter a password to play.", Player.Run("frames 30\nkey Return"));
+		Assert.Equal("NONE", CritterEscape.CurrentMenu);
 		PasswordProtection gate = GameObject.Find("PasswordProtection").GetComponent<PasswordProtection>();
 		FieldInfo typed = typeof(PasswordProtection).GetField("passwordInput", BindingFlags.Instance | BindingFlags.NonPublic);
 		typed.SetValue(gate, "letmein");

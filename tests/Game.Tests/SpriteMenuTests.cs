@@ -1,10 +1,21 @@
+using System;
 using System.Globalization;
 using PlayerHost;
 using UnityEngine;
 using Xunit;
 
-public class SpriteMenuTests
+public class SpriteMenuTests : IDisposable
 {
+	public SpriteMenuTests()
+	{
+		StartMenuController.PasswordAccepted = true;
+	}
+
+	public void Dispose()
+	{
+		StartMenuController.PasswordAccepted = false;
+	}
+
 	static void Launch(string scene, string defaultMenu, params string[] prefs)
 	{
 		PlayerPrefs.DeleteAll();
