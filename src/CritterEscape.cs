@@ -750,6 +750,55 @@ public class CritterEscape : MonoBehaviour
 			NewAdsExist = true;
 		}
 
+        // SaveGameData writes these together, so LUMP stands for all of them.
+        if (PlayerPrefs.HasKey("LUMP"))
+        {
+            PlayerCrystalsPurchased = PlayerPrefs.GetInt("LUMP");
+            PlayerCrystalsSpent = PlayerPrefs.GetInt("LUMS");
+            PlayerCrystalsEarned = PlayerPrefs.GetInt("LUME");
+            string[] hats = { "Clown", "Cowboy", "Fire", "Fruit", "Hazmat", "Headphones", "Kilowatt", "Nerd", "Ninja", "Tophat", "Viking", "Winged" };
+            if (PlayerPrefs.GetInt("LHAT") > 0)
+            {
+                ActiveHat = hats[PlayerPrefs.GetInt("LHAT") - 1];
+            }
+            GHP1 = PlayerPrefs.GetInt("GHP1") == 1;
+            GHP2 = PlayerPrefs.GetInt("GHP2") == 1;
+            GHP3 = PlayerPrefs.GetInt("GHP3") == 1;
+            IsMuted = PlayerPrefs.GetInt("MUTE") == 1;
+            Setting_MusicEnabled = PlayerPrefs.GetInt("SEME") == 1;
+            if (PlayerPrefs.GetInt("SEAC") == 1)
+            {
+                ControlScheme = CritterEscape.ControlSchemes.JoystickFixed;
+            }
+            WelkGuardsKOd = PlayerPrefs.GetInt("A_WGKO");
+            KOdByWelkGuard = PlayerPrefs.GetInt("A_KOWG");
+            ScientistsAlerted = PlayerPrefs.GetInt("A_SA");
+            ScientistsKOd = PlayerPrefs.GetInt("A_SKO");
+            CagesOpened = PlayerPrefs.GetInt("A_CO");
+            CrittersSacrificed = PlayerPrefs.GetInt("A_CS");
+            CrittersRescued = PlayerPrefs.GetInt("A_CR");
+            KOdByOozePit = PlayerPrefs.GetInt("A_OPKO");
+            KOdByTCB = PlayerPrefs.GetInt("A_TCBKO");
+            KOdByFirePit = PlayerPrefs.GetInt("A_FPKO");
+            GuardamatonsKOd = PlayerPrefs.GetInt("A_GKO");
+            KOdByGuardamaton = PlayerPrefs.GetInt("A_KOG");
+            KOdByLaserGrid = PlayerPrefs.GetInt("A_LGKO");
+            RampagePickupsCollected = PlayerPrefs.GetInt("A_RPC");
+            GhostPickupsCollected = PlayerPrefs.GetInt("A_GPC");
+            WelkHatPickupsCollected = PlayerPrefs.GetInt("A_WHPC");
+            FlashPickupsCollected = PlayerPrefs.GetInt("A_FPC");
+            GaseousPickupsCollected = PlayerPrefs.GetInt("A_GASPC");
+            TotalPickupsCollected = PlayerPrefs.GetInt("A_TPC");
+            AlarmsCanceledByPickups = PlayerPrefs.GetInt("A_ACBP");
+            EscapeAlertedGuardByPickup = PlayerPrefs.GetInt("A_EAGBP");
+            SwitchesHit = PlayerPrefs.GetInt("A_SH");
+            KOdEnemiesWithTraps = PlayerPrefs.GetInt("A_KOEWT");
+            KOdByTraps = PlayerPrefs.GetInt("A_KOBT");
+            TotalButterfliesCollected = PlayerPrefs.GetInt("A_BC");
+            LevelsReplayed = PlayerPrefs.GetInt("A_LR");
+            HasDisplayedPromoAd = PlayerPrefs.GetInt("IAPAD") == 1;
+        }
+
         // FT is written only once, so HelpScreen's first-play flag is raised only on a fresh
         // install.
         if (!PlayerPrefs.HasKey("FT"))

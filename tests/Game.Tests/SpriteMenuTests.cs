@@ -347,6 +347,34 @@ public class SpriteMenuTests : IDisposable
 		Assert.Equal("Basic", CritterEscape.ActiveHat);
 	}
 
+	[Fact]
+	public void CrystalsCountersHatAndSettingsComeBackOnTheNextLaunch()
+	{
+		CritterEscape.PlayerCrystalsPurchased = 0;
+		CritterEscape.PlayerCrystalsSpent = 0;
+		CritterEscape.PlayerCrystalsEarned = 0;
+		CritterEscape.HasObtainedFreeCrystalsFromFacebook = false;
+		Launch("MainMenu", "ChapterSelect");
+		Tap(ChapterSelect.FacebookLikeButton, 20);
+		Assert.Equal(50, CritterEscape.PlayerCrystals);
+		CritterEscape.SwitchesHit = 1;
+		CritterEscape.ActiveHat = "Ninja";
+		CritterEscape.Setting_MusicEnabled = false;
+		CritterEscape.SaveGameData();
+		Run("quit");
+
+		CritterEscape.PlayerCrystalsEarned = 0;
+		CritterEscape.SwitchesHit = 0;
+		CritterEscape.ActiveHat = "Basic";
+		CritterEscape.Setting_MusicEnabled = true;
+		Player.Boot("MainMenu", false);
+		Assert.Equal(50, CritterEscape.PlayerCrystals);
+		Assert.Equal(1, CritterEscape.SwitchesHit);
+		Assert.Equal("Ninja", CritterEscape.ActiveHat);
+		Assert.False(CritterEscape.Setting_MusicEnabled);
+		CritterEscape.Setting_MusicEnabled = true;
+	}
+
 	static void OpenTally(params string[] prefs)
 	{
 		CritterEscape.CurrentChapter = 1;
