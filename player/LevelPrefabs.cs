@@ -307,6 +307,7 @@ namespace PlayerHost
 
 			Transform store = ui.gameUIPanel[(int)xmGameUI.GameUIType.Store].transform;
 			ui.tabStrip = Control<dfTabstrip>("StoreTabs", store);
+			MenuKit.StoreItems(store);
 			Button("StoreBack", store, ui, "StoreBack", null);
 
 			Transform end = ui.gameUIPanel[(int)xmGameUI.GameUIType.End].transform;

@@ -172,6 +172,10 @@ namespace PlayerHost
 			guard.Shadow = Prefabs.Shown("Shadow", guard.transform, Vector3.zero).GetComponent<MeshRenderer>();
 			Prefabs.Filled(guard, "Target", "LastTarget");
 
+			mjNPC_WelkGuard mjGuard = Enemy<mjNPC_WelkGuard>("mjNPC_WelkGuard", new Vector3(60f, 1f, -6f), new Vector3(60f, 1f, 6f), new Vector3(68f, 1f, 0f), new Vector3(60f, 1f, -6f));
+			mjGuard.Shadow = Prefabs.Shown("Shadow", mjGuard.transform, Vector3.zero).GetComponent<MeshRenderer>();
+			Prefabs.Filled(mjGuard, "Target", "LastTarget");
+
 			NPC_WelkScientist scientist = Enemy<NPC_WelkScientist>("NPC_WelkScientist", new Vector3(0f, 1f, 36f), new Vector3(0f, 1f, 28f), new Vector3(0f, 1f, 44f));
 			scientist.ViewDistance = 10f;
 			scientist.remote = Prefabs.Shown("Remote", scientist.transform, new Vector3(0.5f, 1.5f, 0.5f));

@@ -142,7 +142,6 @@ namespace PlayerHost
 			Blanks.Fill(menu);
 			new GameObject("MenuPlayer").AddComponent<MenuPlayer>();
 			QuitCtrl quit = new GameObject("QuitCtrl").AddComponent<QuitCtrl>();
-			quit.canShow = true;
 			quit.box = quit.gameObject;
 			Blanks.Fill(quit);
 		}
@@ -189,17 +188,7 @@ namespace PlayerHost
 				Menu.StorePageType type = tab;
 				MenuKit.Button("Tab_" + type, menu.tabStrip.transform, () => menu.ToStore(menu.storeFromType, type));
 			}
-			for (int i = 1; i <= 4; i++)
-			{
-				GameObject go = new GameObject("StoreItem" + i);
-				go.transform.parent = page.transform;
-				xmStoreItem item = go.AddComponent<xmStoreItem>();
-				item.id = i;
-				item.ItemName = MenuKit.Label("ItemName", go.transform, "");
-				item.ItemSellNum = MenuKit.Label("ItemSellNum", go.transform, "");
-				item.ItemStateLabel = MenuKit.Label("ItemState", go.transform, "");
-				item.ButtonStateLabel = MenuKit.Label("ButtonState", go.transform, "");
-			}
+			MenuKit.StoreItems(page.transform);
 			for (int i = 1; i <= 5; i++)
 			{
 				GameObject go = new GameObject("StoreCharacter" + i);
@@ -254,6 +243,21 @@ namespace PlayerHost
 			dfLabel label = Control<dfLabel>("Caption", button.transform);
 			label.gameObject.AddComponent<xmLocalText>().id = id;
 			return button;
+		}
+
+		internal static void StoreItems(Transform page)
+		{
+			for (int i = 1; i <= 4; i++)
+			{
+				GameObject go = new GameObject("StoreItem" + i);
+				go.transform.parent = page;
+				xmStoreItem item = go.AddComponent<xmStoreItem>();
+				item.id = i;
+				item.ItemName = Label("ItemName", go.transform, "");
+				item.ItemSellNum = Label("ItemSellNum", go.transform, "");
+				item.ItemStateLabel = Label("ItemState", go.transform, "");
+				item.ButtonStateLabel = Label("ButtonState", go.transform, "");
+			}
 		}
 
 		internal static dfTweenFloat Tween(dfControl target, string member, float from, float to)

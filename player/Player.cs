@@ -1,4 +1,4 @@
-// Stand-in for the Unity player: boots a scene, runs frames and carries out the commands (frames, click, drag, key, hold, load, dfclick, screen, quit).
+// Stand-in for the Unity player: boots a scene, runs frames and carries out the commands (frames, click, drag, key, hold, load, dfclick, scroll, screen, quit).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -98,6 +98,10 @@ namespace PlayerHost
 					break;
 				case "dfclick":
 					DfClick(line.Substring(7).Trim());
+					break;
+				case "scroll":
+					Input.SetAxis("Mouse ScrollWheel", a.Length > 1 ? float.Parse(a[1], CultureInfo.InvariantCulture) : 0f);
+					Frames(1);
 					break;
 				case "quit":
 					Quit();
@@ -205,7 +209,15 @@ namespace PlayerHost
 
 		static void PrintSprites()
 		{
-			SpriteCamera.Describe(Console.Out);
+			foreach (GameObject go in Engine.Objects)
+			{
+				SpriteCamera cam = go.GetComponent<SpriteCamera>();
+				if (cam != null && cam.enabled && go.activeInHierarchy)
+				{
+					SpriteCamera.Describe(Console.Out);
+					return;
+				}
+			}
 		}
 
 		static void DfClick(string name)
@@ -216,6 +228,15 @@ namespace PlayerHost
 			{
 				Console.WriteLine("dfclick: no dfGUI control named " + name);
 				return;
+			}
+			for (Transform t = go.transform; t != null; t = t.parent)
+			{
+				dfControl p = t.GetComponent<dfControl>();
+				if (p != null && !p.IsVisible)
+				{
+					Console.WriteLine("dfclick: the dfGUI control named " + name + " is hidden");
+					return;
+				}
 			}
 			control.DoClick();
 			Frames(1);
@@ -265,6 +286,10 @@ namespace PlayerHost
 			if (!Application.loadedLevelName.StartsWith("Level"))
 			{
 				return;
+			}
+			if (Camera.main != null)
+			{
+				Console.WriteLine("camera: " + Camera.main.name + " " + Camera.main.transform.position);
 			}
 			List<string> lines = new List<string>();
 			foreach (GameObject go in Engine.Objects)

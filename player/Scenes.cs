@@ -50,6 +50,7 @@ namespace PlayerHost
 			cam.tag = "MainCamera";
 			cam.AddComponent<Camera>();
 			cam.AddComponent<Bloom>();
+			Prefabs.Shown("Screens", null, Vector3.zero, typeof(ShaderScroller)).renderer.sharedMaterial.SetFloat("_TimeMod", 0f);
 		}
 	}
 }

@@ -158,7 +158,11 @@ public class StoreMenu : MonoBehaviour
 	{
 		SelrolinGUIInterpolation.InterpolateGUI(BackButton,SelrolinGUIInterpolation.ModTypes.SCALE,SelrolinGUIInterpolation.InterpolationTypes.SHORTTHUMP,new Vector3(1.0f,0.0f,0.0f),new Vector3(1.0f,0.0f,0.0f),2.0f);
 		CritterEscape.PlaySound(CritterEscape.sClick,new Vector3(0.0f,0.0f,0.0f));
-		yield return new WaitForSeconds(0.4f);
+		float startTime = Time.realtimeSinceStartup;
+		while(Time.realtimeSinceStartup - startTime < 0.4f)
+		{
+			yield return null;
+		}
 		CritterEscape.DisplayMenu(ReturnMenu());
 	}
 }

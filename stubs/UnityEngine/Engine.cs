@@ -105,8 +105,8 @@ namespace UnityEngine
 			{
 				AfterGUI();
 			}
-			ResumeCoroutines(2);
 			RunDestroys();
+			ResumeCoroutines(2);
 			if (Application.pendingLevel != null)
 			{
 				string level = Application.pendingLevel;

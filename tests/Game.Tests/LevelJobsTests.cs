@@ -58,8 +58,9 @@ public class LevelJobsTests
 		xmGameData.ResetLevelData();
 		CritterEscape.ActiveHat = "Basic";
 		Menu.currentPage = Menu.MenuPageType.Menu;
+		Menu.isOpenedSignMenu = false;
 		Play.FirstLaunch("Menu");
-		Player.Run("frames 30\ndfclick Btn_SelectChapter\ndfclick Chapter1\nframes 10\ndfclick Btn_LevelItem1");
+		Player.Run("frames 30\ndfclick Btn_SignBack\ndfclick Btn_SelectChapter\ndfclick Chapter1\nframes 10\ndfclick Btn_LevelItem1");
 		RunUntil(() => Application.loadedLevelName == "Level1", 400);
 
 		string first = Player.Run("frames 1\nscreen");
@@ -163,17 +164,14 @@ public class LevelJobsTests
 		Player.Run("hold D 30\nframes 40");
 		Assert.InRange(Camera.main.transform.position.x - CritterEscape.Player.transform.position.x, -1f, 1f);
 
-		Input.SetAxis("Mouse ScrollWheel", -0.5f);
-		Player.Run("frames 1");
+		Player.Run("scroll -0.5");
 		Assert.Equal(2.5f, CritterEscape.LastZoomLevel, 3);
-		Input.SetAxis("Mouse ScrollWheel", -10f);
-		Player.Run("frames 1");
+		Player.Run("scroll -10");
 		Assert.Equal(5f, CritterEscape.LastZoomLevel);
 		float near = Camera.main.transform.position.y;
 		Player.Run("frames 40");
 		Assert.True(Camera.main.transform.position.y > near + 10f);
-		Input.SetAxis("Mouse ScrollWheel", 10f);
-		Player.Run("frames 1");
+		Player.Run("scroll 10");
 		Assert.Equal(2f, CritterEscape.LastZoomLevel);
 	}
 
@@ -194,7 +192,7 @@ public class LevelJobsTests
 		string refused = Player.Run("dfclick BuyItem1\nscreen");
 		Assert.Contains("道具不足", refused);
 		Assert.False(CritterEscape.GameplayActive);
-		Player.Run("dfclick MessageRight");
+		Assert.Contains("dfLabel ItemName \"隐身\"", Player.Run("dfclick MessageRight\nscreen"));
 		Assert.True(PageShown(xmGameUI.GameUIType.Store));
 		Player.Run("dfclick StoreBack");
 		Assert.True(CritterEscape.GameplayActive);
@@ -263,6 +261,8 @@ public class LevelJobsTests
 		Assert.Equal(2, PlayerPrefs.GetInt("xmStar1_1"));
 		Assert.Equal(5, PlayerPrefs.GetInt("xmOpen1_2"));
 
+		Menu.currentPage = Menu.MenuPageType.Menu;
+		Menu.isOpenedSignMenu = true;
 		Player.Run("load Menu\nframes 10\ndfclick Btn_SelectChapter\ndfclick Chapter1\nframes 10");
 		Assert.False(GameObject.Find("Btn_LevelItem2").GetComponent<xmLevelItem>().isLock);
 		Assert.True(GameObject.Find("Btn_LevelItem3").GetComponent<xmLevelItem>().isLock);

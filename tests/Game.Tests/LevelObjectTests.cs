@@ -97,6 +97,15 @@ public class LevelObjectTests
 		Assert.False(CritterEscape.Player.HasDied);
 		Player.Run("frames 60");
 		Assert.True(guard == null);
+
+		Begin("Level2");
+		mjNPC_WelkGuard other = Find<mjNPC_WelkGuard>("mjNPC_WelkGuard");
+		post = other.transform.position;
+		Player.Run("frames 90");
+		Assert.True((other.transform.position - post).sqrMagnitude > 4f);
+		CritterEscape.Player.transform.position = other.transform.position + other.transform.forward * 4f;
+		Assert.True(FramesUntil(() => CritterEscape.Player.HasDied, 300) < 300);
+		Assert.Same(CritterEscape.Player, other.Target);
 	}
 
 	[Fact]
@@ -306,7 +315,7 @@ public class LevelObjectTests
 		{
 			Assert.InRange(b.transform.position.y, 0f, 7f);
 		}
-		GameObject near = flock[flock.Count - 1];
+		GameObject near = flock[0];
 		Vector3 before = near.transform.position;
 		CritterEscape.Player.transform.position = before + new Vector3(3f, 0.6f, 0f);
 		Player.Run("frames 10");
@@ -347,7 +356,8 @@ public class LevelObjectTests
 		Assert.True(sphere == null);
 
 		xmGameData.gameItem2Num = 1;
-		Player.Run("dfclick BuyItem2");
+		xmGameData.selectChapterNum = 1;
+		Player.Run("load Level2\nframes 7\ndfclick BuyItem2");
 		Walk("W", 2f);
 		Assert.True(CritterEscape.Player.StealthMode);
 		Assert.NotEmpty(Named("StealthFootprint(Clone)"));

@@ -123,7 +123,7 @@ public class MenuJobsTests
 		Assert.Equal(new[] { 1f, 0.5f, 0.5f }, new[] { second.stars[1].Opacity, second.stars[2].Opacity, second.stars[3].Opacity });
 		Assert.Equal("egg2", Find<xmLevelItem>("Btn_LevelItem3").Btbg.BackgroundSprite);
 
-		Player.Run("dfclick SelectLevelPageIndexRight\ndfclick SelectLevelPageIndexRight\ndfclick SelectLevelPageIndexRight");
+		Player.Run("dfclick SelectLevelPageIndexRight\ndfclick SelectLevelPageIndexRight");
 		Assert.Equal(2, xmLevelSelectPanel.instance.coverFlow.selectedIndex);
 		Assert.False(Menu.instance.BtnRight.IsVisible);
 		Player.Run("dfclick SelectLevelPageIndexLeft");
@@ -221,7 +221,7 @@ public class MenuJobsTests
 		Assert.False(Find<xmChapterItem>("Chapter2").lockSprite.IsVisible);
 		Assert.Equal(5, PlayerPrefs.GetInt("xmChapterLock2"));
 
-		Player.Run("dfclick Btn_SelectChapter\ndfclick Chapter2\nframes 10");
+		Player.Run("dfclick StoreBack\ndfclick Btn_SelectChapter\ndfclick Chapter2\nframes 10");
 		Assert.Equal("Chapter 2", xmLevelSelectPanel.instance.mChapterName.Text);
 		Player.Run("dfclick Btn_LevelItem1\nframes 1");
 		Assert.Equal("Level37", Application.loadedLevelName);

@@ -251,9 +251,13 @@ public class ServiceTests
 
 		string menu = Player.Run("load Menu\nframes 2\nscreen");
 		Assert.Contains(".FirstInit(", menu);
-		Assert.Contains("gui: label \"是否确定退出游戏？\"", menu);
+		Assert.DoesNotContain("是否确定退出游戏", menu);
+		GameObject.Find("QuitCtrl").GetComponent<QuitCtrl>().canShow = true;
+		Assert.Contains("gui: label \"是否确定退出游戏？\"", Player.Run("frames 1\nscreen"));
 		Assert.DoesNotContain("是否确定退出游戏", Player.Run("click 520 330\nframes 1\nscreen"));
-		Player.Run("load Menu\nframes 2\nclick 400 330");
+		Player.Run("load Menu\nframes 2");
+		GameObject.Find("QuitCtrl").GetComponent<QuitCtrl>().canShow = true;
+		Player.Run("frames 1\nclick 400 330");
 		Assert.True(Player.Finished);
 	}
 }

@@ -150,7 +150,8 @@ public class SpriteMenuTests : IDisposable
 		Tap(LevelSelect.ArrowLeft, 60);
 		Assert.Equal(0f, LevelSelect.activePage);
 
-		Tap(LevelSelect.LevelUnlockedSprites[1], 20);
+		string loaded = Tap(LevelSelect.LevelUnlockedSprites[1], 20);
+		Assert.Equal(1, loaded.Split("CurrentLevel:").Length - 1);
 		Assert.Equal("Level2", Application.loadedLevelName);
 		Assert.Equal(2, CritterEscape.CurrentLevel);
 		Assert.Equal(2, xmGameData.selectLevelNum);
@@ -274,6 +275,15 @@ public class SpriteMenuTests : IDisposable
 		Assert.Equal("PauseMenu", CritterEscape.CurrentMenu);
 		Assert.False(CritterEscape.GameplayActive);
 		Assert.Equal(0, CritterEscape.PlayerCrystalsSpent);
+
+		Application.Online = true;
+		Tap(PauseMenu.Lightning_Button, 5);
+		Tap(PauseMenu.PP_BuyButton, 2);
+		Application.Online = false;
+		Assert.Equal("StoreMenu", CritterEscape.CurrentMenu);
+		Assert.True(Time.timeScale < 0.001f);
+		Tap(StoreMenu.BackButton, 15);
+		Assert.Equal("PauseMenu", CritterEscape.CurrentMenu);
 
 		CritterEscape.PlayerCrystalsEarned = 30;
 		CritterEscape.DisplayMenu("NONE");
