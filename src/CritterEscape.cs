@@ -1007,8 +1007,9 @@ public class CritterEscape : MonoBehaviour
 
 
 
-        // Every level that LoadGameData built is saved, bonus levels included.
-        for (int i = 1; i <= LevelData.Count; i++)
+        // LevelData must hold L1..FinalLevel, which LoadGameData builds. Saving earlier would
+        // throw on the first missing key.
+        for (int i = 1; i <= FinalLevel; i++)
         {
             PlayerPrefs.SetInt("L" + i + "L", LevelData["L" + i]["L"]);
             PlayerPrefs.SetInt("L" + i + "C", LevelData["L" + i]["C"]);

@@ -55,11 +55,6 @@ namespace UnityEngine
 			get { return levelName; }
 		}
 
-		public static bool isLoadingLevel
-		{
-			get { return pendingLevel != null; }
-		}
-
 		public static void LoadLevel(string name)
 		{
 			Request(name);
@@ -73,11 +68,6 @@ namespace UnityEngine
 		public static AsyncOperation LoadLevelAsync(string name)
 		{
 			return Request(name);
-		}
-
-		public static AsyncOperation LoadLevelAsync(int index)
-		{
-			return Request(index >= 0 && index < LevelNames.Count ? LevelNames[index] : "#" + index);
 		}
 
 		static AsyncOperation Request(string name)

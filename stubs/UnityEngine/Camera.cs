@@ -4,7 +4,6 @@ namespace UnityEngine
 	public partial class Camera : Behaviour
 	{
 		public Shader ReplacementShader { get; private set; }
-		public string ReplacementTag { get; private set; }
 
 		public static Camera main
 		{
@@ -32,13 +31,11 @@ namespace UnityEngine
 		public void SetReplacementShader(Shader shader, string replacementTag)
 		{
 			ReplacementShader = shader;
-			ReplacementTag = replacementTag;
 		}
 
 		public void ResetReplacementShader()
 		{
 			ReplacementShader = null;
-			ReplacementTag = null;
 		}
 	}
 }

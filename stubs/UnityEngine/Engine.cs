@@ -39,7 +39,6 @@ namespace UnityEngine
 		static Dictionary<string, Type> types = new Dictionary<string, Type>();
 
 		public static Action BeforeGUI;
-		public static Action AfterGUI;
 
 		internal static bool BuildingTemplate
 		{
@@ -101,10 +100,6 @@ namespace UnityEngine
 				BeforeGUI();
 			}
 			RunMessage("OnGUI");
-			if (AfterGUI != null)
-			{
-				AfterGUI();
-			}
 			RunDestroys();
 			ResumeCoroutines(2);
 			if (Application.pendingLevel != null)

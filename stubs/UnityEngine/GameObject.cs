@@ -16,10 +16,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -27,14 +23,6 @@ namespace UnityEngine
 			ownTransform = new Transform();
 			Attach(ownTransform);
 			Engine.RegisterObject(this);
-		}
-
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components)
-			{
-				AddComponent(t);
-			}
 		}
 
 		public Transform transform
@@ -97,11 +85,6 @@ namespace UnityEngine
 			{
 				Engine.ActiveChanged(this, now);
 			}
-		}
-
-		public bool CompareTag(string tag)
-		{
-			return this.tag == tag;
 		}
 
 		internal void Attach(Component c)
@@ -183,19 +166,6 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public Component[] GetComponents(Type type)
-		{
-			List<Component> list = new List<Component>();
-			foreach (Component c in components)
-			{
-				if (!c.destroyed && type.IsInstanceOfType(c))
-				{
-					list.Add(c);
-				}
-			}
-			return list.ToArray();
-		}
-
 		public T GetComponentInChildren<T>() where T : Component
 		{
 			return GetComponentInChildren(typeof(T)) as T;
@@ -223,18 +193,6 @@ namespace UnityEngine
 				result[i] = (T)list[i];
 			}
 			return result;
-		}
-
-		public Component[] GetComponentsInChildren(Type type)
-		{
-			return GetComponentsInChildren(type, false);
-		}
-
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-		{
-			List<Component> list = new List<Component>();
-			CollectInChildren(type, includeInactive, list, false);
-			return list.ToArray();
 		}
 
 		void CollectInChildren(Type type, bool includeInactive, List<Component> list, bool firstOnly)

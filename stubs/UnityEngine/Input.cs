@@ -45,19 +45,9 @@ namespace UnityEngine
 			return !held.Contains(key) && heldLastFrame.Contains(key);
 		}
 
-		public static bool GetKey(string name)
-		{
-			return GetKey(KeyFromName(name));
-		}
-
 		public static bool GetKeyDown(string name)
 		{
 			return GetKeyDown(KeyFromName(name));
-		}
-
-		public static bool GetKeyUp(string name)
-		{
-			return GetKeyUp(KeyFromName(name));
 		}
 
 		public static bool GetMouseButton(int button)
@@ -84,11 +74,6 @@ namespace UnityEngine
 		public static int touchCount
 		{
 			get { return currentTouches.Length; }
-		}
-
-		public static Touch[] touches
-		{
-			get { return (Touch[])currentTouches.Clone(); }
 		}
 
 		public static Touch GetTouch(int index)

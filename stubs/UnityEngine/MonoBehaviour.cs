@@ -56,19 +56,9 @@ namespace UnityEngine
 			Engine.AddInvoke(this, methodName, time, -1f);
 		}
 
-		public void CancelInvoke()
-		{
-			Engine.CancelInvokes(this, null);
-		}
-
 		public void CancelInvoke(string methodName)
 		{
 			Engine.CancelInvokes(this, methodName);
-		}
-
-		public bool IsInvoking()
-		{
-			return Engine.IsInvoking(this, null);
 		}
 
 		public bool IsInvoking(string methodName)

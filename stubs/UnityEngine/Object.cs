@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Object (Unity 4 API): identity, name, Destroy/Instantiate and Unity's null semantics for destroyed objects.
-using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -117,31 +115,6 @@ namespace UnityEngine
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			return Engine.Clone(original, true, position, rotation);
-		}
-
-		public static Object[] FindObjectsOfType(Type type)
-		{
-			List<Object> found = new List<Object>();
-			foreach (GameObject go in Engine.LiveObjects())
-			{
-				if (!go.activeInHierarchy)
-				{
-					continue;
-				}
-				if (type.IsAssignableFrom(typeof(GameObject)))
-				{
-					found.Add(go);
-					continue;
-				}
-				foreach (Component c in go.components)
-				{
-					if (type.IsInstanceOfType(c))
-					{
-						found.Add(c);
-					}
-				}
-			}
-			return found.ToArray();
 		}
 	}
 }

@@ -68,11 +68,6 @@ namespace UnityEngine
 			Put(key, "int", value.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		}
 
-		public static void SetFloat(string key, float value)
-		{
-			Put(key, "float", value.ToString("R", System.Globalization.CultureInfo.InvariantCulture));
-		}
-
 		public static int GetInt(string key)
 		{
 			return GetInt(key, 0);
@@ -82,28 +77,6 @@ namespace UnityEngine
 		{
 			string v = Get(key, "int");
 			return v == null ? defaultValue : int.Parse(v, System.Globalization.CultureInfo.InvariantCulture);
-		}
-
-		public static float GetFloat(string key)
-		{
-			return GetFloat(key, 0f);
-		}
-
-		public static float GetFloat(string key, float defaultValue)
-		{
-			string v = Get(key, "float");
-			return v == null ? defaultValue : float.Parse(v, System.Globalization.CultureInfo.InvariantCulture);
-		}
-
-		public static string GetString(string key)
-		{
-			return GetString(key, "");
-		}
-
-		public static string GetString(string key, string defaultValue)
-		{
-			string v = Get(key, "string");
-			return v ?? defaultValue;
 		}
 
 		public static bool HasKey(string key)

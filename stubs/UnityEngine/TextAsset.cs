@@ -11,10 +11,5 @@ namespace UnityEngine
 		{
 			get { return Encoding.UTF8.GetString(data); }
 		}
-
-		public byte[] bytes
-		{
-			get { return data; }
-		}
 	}
 }

@@ -3,21 +3,13 @@ namespace UnityEngine
 {
 	public class WWW
 	{
-		readonly string requestUrl;
-
 		public WWW(string url)
 		{
-			requestUrl = url;
 		}
 
 		public bool isDone
 		{
 			get { return true; }
-		}
-
-		public string error
-		{
-			get { return "Could not load " + requestUrl + ": no network"; }
 		}
 
 		public Texture2D texture

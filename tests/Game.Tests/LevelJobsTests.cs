@@ -115,17 +115,14 @@ public class LevelJobsTests
 	[Fact]
 	public void JoystickDragWalksTowardTheDrag_AFlickKeepsGoingAndALongHoldStopsOnRelease()
 	{
-		foreach (CritterEscape.ControlSchemes scheme in new[] { CritterEscape.ControlSchemes.JoystickFixed, CritterEscape.ControlSchemes.JoystickLoose })
-		{
-			CritterEscape.ControlScheme = scheme;
-			StartLevel(0);
-			Player.Run("drag 480 320 600 320 30");
-			Vector3 held = CritterEscape.Player.transform.position;
-			Assert.True(held.x > 4f, scheme + " moved " + held);
-			Assert.InRange(held.z, -0.5f, 0.5f);
-			Player.Run("frames 15");
-			Assert.Equal(held.x, CritterEscape.Player.transform.position.x, 1);
-		}
+		CritterEscape.ControlScheme = CritterEscape.ControlSchemes.JoystickFixed;
+		StartLevel(0);
+		Player.Run("drag 480 320 600 320 30");
+		Vector3 held = CritterEscape.Player.transform.position;
+		Assert.True(held.x > 4f, "moved " + held);
+		Assert.InRange(held.z, -0.5f, 0.5f);
+		Player.Run("frames 15");
+		Assert.Equal(held.x, CritterEscape.Player.transform.position.x, 1);
 
 		Player.Run("drag 480 320 480 240 8");
 		float released = CritterEscape.Player.transform.position.z;

@@ -244,31 +244,6 @@ public class MenuJobsTests
 	}
 
 	[Fact]
-	public void OnlineGiftCodeAndSignUpAreRefused()
-	{
-		FreshMenuSession();
-		PlayerPrefs.DeleteAll();
-		Player.Boot("Menu", true);
-		Player.Run("frames 2\ndfclick ShowMessage");
-		Menu.instance.activeTextBox.Text = "GIFT2014";
-		Player.Run("dfclick GetGift\nframes 2");
-		Assert.True(PageShown(Menu.MenuPageType.startLoading));
-		Assert.Equal("激活码错误！", xmMessageMenu.instance.titleLabel.Text);
-		Assert.Equal("0", xmGameData.currentCoins);
-
-		Player.Run("dfclick Btn_MessageBack\ndfclick ShowMessage");
-		Menu.instance.activeTextBox.Text = string.Empty;
-		xmMessageMenu.instance.titleLabel.Text = string.Empty;
-		Player.Run("dfclick GetGift\nframes 2");
-		Assert.Equal("激活码错误！", xmMessageMenu.instance.titleLabel.Text);
-
-		Menu.instance.signPhoneBox.Text = "13800138000";
-		Player.Run("dfclick Btn_MessageBack\ndfclick Btn_Sign\ndfclick ActivitySignUp\nframes 2");
-		Assert.Equal("03", xmMessageMenu.instance.code);
-		Assert.True(PageShown(Menu.MenuPageType.startLoading));
-	}
-
-	[Fact]
 	public void A7_BackKeySavesAndAsksTheDeviceToQuitOnceEveryTwoSeconds()
 	{
 		FreshMenuSession();

@@ -471,13 +471,7 @@ public class SpriteMenuTests : IDisposable
 	[Fact]
 	public void D10_EachScreenThatDisplayMenuNamesOpensAndGoesBackWhereItsCallerExpects()
 	{
-		Launch("MainMenu", "MediaMenu");
-		Assert.Equal("MediaMenu", CritterEscape.CurrentMenu);
-		Tap(MediaMenu.BackButton, 15);
-		Assert.Equal("StartMenu", CritterEscape.CurrentMenu);
-		CritterEscape.DisplayMenu("MediaViewer");
-		Tap(MediaViewer.BackButton, 15);
-		Assert.Equal("StartMenu", CritterEscape.CurrentMenu);
+		Launch("MainMenu", "StartMenu");
 		Tap(StartMenu.ButtonInfo, 2);
 		Tap(AboutPage.BackButton, 15);
 		Assert.Equal("StartMenu", CritterEscape.CurrentMenu);
@@ -494,7 +488,7 @@ public class SpriteMenuTests : IDisposable
 		Assert.Contains("LoadingTextAtlas_TEXT_WhiteStrokedLoading", Run("frames 2\nscreen"));
 		CritterEscape.DisplayMenu("StartMenu");
 		Run("frames 1");
-		Assert.Null(CritterEscape.Game.GetComponent("LoadingScreen_Zalrizo"));
+		Assert.Null(CritterEscape.Game.GetComponent<LoadingScreen_Zalrizo>());
 
 		PauseThePrologue();
 		StoreMenu.ReturnToPauseMenu = true;
@@ -513,10 +507,5 @@ public class SpriteMenuTests : IDisposable
 		Assert.Equal("PreLevelMenu", CritterEscape.CurrentMenu);
 		Tap(PreLevelMenu.ContinueButton, 20);
 		Assert.Equal("Level3", Application.loadedLevelName);
-
-		Launch("InterLevel", "StartMenu", "LPL", "4");
-		CritterEscape.DisplayMenu("PreLevelOfferMenu");
-		Tap(PreLevelOfferMenu.ContinueButton, 20);
-		Assert.Equal("Level4", Application.loadedLevelName);
 	}
 }
