@@ -11,6 +11,7 @@ public class StartMenuController : MonoBehaviour
 	IEnumerator Start()
 	{
 		audio.volume = CritterEscape.Setting_MusicEnabled ? 1f : 0f;
+		CritterEscape.DisplayMenu("NONE");
 		while (!PasswordAccepted)
 		{
 			yield return null;

@@ -200,11 +200,13 @@ public class ServiceTests
 	public void PasswordGateOpensNoMenuAndRefusesAnyPassword()
 	{
 		StartMenuController.PasswordAccepted = false;
-		CritterEscape.CurrentMenu = "NONE";
 		CritterEscape.DefaultMenu = "StartMenu";
-		Play.FirstLaunch("MainMenu");
-		Assert.Contains("You must enter a password to play.", Player.Run("frames 30\nkey Return"));
+		Play.FirstLaunch("Level1");
+		Player.Run("frames 2");
+		Assert.Equal("HUD", CritterEscape.CurrentMenu);
+		Assert.DoesNotContain("HUDAtlas", Player.Run("load MainMenu\nframes 30\nscreen"));
 		Assert.Equal("NONE", CritterEscape.CurrentMenu);
+		Assert.Contains("You must enter a password to play.", Player.Run("key Return"));
 		PasswordProtection gate = GameObject.Find("PasswordProtection").GetComponent<PasswordProtection>();
 		FieldInfo typed = typeof(PasswordProtection).GetField("passwordInput", BindingFlags.Instance | BindingFlags.NonPublic);
 		typed.SetValue(gate, "letmein");
