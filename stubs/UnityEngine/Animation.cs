@@ -22,11 +22,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isPlaying
-		{
-			get { return playing != null; }
-		}
-
 		public bool IsPlaying(string name)
 		{
 			return playing == name;

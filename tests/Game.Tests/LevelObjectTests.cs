@@ -140,7 +140,7 @@ public class LevelObjectTests
 		Assert.Equal(splats + 1, CritterEscape.KOdByGuardamaton);
 		Assert.True(CritterEscape.Player.HasDied);
 		Player.Run("frames 2");
-		Assert.True(Named("CritterSplat(Clone)")[0].GetComponent<Animation>().isPlaying);
+		Assert.True(Named("CritterSplat(Clone)")[0].GetComponent<Animation>().IsPlaying("default"));
 
 		Begin("Level2");
 		NPC_TCB3 turret = Find<NPC_TCB3>("NPC_TCB3");
