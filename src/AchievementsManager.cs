@@ -414,8 +414,8 @@ public class AchievementsManager : MonoBehaviour
 		bool flag10 = CritterEscape.KOdByOozePit >= 50;
 		bool flag11 = CritterEscape.KOdByTCB >= 200;
 		bool flag12 = CritterEscape.KOdByFirePit >= 50;
-		bool flag13 = CritterEscape.GuardamatonsKOd >= 30;
-		bool flag14 = CritterEscape.KOdByGuardamaton >= 30;
+		bool flag13 = CritterEscape.GuardamatonsKOd >= 300;
+		bool flag14 = CritterEscape.KOdByGuardamaton >= 300;
 		bool flag15 = CritterEscape.KOdByLaserGrid >= 100;
 		bool flag16 = CritterEscape.RampagePickupsCollected >= 250;
 		bool flag17 = CritterEscape.GhostPickupsCollected >= 200;

@@ -29,7 +29,7 @@ public class MessageItemLuckyBox1 : MonoBehaviour
     public event ClickFunction leftFunction;
     public event ClickFunction rightFunction;
 
-    void OnDestory()
+    void OnDestroy()
     {
         left.clickFunction -= leftFunction;
         right.clickFunction -= rightFunction;
@@ -41,7 +41,8 @@ public class MessageItemLuckyBox1 : MonoBehaviour
         leftFunction = leftClickEvent;
         rightFunction = rightClickEvent;
 
-        // Handlers pile up with each Init because Close here does not remove them.
+        // Handlers are added on every Init, so each Init needs a matching Close or clicks fire
+        // more than once.
         left.clickFunction += leftClickEvent;
         right.clickFunction += rightClickEvent;
 
@@ -50,6 +51,8 @@ public class MessageItemLuckyBox1 : MonoBehaviour
     public void Close()
     {
         panel.IsVisible = false;
+        left.clickFunction -= leftFunction;
+        right.clickFunction -= rightFunction;
         // Closing always returns the game UI to the HUD page.
         xmGameUI.instance.ToPage(xmGameUI.GameUIType.HUD);
     }
