@@ -353,8 +353,8 @@ public class ChapterSelect : MonoBehaviour
 						int StarCount = 0;
 						// Counts bonus levels L133 onward and stops at the first one whose "C"
 						// value is 0, so the count is the unbroken run from the start, not a
-						// total; the loop checks 14 levels although the label shows /15.
-						for (int s = 1; s < 15; ++s)
+						// total.
+						for (int s = 1; s <= 15; ++s)
 						{
 							if (CritterEscape.LevelData["L" + (s + 132).ToString()]["C"] == 0)
 							{
@@ -696,7 +696,7 @@ public class ChapterSelect : MonoBehaviour
 		
 		// The light dot follows activePage with the same pitch as the dots. activePage is -1 on
 		// the social page, which lines it up with the -1 dot.
-		ImgActivePage.ScreenPosition = new Rect(centerX - (lastChapter * 0.5f - activePage - 0.5f) * 40f * modX - 12.0f*modX,
+		ImgActivePage.ScreenPosition = new Rect(centerX - (activePage - lastChapter * 0.5f + 0.5f) * 40f * modX - 12.0f*modX,
 			centerY + 220f*GUIAtlas.AspectY,
 			24f * modX,
 			26f * modY);

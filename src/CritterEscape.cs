@@ -1483,9 +1483,9 @@ public class CritterEscape : MonoBehaviour
 			if (adjustedLevel == 1 || CurrentLevel == 133 )
 	        {
 	            CurrentChapter++;
-	            // Moves to the first level of the next block. For example, chapter 2 gives 1 + 72
-	            // = 73.
-	            CurrentLevel = 1 + (CurrentChapter * 36);
+	            // Moves to the first level of the next block. For example, chapter 2 gives 1 + 36
+	            // = 37.
+	            CurrentLevel = 1 + ((CurrentChapter - 1) * 36);
 	            ReturnToChapterSelect();
 	        }
 	        else

@@ -398,7 +398,7 @@ public class CustomizationMenu : MonoBehaviour {
 	{
 	}
 
-	void Destroy() {
+	void OnDestroy() {
 		Debug.Log("CustomizationMenu Instance was destroyed");
 	}
 
@@ -495,7 +495,7 @@ public class CustomizationMenu : MonoBehaviour {
 		// After a drag toward later pages that passed 20% of a page, the target becomes the next
 		// page instead: 120 > 60 becomes -(300 - 120) = -180, which moves TouchX to -600. The last
 		// clause keeps this from pushing past the final page.
-		if(distoo>nDist*0.2f && TouchXAccel > 0 && TouchX > (TotalPages-1)*-nDist) {
+		if(distoo>nDist*0.2f && TouchXAccel > 0 && TouchX > TotalPages*-nDist) {
 			distoo = (nDist - distoo) * -1f;
 		}
 		// After a drag toward earlier pages, the next page is taken only when the offset is over
@@ -544,14 +544,14 @@ public class CustomizationMenu : MonoBehaviour {
 					TouchX -= distoo;
 					
 					// Overscroll is limited to 0.48 of a page past either end. With nDist 300 that
-					// is TouchX at most 144, or at least (17 - 0.52) * -300 = -4944.
+					// is TouchX at most 144, or at least (17 + 0.48) * -300 = -5244.
 					if(TouchX > nDist*0.48f)
 					{
 						TouchX = nDist*0.48f;
 					}
-					if(TouchX < (TotalPages-0.52f)*nDist*-1)
+					if(TouchX < (TotalPages+0.48f)*nDist*-1)
 					{
-						TouchX = (TotalPages-0.52f)*nDist*-1;
+						TouchX = (TotalPages+0.48f)*nDist*-1;
 					}
 					
 					// Only the sign is kept. DoUpdate uses it to decide which neighbouring page to
@@ -844,8 +844,8 @@ public class CustomizationMenu : MonoBehaviour {
 		PP_TCB.TexturePosition = new Rect(GUIAtlas.HUDAtlas_GRAPHIC_OutofMoneyCritter);
 		PP_BuyButton.TexturePosition = new Rect(GUIAtlas.HUDAtlas_TEXT_BuyMoreNowButton);
 		
-		PP_TCB.ScreenPosition = new Rect(hM-PP_TCB.TexturePosition.width*.5f*hMod, vM-(PP_TCB.TexturePosition.width*.5f+132f)*vMod, PP_TCB.TexturePosition.width*hMod, PP_TCB.TexturePosition.height*vMod);
-		PP_BuyButton.ScreenPosition = new Rect(hM-PP_BuyButton.TexturePosition.width*.5f*hMod, vM-(PP_BuyButton.TexturePosition.width*.5f-140f)*vMod, PP_BuyButton.TexturePosition.width*hMod, PP_BuyButton.TexturePosition.height*vMod);
+		PP_TCB.ScreenPosition = new Rect(hM-PP_TCB.TexturePosition.width*.5f*hMod, vM-(PP_TCB.TexturePosition.height*.5f+132f)*vMod, PP_TCB.TexturePosition.width*hMod, PP_TCB.TexturePosition.height*vMod);
+		PP_BuyButton.ScreenPosition = new Rect(hM-PP_BuyButton.TexturePosition.width*.5f*hMod, vM-(PP_BuyButton.TexturePosition.height*.5f-140f)*vMod, PP_BuyButton.TexturePosition.width*hMod, PP_BuyButton.TexturePosition.height*vMod);
 		
 		SelrolinGUIInterpolation.InterpolateGUI(PurchaseDialogue, SelrolinGUIInterpolation.ModTypes.ALPHA, SelrolinGUIInterpolation.InterpolationTypes.EASEIN, new Vector3(0,0,0), new Vector3(1,0,0), 0.3f);
 		SelrolinGUIInterpolation.InterpolateGUI(PP_TCB, SelrolinGUIInterpolation.ModTypes.ALPHA, SelrolinGUIInterpolation.InterpolationTypes.EASEIN, new Vector3(0,0,0), new Vector3(1,0,0), 0.2f);

@@ -432,8 +432,8 @@ ButtonBack.ScreenPosition = new Rect(((65-ButtonBack.TexturePosition.width*0.5f)
         // spaced 141 apart and centred around the screen's midpoint.
         pos.x = ((( Mathf.Floor( levelIndex / (levelGridX*levelGridY) ) * x )/aspectX) + x/aspectX *0.5f) + ((levelIndex % levelGridX) *141) - 53 - (levelGridX-1)*0.5f*141;
         // Row = (index % 12) / 4, rounded down, and rows are 112 apart, centred on the screen with
-        // a downward offset of 50. The vertical base divides y by aspectX, not by aspectY.
-        pos.y = (y/aspectX*0.5f)+50 + (Mathf.Floor( levelIndex % (levelGridX*levelGridY) / levelGridX ) - (levelGridY*0.5f) ) * 112;
+        // a downward offset of 50.
+        pos.y = (y/aspectY*0.5f)+50 + (Mathf.Floor( levelIndex % (levelGridX*levelGridY) / levelGridX ) - (levelGridY*0.5f) ) * 112;
 
 
         if( LevelUnlockedSprites.ContainsKey(xIndex) ){
@@ -783,9 +783,8 @@ IEnumerator GotoLevel()
         SelrolinGUIInterpolation.InterpolateGUI(LevelUnlockedSprites[aIndex], SelrolinGUIInterpolation.ModTypes.SCALE, SelrolinGUIInterpolation.InterpolationTypes.SHORTTHUMP, new Vector3(1,0,0), new Vector3(1,0,0), 2.0f); }
     if( LevelLockedSprites.ContainsKey(aIndex) ){
         SelrolinGUIInterpolation.InterpolateGUI(LevelLockedSprites[aIndex], SelrolinGUIInterpolation.ModTypes.SCALE, SelrolinGUIInterpolation.InterpolationTypes.SHORTTHUMP, new Vector3(1,0,0), new Vector3(1,0,0), 2.0f); }
-    // The star-1 pulse uses its own Index threshold, separate from the one Setup and Redraw use
-    // for bonus levels.
-    if( lIndex < 108 && LevelStar1Sprites.ContainsKey(aIndex) ){
+    // The star-1 pulse uses the Index threshold that Setup and Redraw use for bonus levels.
+    if( lIndex < 132 && LevelStar1Sprites.ContainsKey(aIndex) ){
         SelrolinGUIInterpolation.InterpolateGUI(LevelStar1Sprites[aIndex], SelrolinGUIInterpolation.ModTypes.SCALE, SelrolinGUIInterpolation.InterpolationTypes.SHORTTHUMP, new Vector3(1,0,0), new Vector3(1,0,0), 2.0f); }
     if( LevelStar2Sprites.ContainsKey(aIndex) ){
         SelrolinGUIInterpolation.InterpolateGUI(LevelStar2Sprites[aIndex], SelrolinGUIInterpolation.ModTypes.SCALE, SelrolinGUIInterpolation.InterpolationTypes.SHORTTHUMP, new Vector3(1,0,0), new Vector3(1,0,0), 2.0f); }

@@ -153,6 +153,7 @@ public class SelectController : MonoBehaviour
 	protected Vector2 mouseUp;
 	protected bool mouseDownLastFrame = false;
 	protected bool mouseDownThisFrame = false;
+	protected bool isTapped = false;
 	
 	void Awake()
 	{
@@ -213,7 +214,7 @@ public class SelectController : MonoBehaviour
 		}
 		
 		//Up mouse event
-		if(mouseDownLastFrame && !mouseDownThisFrame)
+		if(mouseDownLastFrame && !mouseDownThisFrame && !isTapped)
 		{
 			mouseUp = new Vector2(mX,mY);
 			
@@ -244,6 +245,7 @@ public class SelectController : MonoBehaviour
 	/// </summary>
 	private IEnumerator SetScheme(CritterEscape.ControlSchemes scheme)
 	{
+		isTapped = true;
 		if(scheme == CritterEscape.ControlSchemes.JoystickFixed)
 		{
 			// The thump animation runs on the picture that was actually tapped.
@@ -258,8 +260,8 @@ public class SelectController : MonoBehaviour
 		CritterEscape.PlaySound(CritterEscape.sClick,new Vector3(0.0f,0.0f,0.0f));
 		UpdateButtonAlphas();
 
-		// The delay lets the thump and click play out before the menu is replaced. Further taps
-		// during this wait can start a second coroutine.
+		// The delay lets the thump and click play out before the menu is replaced. isTapped keeps
+		// further taps during this wait from starting a second coroutine.
 		yield return new WaitForSeconds(0.4f);
 
 		CritterEscape.ActiveLevelScript.SendMessage("OnLevelLoad", SendMessageOptions.DontRequireReceiver);

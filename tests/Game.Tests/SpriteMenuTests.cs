@@ -97,6 +97,7 @@ public class SpriteMenuTests : IDisposable
 		Launch("MainMenu", "ChapterSelect");
 		Run("drag 800 400 253 400 20\nframes 60");
 		Assert.Equal(1f, ChapterSelect.activePage);
+		Assert.Equal(ChapterSelect.InactivePageSprites[1].ScreenPosition.x, ChapterSelect.ImgActivePage.ScreenPosition.x, 1);
 
 		Tap(ChapterSelect.ChapterCtnrSprites[1], 15);
 		Assert.Equal("LevelSelect", CritterEscape.CurrentMenu);
@@ -155,6 +156,11 @@ public class SpriteMenuTests : IDisposable
 		Assert.Equal("Level2", Application.loadedLevelName);
 		Assert.Equal(2, CritterEscape.CurrentLevel);
 		Assert.Equal(2, xmGameData.selectLevelNum);
+
+		CritterEscape.CurrentChapter = 5;
+		Launch("MainMenu", "LevelSelect", Stars(9, 3));
+		Assert.True(LevelSelect.LevelUnlockedSprites.ContainsKey(0));
+		Assert.True(LevelSelect.LevelLockedSprites.ContainsKey(1));
 	}
 
 	static void StartPrologueLevel()
@@ -191,7 +197,8 @@ public class SpriteMenuTests : IDisposable
 		StartPrologueLevel();
 		CritterEscape.DisplayMenu("SelectController");
 		Assert.True(SelectController.ControlSelectionActive);
-		Tap(SelectController.SetControl_DPad, 20);
+		Tap(SelectController.SetControl_DPad, 2);
+		Tap(SelectController.SetControl_Line, 20);
 		Assert.Equal(CritterEscape.ControlSchemes.JoystickFixed, CritterEscape.ControlScheme);
 		Assert.Equal("PrologueHUD", CritterEscape.CurrentMenu);
 		Assert.False(SelectController.ControlSelectionActive);
@@ -341,6 +348,14 @@ public class SpriteMenuTests : IDisposable
 		Tap(CustomizationMenu.Containers[1], 20);
 		Assert.Equal("Clown", CritterEscape.ActiveHat);
 		Assert.Equal(200, CritterEscape.PlayerCrystalsSpent);
+
+		Tap(PauseMenu.CustomizationButton, 5);
+		for (int i = 0; i < 8; i++)
+		{
+			Run("drag 900 250 60 250 20");
+		}
+		Run("frames 60");
+		Assert.Equal(17f, CustomizationMenu.activePage);
 	}
 
 	[Fact]
@@ -418,6 +433,13 @@ public class SpriteMenuTests : IDisposable
 		Tap(PostLevelMenu.MainMenu, 100);
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 		Assert.Equal("LevelSelect", CritterEscape.CurrentMenu);
+
+		OpenTally();
+		CritterEscape.CurrentLevel = 36;
+		Tap(PostLevelMenu.Continue, 100);
+		Assert.Equal("ChapterSelect", CritterEscape.CurrentMenu);
+		Assert.Equal(2, CritterEscape.CurrentChapter);
+		Assert.Equal(37, CritterEscape.CurrentLevel);
 	}
 
 	[Fact]
