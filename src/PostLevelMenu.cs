@@ -629,8 +629,8 @@ public class PostLevelMenu : MonoBehaviour {
 	private void DoUpdate () {
 		
 		// Once any button coroutine sets ClickReceived, input is ignored entirely until something
-		// clears it again. Only the no-internet path, the alert callbacks and the login-fail
-		// callback do that.
+		// clears it again. Only the share button once it has checked the connection, the alert
+		// callbacks and the login-fail callback do that.
 		if (isReadyToReceiveClicks && !ClickReceived) {
 			mouseDownThisFrame = Input.GetKey(KeyCode.Mouse0);
 			DoClick();
@@ -797,6 +797,8 @@ public class PostLevelMenu : MonoBehaviour {
 			ClickReceived = false;
 			CritterEscape.ShowAlert("Error", "Internet not available", "Okay");
 			yield return 0;
+		} else {
+			ClickReceived = false;
 		}
 	}
 	

@@ -430,6 +430,9 @@ public class SpriteMenuTests : IDisposable
 		Assert.Equal(replayed + 1, CritterEscape.LevelsReplayed);
 
 		OpenTally();
+		Application.Online = true;
+		Tap(PostLevelMenu.FacebookShare, 20);
+		Application.Online = false;
 		Tap(PostLevelMenu.MainMenu, 100);
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 		Assert.Equal("LevelSelect", CritterEscape.CurrentMenu);
