@@ -455,7 +455,7 @@ public class PostLevelMenu : MonoBehaviour {
 		}
 		
 		// Facebook Button
-		FacebookShare.ScreenPosition = new Rect(ScreenWidth - (FacebookShare.TexturePosition.width+30F) * GUIAtlas.AspectMod.x, ScreenHeight - (FacebookShare.TexturePosition.height+20F) * GUIAtlas.AspectMod.x, FacebookShare.TexturePosition.width * GUIAtlas.AspectMod.x, FacebookShare.TexturePosition.height * GUIAtlas.AspectMod.y);
+		FacebookShare.ScreenPosition = new Rect(ScreenWidth - (FacebookShare.TexturePosition.width+30F) * GUIAtlas.AspectMod.x, ScreenHeight - (FacebookShare.TexturePosition.height+20F) * GUIAtlas.AspectMod.y, FacebookShare.TexturePosition.width * GUIAtlas.AspectMod.x, FacebookShare.TexturePosition.height * GUIAtlas.AspectMod.y);
 	}
 	
 	public static void Close() {
