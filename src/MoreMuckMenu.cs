@@ -151,8 +151,8 @@ public class MoreMuckMenu : MonoBehaviour
 
                 Icons[i].ScreenPosition = new Rect(TouchX + pageWidth * i + centerX - Icons[i].TexturePosition.width * aspectX * 0.5f, centerY - ((Icons[i].TexturePosition.height - 45f) * aspectY * 0.5f), Icons[i].TexturePosition.width * aspectX, Icons[i].TexturePosition.height * aspectY);
                 // Dots are 40 units apart, centred on the screen; 12 is half the 24-unit dot size.
-                // With 3 pages, dot 0 sits at centreX + 40 * aspectX - 12 * aspectX.
-                InactivePages[i].ScreenPosition = new Rect(centerX - ((i + 1f - (TotalPages * 0.5f) - 0.5f) * 40f * aspectX) - 12f * aspectX, centerY + (220f * GUIAtlas.AspectY), 24f * aspectX, 24f * aspectY);
+                // With 3 pages, dot 0 sits at centreX - 40 * aspectX - 12 * aspectX.
+                InactivePages[i].ScreenPosition = new Rect(centerX + ((i + 1f - (TotalPages * 0.5f) - 0.5f) * 40f * aspectX) - 12f * aspectX, centerY + (220f * GUIAtlas.AspectY), 24f * aspectX, 24f * aspectY);
 
                 // Fades and shrinks pages as they move off centre. Example: an offset of a third
                 // of the screen width gives 1 - 0.333 * 1.5 = 0.5; anything past about 0.53 of the
