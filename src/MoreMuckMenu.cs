@@ -367,9 +367,9 @@ public class MoreMuckMenu : MonoBehaviour
             Holding = true;
             HoldCounter += Time.deltaTime;
 
-            // A leftward move of more than 3 pixels in one frame marks the gesture as a drag,
-            // which suppresses the tap on release. Only positive dragX sets it.
-            if (dragX > 3f)
+            // A move of more than 3 pixels either way in one frame marks the gesture as a drag,
+            // which suppresses the tap on release.
+            if (Mathf.Abs(dragX) > 3f)
             {
                 Tapped = true;
             }
