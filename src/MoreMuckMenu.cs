@@ -470,7 +470,7 @@ public class MoreMuckMenu : MonoBehaviour
             {
                 WWW img = new WWW(ImageURLs[i]);
                 yield return img;
-                if (cacheable)
+                if (cacheable && img.error == null)
                 {
                     try
                     {
@@ -483,7 +483,7 @@ public class MoreMuckMenu : MonoBehaviour
                         Debug.Log("Ad Local Save Error: " + e.ToString());
                     }
                 }
-                else
+                else if (!cacheable)
                 {
                     Debug.Log("Ad Local Save Error: invalid image name " + ImageNames[i]);
                 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.WWW (Unity 4 API): a download that fails at once, as there is no network; yielding it resumes next frame.
+// Stand-in for UnityEngine.WWW (Unity 4 API): a download that fails at once, as there is no network (its error says so; it has no texture); yielding it resumes next frame.
 namespace UnityEngine
 {
 	public class WWW
@@ -15,6 +15,11 @@ namespace UnityEngine
 		public Texture2D texture
 		{
 			get { return null; }
+		}
+
+		public string error
+		{
+			get { return "no network"; }
 		}
 	}
 }
