@@ -465,6 +465,7 @@ public class MoreMuckMenu : MonoBehaviour
                 WWW img = new WWW("file:///" + localPath);
                 yield return img;
                 Images.Add(img.texture);
+                img.Dispose();
             }
             else
             {
@@ -488,6 +489,7 @@ public class MoreMuckMenu : MonoBehaviour
                     Debug.Log("Ad Local Save Error: invalid image name " + ImageNames[i]);
                 }
                 Images.Add(img.texture);
+                img.Dispose();
             }
         }
 

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.WWW (Unity 4 API): a download that fails at once, as there is no network (its error says so; it has no texture); yielding it resumes next frame.
+// Stand-in for UnityEngine.WWW (Unity 4 API): a download that fails at once, as there is no network (its error says so; it has no texture and nothing to dispose); yielding it resumes next frame.
 namespace UnityEngine
 {
 	public class WWW
@@ -20,6 +20,10 @@ namespace UnityEngine
 		public string error
 		{
 			get { return "no network"; }
+		}
+
+		public void Dispose()
+		{
 		}
 	}
 }
