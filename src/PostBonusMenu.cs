@@ -417,7 +417,6 @@ public class PostBonusMenu : MonoBehaviour
 		// The flag is raised only after the overlay has been on screen for a second, so the load
 		// starts behind it.
 		isLoadingSameLevel = true;
-		SetupLoadingScreen();
 	}
 	
 	System.Collections.IEnumerator ContinueClicked()
