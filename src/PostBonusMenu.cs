@@ -299,7 +299,6 @@ public class PostBonusMenu : MonoBehaviour
 			}
 			else if(isLoadingSameLevel)
 			{
-				CritterEscape.TrackEvent("Levels Replayed", true);
 				CritterEscape.LoadLevel(CritterEscape.CurrentLevel);
 			}
 			else
@@ -417,6 +416,7 @@ public class PostBonusMenu : MonoBehaviour
 		// The flag is raised only after the overlay has been on screen for a second, so the load
 		// starts behind it.
 		isLoadingSameLevel = true;
+		CritterEscape.TrackEvent("Levels Replayed", true);
 	}
 	
 	System.Collections.IEnumerator ContinueClicked()
