@@ -336,6 +336,7 @@ public class PrologueHUD : MonoBehaviour
             {
                 SpriteCollection.Remove(HUDLayer, s);
             }
+            TooltipImages.Clear();
             TooltipMessage.TexturePosition = new Rect(0f, 0f, 0f, 0f);
             TooltipExists = false;
         }
