@@ -45,6 +45,7 @@ public class FadeManager : PrefabSingleton<FadeManager> {
             ps.Color = Color.Lerp(start, end, delay.Value01());
             yield return null;
         }
+        ps.Color = end;
         if (destroy) {
             Destroy();
         }
