@@ -31,6 +31,6 @@ public class xmToCamText : MonoBehaviour {
 
     private void updatePosition3D()
     {
-        this.thisT.rotation = Quaternion.LookRotation(-camT.forward);
+        this.thisT.rotation = Quaternion.LookRotation(camT.forward);
     }
 }

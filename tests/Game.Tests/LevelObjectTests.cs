@@ -339,7 +339,7 @@ public class LevelObjectTests
 
 		Assert.True(Find<Animation>("Maji").IsPlaying("grab_1") || Find<Animation>("Maji").IsPlaying("grab_2") || Find<Animation>("Maji").IsPlaying("grab_3"));
 		Transform cam = GameObject.Find("_GameCam").transform;
-		Assert.True((Find<Transform>("SignText").forward + cam.forward).magnitude < 0.001f);
+		Assert.True((Find<Transform>("SignText").forward - cam.forward).magnitude < 0.001f);
 		xmIdolRotate idol = Find<xmIdolRotate>("Idol");
 		Quaternion still = idol.transform.rotation;
 		Player.Run("frames 10");
