@@ -58,8 +58,11 @@ public class xmPauseCtrl : MonoBehaviour {
         pathfindBt.NormalBackgroundColor = new Color(1,1,1,1);
         CritterEscape.ControlScheme = CritterEscape.ControlSchemes.PathDrawing;
         xmHelpMenu.instance.Init();
-        // A fresh LineDrawer is added on each call, so clicking twice adds two components.
-        CritterEscape.ActiveLineDrawer = GameObject.Find("Main").AddComponent<LineDrawer>();
+        // A LineDrawer is added only when Main has none, so clicking twice keeps one.
+        if (GameObject.Find("Main").GetComponent<LineDrawer>() == null)
+        {
+            CritterEscape.ActiveLineDrawer = GameObject.Find("Main").AddComponent<LineDrawer>();
+        }
         PlayerPrefs.SetInt("GameCtrl",1);
         CritterEscape.CameraController.SetTarget(CritterEscape.Player.transform);
         Time.timeScale = 1;

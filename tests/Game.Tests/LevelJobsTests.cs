@@ -244,6 +244,9 @@ public class LevelJobsTests
 		Assert.Equal(1, PlayerPrefs.GetInt("GameCtrl"));
 		Assert.NotNull(main.GetComponent<LineDrawer>());
 		Assert.Contains("HelpLabel \"手指画线移动角色\"", help);
+
+		Player.Run("dfclick HelpBack\ndfclick PathFinding\ndfclick Joystick");
+		Assert.Null(main.GetComponent<LineDrawer>());
 	}
 
 	[Fact]
