@@ -162,7 +162,7 @@ public class NPC_TCB3 : CEEnemy {
 						enemyCharacter.CachedTransform.position ).sqrMagnitude;
 
 					// Check to see if the team member is within line of sight
-					if ( sqrMagnitude <= ViewDistance * ViewDistance )
+					if ( sqrMagnitude <= viewDis * viewDis )
 					{
 						// Create a vector3 to store the NPC->Team member direction
 						Vector3 npc2Member = CachedTransform.position -
@@ -292,8 +292,8 @@ public class NPC_TCB3 : CEEnemy {
 		// Wait two seconds before showing the Radar again
 		yield return new WaitForSeconds ( 2 );
 
-		// RE-enable the render component of the Radar
-		ScannerRenderer.enabled = true;
+		// RE-enable the render component of the Radar, unless it has been knocked off
+		ScannerRenderer.enabled = !RadarDisabled;
 	}
 	#endregion
 	#endregion

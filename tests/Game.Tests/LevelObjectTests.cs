@@ -158,6 +158,17 @@ public class LevelObjectTests
 		Player.Run("frames 20");
 		Assert.True(CritterEscape.Player.HasDied);
 		Assert.Empty(Named("LaserBlast(Clone)"));
+
+		Begin("Level2");
+		turret = Find<NPC_TCB3>("NPC_TCB3");
+		turret.RadarDisabled = true;
+		turret.ScannerRenderer.enabled = false;
+		shots = CritterEscape.KOdByTCB;
+		Walk("S", 13f);
+		CritterEscape.ActivateAlarm();
+		Assert.True(FramesUntil(() => CritterEscape.KOdByTCB > shots, 300) < 300);
+		Player.Run("frames 90");
+		Assert.False(turret.ScannerRenderer.enabled);
 	}
 
 	[Fact]
