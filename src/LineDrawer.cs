@@ -201,8 +201,9 @@ public class LineDrawer : MonoBehaviour
 				if (Input.mousePosition.x>buttomx&& xmGameData.selectChapterNum>0) { return; }
 			}
 		
-			// A new press discards the old route. Path restarts at the player, which becomes
-			// waypoint 0.
+			// A new press discards the old route and any rebuild of it still waiting on the Seeker.
+			// Path restarts at the player, which becomes waypoint 0.
+			StopAllCoroutines();
 			tPath.Clear();
 			vPath.Clear();
 			Path.Clear();

@@ -152,6 +152,17 @@ public class LevelJobsTests
 		Vector3 p = CritterEscape.Player.transform.position;
 		Assert.True((new Vector3(p.x, 1f, p.z) - end).magnitude < 4f, "player at " + p + ", path end " + end);
 		Assert.Equal(1f, Time.timeScale);
+
+		StartLevel(1);
+		drawer = CritterEscape.ActiveLineDrawer;
+		BoxCollider wall = new GameObject("Wall").AddComponent<BoxCollider>();
+		wall.gameObject.layer = REGame.StaticObjectsLayer;
+		wall.center = new Vector3(-6f, 1f, 6f);
+		wall.size = new Vector3(3f, 4f, 3f);
+		Player.Run("drag 480 320 250 150 20");
+		end = drawer.Path[drawer.Path.Count - 1];
+		Player.Run("drag 250 150 200 100 20");
+		Assert.True((drawer.Path[1] - end).magnitude < 5f, "second path " + string.Join(" ", drawer.Path));
 	}
 
 	[Fact]
