@@ -176,8 +176,8 @@ public class NPC_TCB3 : CEEnemy {
 						// Check to see if the team member is within the line of sight of this NPC
 						if ( Mathf.Abs ( angle ) < 30f )
 						{
-							// Check to see if we haven't seen the player before
-							if ( !HasSeenPlayer )
+							// Check to see if this is the player and we haven't seen them before
+							if ( !HasSeenPlayer && enemyCharacter == CritterEscape.Player )
 							{
 								// Set the flag to true
 								HasSeenPlayer = true;
