@@ -282,7 +282,7 @@ public class NPC_WelkScientist : CEEnemy
                     // Calculate footstep speed based on move speed
                     // Walking footsteps are slow enough to play at default speed
                     // Running footsteps are fast, so decrease the delay
-                    float footStepMultiplier = (RunSpeed / Speed);
+                    float footStepMultiplier = (RunSpeed / (Speed > 0 ? Speed : WalkSpeed));
                     if (!IsIdle && CritterEscape.GameplayActive)
                     {
                         // Volume reaches 0 at a squared distance of 800, about 28 units.
