@@ -602,9 +602,7 @@ public class CEPlayer : CECharacter
 			Destroy(StealthPrints);	
 		}
 		
-		// DistanceTraveled accumulates plain step lengths, not squares, yet the square root of it
-		// is reported here.
-		CritterEscape.TrackEvent("Total Distance Traveled", Mathf.Sqrt(DistanceTraveled), true);
+		CritterEscape.TrackEvent("Total Distance Traveled", DistanceTraveled, true);
 	}
 
 	
