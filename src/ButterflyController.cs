@@ -84,7 +84,7 @@ public class ButterflyController : MonoBehaviour
         {
             Vector3 awayDir = (CachedTransform.position - CritterEscape.Player.CachedTransform.position).normalized;
             CC.Move(awayDir * Speed * 0.5f * Time.deltaTime);
-            FacePoint(CachedTransform.position + (awayDir * -Speed));
+            FacePoint(CachedTransform.position + (awayDir * Speed));
 
         }
         else if (TargetPatch != null)
