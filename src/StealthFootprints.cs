@@ -35,6 +35,7 @@ public class StealthFootprints : MonoBehaviour {
 				Vector3 theTarget = Owner.transform.eulerAngles;
 				theTarget.y += 180;
 				footprint.transform.eulerAngles = theTarget;
+				Footprints.RemoveAll(f => f == null);
 				Footprints.Add(footprint);
 			}
 			
