@@ -14,6 +14,8 @@ public class Trap_TrapDoor : CETrap
 
 	public bool IsClosing;
 
+	private bool IsCycling;
+
 	private System.Collections.Generic.List<UnityEngine.Transform> Victims;
 
 	/// <summary>
@@ -34,6 +36,7 @@ public class Trap_TrapDoor : CETrap
 		this.IsOpen = true;
 		yield return new UnityEngine.WaitForSeconds(4.5f);
 		this.TurnOff();
+		this.IsCycling = false;
 	}
 
 	/// <summary>
@@ -144,11 +147,12 @@ public class Trap_TrapDoor : CETrap
 			{
 				this.ResidingColliders.Add(obj);
 			}
-			// Only a player who is not in disguise starts the opening sequence, and every such
-			// trigger starts a new TurnOn coroutine.
+			// Only a player who is not in disguise starts the opening sequence, and only when no
+			// earlier sequence is still running.
 			CEPlayer component2 = obj.gameObject.GetComponent<CEPlayer>();
-			if (component2 != null && !component2.DisguiseMode)
+			if (component2 != null && !component2.DisguiseMode && !this.IsCycling)
 			{
+				this.IsCycling = true;
 				this.StartCoroutine(this.TurnOn());
 			}
 		}
