@@ -261,7 +261,8 @@ public class RECharacter : RESentient {
 	public void ActionDelay (float duration) {
 		CurrentAnimationState = AnimationStates.ACTION;
 		PerformingAction = true;
-		StartCoroutine (ActionDelayTimer(duration));
+		StopCoroutine ("ActionDelayTimer");
+		StartCoroutine ("ActionDelayTimer", duration);
 	}
 
 	private IEnumerator ActionDelayTimer (float duration) {
@@ -276,7 +277,8 @@ public class RECharacter : RESentient {
 	public void Stun (float duration) {
 		Stunned = true;
 		CurrentAnimationState = AnimationStates.ACTION;
-		StartCoroutine (StunTimer(duration));
+		StopCoroutine ("StunTimer");
+		StartCoroutine ("StunTimer", duration);
 	}
 
 	private IEnumerator StunTimer (float duration) {
