@@ -15,7 +15,7 @@ public class ButterflyHitTrigger : MonoBehaviour
     {
         // Assumes a player exists; during power modes any collider counts as long as the player is
         // within a squared distance of 55 (about 7.4 units).
-        if(CritterEscape.Player.MightyMuckActive || CritterEscape.Player.HulkMode)
+        if(Owner != null && (CritterEscape.Player.MightyMuckActive || CritterEscape.Player.HulkMode))
         {
             float hamishDist = (Owner.transform.position - CritterEscape.Player.CachedTransform.position).sqrMagnitude;
             if (hamishDist < 55.0f)
@@ -31,8 +31,8 @@ public class ButterflyHitTrigger : MonoBehaviour
     void WasHit(Transform t)
     {
 
-        // Owner is destroyed on the first hit, so later triggers in the same frame or afterwards
-        // do nothing and the butterfly is counted only once.
+        // Owner is destroyed and cleared on the first hit, so later triggers in the same frame or
+        // afterwards do nothing and the butterfly is counted only once.
         if (Owner != null)
         {
 
@@ -52,6 +52,7 @@ public class ButterflyHitTrigger : MonoBehaviour
             // The pre-increment passes the updated lifetime total to the achievement check.
             AchievementsManager.CheckForAchievement("TotalButterfliesCollected", ++CritterEscape.TotalButterfliesCollected);
             GameObject.Destroy(Owner);
+            Owner = null;
 
         }
 
