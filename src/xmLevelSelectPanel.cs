@@ -172,7 +172,7 @@ public class xmLevelSelectPanel : MonoBehaviour {
 	}
 	
 	public void killSprite(){
-		Component[] all = this.GetComponentsInChildren<dfSprite>();
+		Component[] all = GetComponentsInChildren<dfSprite>();
 		foreach(Component c in all){
 			if(c.gameObject.name == "Sprite"){
 				DestroyImmediate(c.gameObject);
@@ -184,7 +184,7 @@ public class xmLevelSelectPanel : MonoBehaviour {
 	/// Matches by name only, so it removes every instance spawned from the starsItem prefab.
 	/// </summary>
 	public void KillStars(){
-		Component[] all = this.GetComponentsInChildren<dfPanel>();
+		Component[] all = GetComponentsInChildren<dfPanel>();
 		foreach(Component c in all){
 			if(c.gameObject.name == "Stars(Clone)"){
 				DestroyImmediate(c.gameObject);

@@ -13,24 +13,24 @@ public class xmToCamText : MonoBehaviour {
 
     void Awake()
     {
-        this.thisT = base.transform;
+        thisT = transform;
         // Requires a scene object named "_GameCam"; if it is absent, Find returns null and this
         // line throws.
-        this.camT = GameObject.Find("_GameCam").transform;
+        camT = GameObject.Find("_GameCam").transform;
     }
 
     // Update is called once per frame
     void Update()
     {
         // While playing, this runs every frame whatever liveUpdate is set to.
-        if (this.liveUpdate || Application.isPlaying)
+        if (liveUpdate || Application.isPlaying)
         {
-            this.updatePosition3D();
+            updatePosition3D();
         }
     }
 
     private void updatePosition3D()
     {
-        this.thisT.rotation = Quaternion.LookRotation(camT.forward);
+        thisT.rotation = Quaternion.LookRotation(camT.forward);
     }
 }
