@@ -12,9 +12,9 @@ public class xmAnalysis : MonoBehaviour {
         using (var androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
             //得到当前的activity
-            AndroidJavaObject ajOnject = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
+            AndroidJavaObject activity = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
             //调用方法
-            ajOnject.Call("FirstInit", deviceId);
+            activity.Call("FirstInit", deviceId);
         }
     }
     /// <summary>
@@ -23,7 +23,7 @@ public class xmAnalysis : MonoBehaviour {
     public static void tw_CompleteGame()
     {
         string chapterID = xmGameData.selectChapterNum.ToString();
-        int chapterLevle = xmGameData.selectLevelNum;
+        int levelId = xmGameData.selectLevelNum;
         int level = 0;
         // Reports 1 when props were used on this stage, and 2 otherwise.
         if(xmGameUI.instance.usedProps)
@@ -37,9 +37,9 @@ public class xmAnalysis : MonoBehaviour {
         using (var androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
             //得到当前的activity
-            AndroidJavaObject ajOnject = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
+            AndroidJavaObject activity = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
             //调用方法
-            ajOnject.Call("CompleteGame", chapterID, chapterLevle, level);
+            activity.Call("CompleteGame", chapterID, levelId, level);
         }
     }
     /// <summary>
@@ -50,9 +50,9 @@ public class xmAnalysis : MonoBehaviour {
         using (var androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
             //得到当前的activity
-            AndroidJavaObject ajOnject = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
+            AndroidJavaObject activity = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
             //调用方法
-            ajOnject.Call("OnEventGetProps", "99", 99, itemId, itemNum, 1);
+            activity.Call("OnEventGetProps", "99", 99, itemId, itemNum, 1);
         }
     }
     /// <summary>
@@ -62,13 +62,13 @@ public class xmAnalysis : MonoBehaviour {
     {
         // Both values are read from the current selection at the time of the call.
         string chapterID = xmGameData.selectChapterNum.ToString();
-        int chapterLevle = xmGameData.selectLevelNum;
+        int levelId = xmGameData.selectLevelNum;
         using (var androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
             //得到当前的activity
-            AndroidJavaObject ajOnject = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
+            AndroidJavaObject activity = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
             //调用方法
-            ajOnject.Call("OnEventUseProps", chapterID, chapterLevle, itemId, itemNum);
+            activity.Call("OnEventUseProps", chapterID, levelId, itemId, itemNum);
         }
     }
 
