@@ -92,14 +92,14 @@ public class xmStartTabPanel : MonoBehaviour {
 	private void InitNewTitle(int key)
 	{
 		startSprite.Size = startTabSpriteSize[key];
-		string textlable = xmGameData.titleByLevel [key];
+		string title = xmGameData.titleByLevel [key];
         
 		// The title must hold a "-". Otherwise IndexOf returns -1 and Substring(0, -1) throws.
 		// Example: "A-B" gives big name "A" and small name "B".
-		int titleIndexcomma = textlable.IndexOf ("-");
+		int dashIndex = title.IndexOf ("-");
         
-		startTitleBigName.Text = textlable.Substring (0, titleIndexcomma);
-        startTitleName.Text = textlable.Substring (titleIndexcomma+ 1); 
+		startTitleBigName.Text = title.Substring (0, dashIndex);
+        startTitleName.Text = title.Substring (dashIndex+ 1); 
 		startLabel.Text =  xmGameData.titleInforByLevel [xmGameData.selectLevelNum]; 
 		startSprite.SpriteName= xmGameData.titleSpriteByLevel [xmGameData.selectLevelNum];
 	}
