@@ -4,8 +4,8 @@ public class QuitCtrl : MonoBehaviour {
 	
 	public bool canShow = false;
 	public Font font;
-	float ww = 340;
-	float hh = 220;
+	float windowWidth = 340;
+	float windowHeight = 220;
 	public GameObject box;
 	Rect rect;
 	void Update()
@@ -15,7 +15,7 @@ public class QuitCtrl : MonoBehaviour {
 	void Start () {
 	    // Centered once at Start. For example, a 1280x720 screen puts the window's corner at (470,
 	    // 250).
-	    rect = new Rect(Screen.width/2 - ww/2, Screen.height/2 - hh/2, ww, hh);
+	    rect = new Rect(Screen.width/2 - windowWidth/2, Screen.height/2 - windowHeight/2, windowWidth, windowHeight);
 	}
 	
 	void OnGUI () {
