@@ -155,21 +155,21 @@ public class xmLevelItem : MonoBehaviour {
 	/// <summary>
 	/// Faded (0.5) stars show slots not yet earned; with 0 stars all are hidden.
 	/// </summary>
-	public void SetStars(int num){
+	public void SetStars(int starCount){
 		stars[2].SpriteName = "Element (5)";
-		if(num == 0){
+		if(starCount == 0){
 			stars[1].Opacity = 0f;
 			stars[2].Opacity = 0f;
 			stars[3].Opacity = 0f;
-		}else if(num == 1){
+		}else if(starCount == 1){
 			stars[1].Opacity = 1f;
 			stars[2].Opacity = 0.5f;
 			stars[3].Opacity = 0.5f;
-		}else if(num == 2){
+		}else if(starCount == 2){
 			stars[1].Opacity = 1f;
 			stars[2].Opacity = 1f;
 			stars[3].Opacity = 0.5f;
-		}else if(num == 3){
+		}else if(starCount == 3){
 			stars[1].Opacity = 1f;
 			stars[2].Opacity = 1f;
 			stars[3].Opacity = 1f;
