@@ -264,7 +264,7 @@ public class xmGameUI : MonoBehaviour
 		}
 		CritterEscape.PlaySound(CritterEscape.sOpenTrunk, Vector3.zero);
 		yield return new WaitForSeconds(2);
-		gameUIPanel[6].IsVisible = true;
+		gameUIPanel[(int)GameUIType.End].IsVisible = true;
 		xmGameEnd.instance.Init();
 		CritterEscape.PlaySound(CritterEscape.sCompleteLevel, Vector3.zero);
 	}
@@ -277,7 +277,7 @@ public class xmGameUI : MonoBehaviour
 			}
 		}
 		yield return new WaitForSeconds(0.01f);
-		gameUIPanel[7].IsVisible = true;
+		gameUIPanel[(int)GameUIType.End2].IsVisible = true;
 		// The first time this runs, the chapter 5 level from GetChapterLevelNum(5) is unlocked and
 		// 25 crystals are added; currentCrystal is stored as a string, so it is parsed and
 		// rewritten.
