@@ -118,15 +118,15 @@ void Awake()
      if (isFirstPlay && gameBuildTarget == BuildTarget.ChinaMobileJiDi)
     {
         isFirstPlay = false;
-        string b = "false";
+        string musicState = "false";
         using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
             AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-            b = jo.Call<string>("CheckMusic");
+            musicState = jo.Call<string>("CheckMusic");
            
         }
         // Any other reply leaves the music off and the labels untouched.
-        if (b == "true")
+        if (musicState == "true")
         {
             musicOpenLabel.Opacity = 1f;
             musicCloseLabel.Opacity = 0.5f;
@@ -134,7 +134,7 @@ void Awake()
             CritterEscape.IsMuted = false;
             CritterEscape.EnableMusic();
         }
-        else if (b == "false")
+        else if (musicState == "false")
         {
             musicOpenLabel.Opacity = 0.5f;
             musicCloseLabel.Opacity = 1f;
