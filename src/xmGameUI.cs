@@ -162,8 +162,8 @@ public class xmGameUI : MonoBehaviour
 				gameUIPanel[i].IsVisible = false;
 			}
 		}
-		// Index 1 is StartTitle, which assumes the array has at least two entries.
-		gameUIPanel[1].IsVisible = true;
+		// StartTitle is index 1, so the array needs at least two entries.
+		gameUIPanel[(int)GameUIType.StartTitle].IsVisible = true;
 	}
 	private void SetPage(int toPage){
 		for(int i = 0; i < gameUIPanel.Length; i++){
