@@ -44,7 +44,7 @@ public class InterLevelController : MonoBehaviour
 	/// </summary>
 	void SetupPreLevelScene()
 	{
-		CritterEscape.PlaySound(this.NewItem, Vector3.zero);
+		CritterEscape.PlaySound(NewItem, Vector3.zero);
 		CritterEscape.DisplayMenu("PreLevelMenu");
 	}
 	

@@ -181,7 +181,7 @@ public class LevelScript : MonoBehaviour
 	{
 		Debug.Log("Level Loading");
 		// CD is read but never used.
-		ChapterData CD = (ChapterData)CritterEscape.Zones[CritterEscape.CurrentZone].Chapters[CritterEscape.CurrentChapter];
+		ChapterData CD = CritterEscape.Zones[CritterEscape.CurrentZone].Chapters[CritterEscape.CurrentChapter];
 		
 		GameObject TempPlayer = (GameObject)UnityEngine.Object.Instantiate( CritterEscape.PlayerPrefab );
 		CritterEscape.Player = TempPlayer.GetComponent<CEPlayer>();
