@@ -19,8 +19,8 @@ public class LaserBlastIntro : MonoBehaviour {
 		if (Target != null) {
 			FacePoint(Target.position);
 			CachedTransform.position = Vector3.MoveTowards(CachedTransform.position, Target.position + PositionalOffset, Speed * Time.deltaTime);
-			float theDistance = (CachedTransform.position - (Target.position + PositionalOffset)).sqrMagnitude;
-			if (theDistance < (Speed * Time.deltaTime)) {
+			float sqrDistance = (CachedTransform.position - (Target.position + PositionalOffset)).sqrMagnitude;
+			if (sqrDistance < (Speed * Time.deltaTime)) {
 				Destroy (gameObject);
 			}
 		} else {
