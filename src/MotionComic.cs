@@ -7,7 +7,7 @@ public class MotionComic : MonoBehaviour
 	/// Extra vertical stretch applied to the comic image height only, so panels draw slightly
 	/// taller than their atlas rectangle.
 	/// </summary>
-	protected const float ys = 1.12f;
+	protected const float ImageHeightStretch = 1.12f;
 	
 	public static Sprite TopBar;
 	public static Sprite BottomBar;
@@ -148,7 +148,7 @@ public class MotionComic : MonoBehaviour
 		Image = new Sprite(ComicImage);
 		SpriteCollection.PushBack(layer, Image);
 		Image.TexturePosition = ComicRect;
-		Image.ScreenPosition = new Rect(0, 0, (Image.TexturePosition.width * GUIAtlas.AspectMod.x), (Image.TexturePosition.height * ys * GUIAtlas.AspectMod.y));
+		Image.ScreenPosition = new Rect(0, 0, (Image.TexturePosition.width * GUIAtlas.AspectMod.x), (Image.TexturePosition.height * ImageHeightStretch * GUIAtlas.AspectMod.y));
 		
 		// Panels 2 and 3 continue the pan that panel 1 ended on, so they begin zoomed at scale 2,
 		// offset left and fully visible. Every other panel starts transparent and fades in on its
@@ -156,12 +156,12 @@ public class MotionComic : MonoBehaviour
 		if (CritterEscape.MotionComicId == 2)
 		{
 			Image.Scale = 2;
-			Image.ScreenPosition = new Rect(-225 * 2 * screenWidthMod, 150 * screenHeightMod, (Image.TexturePosition.width * screenWidthMod), (Image.TexturePosition.height * ys * screenHeightMod));
+			Image.ScreenPosition = new Rect(-225 * 2 * screenWidthMod, 150 * screenHeightMod, (Image.TexturePosition.width * screenWidthMod), (Image.TexturePosition.height * ImageHeightStretch * screenHeightMod));
 		}
 		else if (CritterEscape.MotionComicId == 3)
 		{
 			Image.Scale = 2;
-			Image.ScreenPosition = new Rect(-275 * 2 * screenWidthMod, 150 * screenHeightMod, (Image.TexturePosition.width * screenWidthMod), (Image.TexturePosition.height * ys * screenHeightMod));
+			Image.ScreenPosition = new Rect(-275 * 2 * screenWidthMod, 150 * screenHeightMod, (Image.TexturePosition.width * screenWidthMod), (Image.TexturePosition.height * ImageHeightStretch * screenHeightMod));
 		}
 		else
 		{
@@ -276,10 +276,8 @@ public class MotionComic : MonoBehaviour
 	/// </summary>
 	public static void Redraw(int screenWidth, int screenHeight)
 	{
-		float ofx = screenWidth;
-		float ofy = screenHeight;
-		float sw = ofx * 0.5f;
-		float sh = ofy * 0.5f;
+		float centerX = screenWidth * 0.5f;
+		float centerY = screenHeight * 0.5f;
 		float screenWidthMod = GUIAtlas.AspectMod.x;
 		float screenHeightMod = GUIAtlas.AspectMod.y;
 		
@@ -287,7 +285,7 @@ public class MotionComic : MonoBehaviour
 		
 		// Centre point minus half the scaled size. For example, on a 1024x768 screen with mod 1, a
 		// 200x50 sprite lands at (412, 359).
-		Loading.ScreenPosition = new Rect(sw - (Loading.TexturePosition.width * screenWidthMod * 0.5f), sh - (Loading.TexturePosition.height * screenHeightMod * 0.5f), (Loading.TexturePosition.width * screenWidthMod), (Loading.TexturePosition.height * screenHeightMod));
+		Loading.ScreenPosition = new Rect(centerX - (Loading.TexturePosition.width * screenWidthMod * 0.5f), centerY - (Loading.TexturePosition.height * screenHeightMod * 0.5f), (Loading.TexturePosition.width * screenWidthMod), (Loading.TexturePosition.height * screenHeightMod));
 	}
 	
 	public static void Close()
@@ -341,10 +339,9 @@ public class MotionComic : MonoBehaviour
 		// Once the title has been shown, the next level is requested on each following frame.
 		if(isLoadingLevel)
 		{
-			int tutorial = CritterEscape.MotionComicId;
 			// Id 4 is the prologue comic, which loads its scene by name. Every other id goes
 			// through CritterEscape.LoadLevel.
-			if (tutorial == 4)
+			if (CritterEscape.MotionComicId == 4)
 			{
 				Application.LoadLevel("Level" + CritterEscape.PrologueLevelId);
 			}
@@ -548,7 +545,7 @@ public class MotionComic : MonoBehaviour
 		{
 			cue1 = true;
 			Image.Scale = 1.4f;
-			Image.ScreenPosition = new Rect(100 * screenWidthMod, 150 * screenHeightMod, (Image.TexturePosition.width * screenWidthMod), (Image.TexturePosition.height * ys * screenHeightMod));
+			Image.ScreenPosition = new Rect(100 * screenWidthMod, 150 * screenHeightMod, (Image.TexturePosition.width * screenWidthMod), (Image.TexturePosition.height * ImageHeightStretch * screenHeightMod));
 			SelrolinGUIInterpolation.InterpolateGUI(Image, SelrolinGUIInterpolation.ModTypes.ALPHA, SelrolinGUIInterpolation.InterpolationTypes.EASEIN, new Vector3(0, 0, 0), new Vector3(1, 0, 0), 1);
 		}
 		if(timeSinceStart > 2 && !cue2)
@@ -643,7 +640,7 @@ public class MotionComic : MonoBehaviour
 		{
 			cue1 = true;
 			Image.Scale = 2.05f;
-			Image.ScreenPosition = new Rect(-500 * screenWidthMod, 250 * screenHeightMod, (Image.TexturePosition.width * screenWidthMod), (Image.TexturePosition.height * ys * screenHeightMod));
+			Image.ScreenPosition = new Rect(-500 * screenWidthMod, 250 * screenHeightMod, (Image.TexturePosition.width * screenWidthMod), (Image.TexturePosition.height * ImageHeightStretch * screenHeightMod));
 			SelrolinGUIInterpolation.InterpolateGUI(Image, SelrolinGUIInterpolation.ModTypes.ALPHA, SelrolinGUIInterpolation.InterpolationTypes.EASEIN, new Vector3(0, 0, 0), new Vector3(1, 0, 0), 1);
 		}
 		if(timeSinceStart > 1 && !cue2)
@@ -688,7 +685,7 @@ public class MotionComic : MonoBehaviour
 		{
 			cue1 = true;
 			Image.Scale = 2.2f;
-			Image.ScreenPosition = new Rect(480 * screenWidthMod, 270 * screenHeightMod, (Image.TexturePosition.width * screenWidthMod), (Image.TexturePosition.height * ys * screenHeightMod));
+			Image.ScreenPosition = new Rect(480 * screenWidthMod, 270 * screenHeightMod, (Image.TexturePosition.width * screenWidthMod), (Image.TexturePosition.height * ImageHeightStretch * screenHeightMod));
 			SelrolinGUIInterpolation.InterpolateGUI(Image, SelrolinGUIInterpolation.ModTypes.ALPHA, SelrolinGUIInterpolation.InterpolationTypes.EASEIN, new Vector3(0, 0, 0), new Vector3(1, 0, 0), 1);
 		}
 		if(timeSinceStart > 1 && !cue2)
@@ -718,8 +715,7 @@ public class MotionComic : MonoBehaviour
 		float timeSinceStart = Time.realtimeSinceStartup - startTime;
 		float screenWidthMod = GUIAtlas.AspectMod.x;
 		float screenHeightMod = GUIAtlas.AspectMod.y;
-		float ofy = Screen.height;
-		float sh = ofy * 0.5f;
+		float centerY = Screen.height * 0.5f;
 		
 		if(timeSinceStart > 0.1f && !cue1)
 		{
@@ -727,7 +723,7 @@ public class MotionComic : MonoBehaviour
 			Image.Scale = 2.5f;
 			// Half-screen height minus half the panel height plus 200, all scaled; it centres the
 			// panel and then lifts it.
-			Image.ScreenPosition = new Rect(0, sh-((Image.TexturePosition.height * 0.5f) + 200) * screenHeightMod, (Image.TexturePosition.width * screenWidthMod), (Image.TexturePosition.height * ys * screenHeightMod));
+			Image.ScreenPosition = new Rect(0, centerY-((Image.TexturePosition.height * 0.5f) + 200) * screenHeightMod, (Image.TexturePosition.width * screenWidthMod), (Image.TexturePosition.height * ImageHeightStretch * screenHeightMod));
 			SelrolinGUIInterpolation.InterpolateGUI(Image, SelrolinGUIInterpolation.ModTypes.ALPHA, SelrolinGUIInterpolation.InterpolationTypes.EASEIN, new Vector3(0, 0, 0), new Vector3(1, 0, 0), 1);
 		}
 		if(timeSinceStart > 2 && !cue2)
@@ -762,7 +758,7 @@ public class MotionComic : MonoBehaviour
 		{
 			cue1 = true;
 			Image.Scale = 2f;
-			Image.ScreenPosition = new Rect(500 * screenWidthMod, 120 * screenHeightMod, (Image.TexturePosition.width * screenWidthMod), (Image.TexturePosition.height * ys * screenHeightMod));
+			Image.ScreenPosition = new Rect(500 * screenWidthMod, 120 * screenHeightMod, (Image.TexturePosition.width * screenWidthMod), (Image.TexturePosition.height * ImageHeightStretch * screenHeightMod));
 			SelrolinGUIInterpolation.InterpolateGUI(Image, SelrolinGUIInterpolation.ModTypes.ALPHA, SelrolinGUIInterpolation.InterpolationTypes.EASEIN, new Vector3(0, 0, 0), new Vector3(1, 0, 0), 1);
 		}
 		if(timeSinceStart > 3 && !cue2)
@@ -792,14 +788,13 @@ public class MotionComic : MonoBehaviour
 		float timeSinceStart = Time.realtimeSinceStartup - startTime;
 		float screenWidthMod = GUIAtlas.AspectMod.x;
 		float screenHeightMod = GUIAtlas.AspectMod.y;
-		float ofy = Screen.height;
-		float sh = ofy * 0.5f;
+		float centerY = Screen.height * 0.5f;
 		
 		if(timeSinceStart > 0.1f && !cue1)
 		{
 			cue1 = true;
 			Image.Scale = 1.3f;
-			Image.ScreenPosition = new Rect(20 * screenWidthMod, sh-((Image.TexturePosition.height * 0.5f) + 35) * screenHeightMod, (Image.TexturePosition.width * screenWidthMod), (Image.TexturePosition.height * ys * screenHeightMod));
+			Image.ScreenPosition = new Rect(20 * screenWidthMod, centerY-((Image.TexturePosition.height * 0.5f) + 35) * screenHeightMod, (Image.TexturePosition.width * screenWidthMod), (Image.TexturePosition.height * ImageHeightStretch * screenHeightMod));
 			SelrolinGUIInterpolation.InterpolateGUI(Image, SelrolinGUIInterpolation.ModTypes.ALPHA, SelrolinGUIInterpolation.InterpolationTypes.EASEIN, new Vector3(0, 0, 0), new Vector3(1, 0, 0), 1);
 		}
 		if(timeSinceStart > 1 && !cue2)
@@ -834,7 +829,7 @@ public class MotionComic : MonoBehaviour
 		{
 			cue1 = true;
 			Image.Scale = 2f;
-			Image.ScreenPosition = new Rect(400 * screenWidthMod, 150 * screenHeightMod, (Image.TexturePosition.width * screenWidthMod), (Image.TexturePosition.height * ys * screenHeightMod));
+			Image.ScreenPosition = new Rect(400 * screenWidthMod, 150 * screenHeightMod, (Image.TexturePosition.width * screenWidthMod), (Image.TexturePosition.height * ImageHeightStretch * screenHeightMod));
 			SelrolinGUIInterpolation.InterpolateGUI(Image, SelrolinGUIInterpolation.ModTypes.ALPHA, SelrolinGUIInterpolation.InterpolationTypes.EASEIN, new Vector3(0, 0, 0), new Vector3(1, 0, 0), 1);
 		}
 		if(timeSinceStart > 3 && !cue2)
@@ -869,7 +864,7 @@ public class MotionComic : MonoBehaviour
 		{
 			cue1 = true;
 			Image.Scale = 2f;
-			Image.ScreenPosition = new Rect(280 * screenWidthMod, 150 * screenHeightMod, (Image.TexturePosition.width * screenWidthMod), (Image.TexturePosition.height * ys * screenHeightMod));
+			Image.ScreenPosition = new Rect(280 * screenWidthMod, 150 * screenHeightMod, (Image.TexturePosition.width * screenWidthMod), (Image.TexturePosition.height * ImageHeightStretch * screenHeightMod));
 			SelrolinGUIInterpolation.InterpolateGUI(Image, SelrolinGUIInterpolation.ModTypes.ALPHA, SelrolinGUIInterpolation.InterpolationTypes.EASEIN, new Vector3(0, 0, 0), new Vector3(1, 0, 0), 1);
 		}
 		if(timeSinceStart > 0.5f && !cue2)
@@ -904,14 +899,13 @@ public class MotionComic : MonoBehaviour
 		float timeSinceStart = Time.realtimeSinceStartup - startTime;
 		float screenWidthMod = GUIAtlas.AspectMod.x;
 		float screenHeightMod = GUIAtlas.AspectMod.y;
-		float ofy = Screen.height;
-		float sh = ofy * 0.5f;
+		float centerY = Screen.height * 0.5f;
 		
 		if(timeSinceStart > 0.1f && !cue1)
 		{
 			cue1 = true;
 			Image.Scale = 2f;
-			Image.ScreenPosition = new Rect(190 * screenWidthMod, sh-(Image.TexturePosition.height * 0.5f) * screenHeightMod, (Image.TexturePosition.width * screenWidthMod), (Image.TexturePosition.height * ys * screenHeightMod));
+			Image.ScreenPosition = new Rect(190 * screenWidthMod, centerY-(Image.TexturePosition.height * 0.5f) * screenHeightMod, (Image.TexturePosition.width * screenWidthMod), (Image.TexturePosition.height * ImageHeightStretch * screenHeightMod));
 			SelrolinGUIInterpolation.InterpolateGUI(Image, SelrolinGUIInterpolation.ModTypes.ALPHA, SelrolinGUIInterpolation.InterpolationTypes.EASEIN, new Vector3(0, 0, 0), new Vector3(1, 0, 0), 1);
 		}
 		if(timeSinceStart > 3 && !cue2)
@@ -946,7 +940,7 @@ public class MotionComic : MonoBehaviour
 		{
 			cue1 = true;
 			Image.Scale = 1.8f;
-			Image.ScreenPosition = new Rect(400 * screenWidthMod, 150 * screenHeightMod, (Image.TexturePosition.width * screenWidthMod), (Image.TexturePosition.height * ys * screenHeightMod));
+			Image.ScreenPosition = new Rect(400 * screenWidthMod, 150 * screenHeightMod, (Image.TexturePosition.width * screenWidthMod), (Image.TexturePosition.height * ImageHeightStretch * screenHeightMod));
 			SelrolinGUIInterpolation.InterpolateGUI(Image, SelrolinGUIInterpolation.ModTypes.ALPHA, SelrolinGUIInterpolation.InterpolationTypes.EASEIN, new Vector3(0, 0, 0), new Vector3(1, 0, 0), 1);
 		}
 		if(timeSinceStart > 1.5f && !cue2)
