@@ -52,59 +52,59 @@ public class PrologueHUD : MonoBehaviour
     /// </summary>
     public static int Setup()
     {
-        int l = SpriteCollection.AddLayer();
-        HUDLayer = l;
+        int layer = SpriteCollection.AddLayer();
+        HUDLayer = layer;
         // Atlas paths are built from the current language, so each language needs its own copy of
         // these materials under the same folder pattern.
         HUDAtlas = Resources.Load("GUI/Materials/" + CritterEscape.CurrentLanguage + "/mHUDAtlas_" + CritterEscape.CurrentLanguage) as Material;
-        Material GameUIAtlas = Resources.Load("GUI/Materials/" + CritterEscape.CurrentLanguage + "/mPrologueAtlas_" + CritterEscape.CurrentLanguage) as Material;
-        Material GameUIAtlas2 = Resources.Load("GUI/Materials/" + CritterEscape.CurrentLanguage + "/mPrologue2Atlas_" + CritterEscape.CurrentLanguage) as Material;
+        Material PrologueMat = Resources.Load("GUI/Materials/" + CritterEscape.CurrentLanguage + "/mPrologueAtlas_" + CritterEscape.CurrentLanguage) as Material;
+        Material Prologue2Mat = Resources.Load("GUI/Materials/" + CritterEscape.CurrentLanguage + "/mPrologue2Atlas_" + CritterEscape.CurrentLanguage) as Material;
         Pause = new Sprite(HUDAtlas);
-        SpriteCollection.PushBack(l, Pause);
+        SpriteCollection.PushBack(layer, Pause);
         Pause.TexturePosition = new Rect(GUIAtlas.HUDAtlas_GRAPHIC_PauseButton);
         Joystick = new Sprite(HUDAtlas);
-        SpriteCollection.PushBack(l, Joystick);
+        SpriteCollection.PushBack(layer, Joystick);
         Joystick.TexturePosition = new Rect(GUIAtlas.HUDAtlas_GRAPHIC_LargeDPadCircle);
         JoystickToggle = new Sprite(HUDAtlas);
-        SpriteCollection.PushBack(l, JoystickToggle);
+        SpriteCollection.PushBack(layer, JoystickToggle);
         JoystickToggle.TexturePosition = new Rect(GUIAtlas.HUDAtlas_GRAPHIC_SmallDPadCircle);
-        TooltipPanel = new GUIPanel(l, HUDAtlas, GUIAtlas.HUDAtlas_9SLICE_DarkWhiteStroked);
-        TooltipMessage = new Sprite(GameUIAtlas);
-        SpriteCollection.PushBack(l, TooltipMessage);
+        TooltipPanel = new GUIPanel(layer, HUDAtlas, GUIAtlas.HUDAtlas_9SLICE_DarkWhiteStroked);
+        TooltipMessage = new Sprite(PrologueMat);
+        SpriteCollection.PushBack(layer, TooltipMessage);
         TooltipImages = new List<Sprite>();
         Fader = new Sprite(HUDAtlas);
-        SpriteCollection.PushBack(l, Fader);
+        SpriteCollection.PushBack(layer, Fader);
         Fader.TexturePosition = new Rect(GUIAtlas.HUDAtlas_GRAPHIC_BlackSpace);
 
-        MainPanel = new GUIPanel(l, HUDAtlas, GUIAtlas.HUDAtlas_9SLICE_Standard);
+        MainPanel = new GUIPanel(layer, HUDAtlas, GUIAtlas.HUDAtlas_9SLICE_Standard);
         MainPanel.SetSize(new Vector2(550f * GUIAtlas.AspectMod.x, 290f * GUIAtlas.AspectMod.y));
         MainPanel.SetAlpha(0f);
         PanelCoverBL = new Sprite(HUDAtlas);
-        SpriteCollection.PushBack(l, PanelCoverBL);
+        SpriteCollection.PushBack(layer, PanelCoverBL);
         PanelCoverBL.TexturePosition = GUIAtlas.HUDAtlas_9SLICE_Dark["BL"];
         PanelCoverBL.Alpha = 0f;
         PanelCoverBC = new Sprite(HUDAtlas);
-        SpriteCollection.PushBack(l, PanelCoverBC);
+        SpriteCollection.PushBack(layer, PanelCoverBC);
         PanelCoverBC.TexturePosition = GUIAtlas.HUDAtlas_9SLICE_Dark["BC"];
         PanelCoverBC.Alpha = 0f;
         PanelCoverBR = new Sprite(HUDAtlas);
-        SpriteCollection.PushBack(l, PanelCoverBR);
+        SpriteCollection.PushBack(layer, PanelCoverBR);
         PanelCoverBR.TexturePosition = GUIAtlas.HUDAtlas_9SLICE_Dark["BR"];
         PanelCoverBR.Alpha = 0f;
         PanelCoverBD = new Sprite(HUDAtlas);
-        SpriteCollection.PushBack(l, PanelCoverBD);
+        SpriteCollection.PushBack(layer, PanelCoverBD);
         PanelCoverBD.TexturePosition = GUIAtlas.HUDAtlas_9SLICE_Dark["CC"];
         PanelCoverBD.Alpha = 0f;
         PanelCoverLD = new Sprite(HUDAtlas);
-        SpriteCollection.PushBack(l, PanelCoverLD);
+        SpriteCollection.PushBack(layer, PanelCoverLD);
         PanelCoverLD.TexturePosition = GUIAtlas.HUDAtlas_9SLICE_Dark["CC"];
         PanelCoverLD.Alpha = 0f;
-        TapToContinue = new Sprite(GameUIAtlas2);
-        SpriteCollection.PushBack(l, TapToContinue);
+        TapToContinue = new Sprite(Prologue2Mat);
+        SpriteCollection.PushBack(layer, TapToContinue);
         TapToContinue.TexturePosition = GUIAtlas.Prologue2Atlas_TEXT_TapToContinue;
         TapToContinue.Alpha = 0f;
-        IntroImage = new Sprite(GameUIAtlas2);
-        SpriteCollection.PushBack(l, IntroImage);
+        IntroImage = new Sprite(Prologue2Mat);
+        SpriteCollection.PushBack(layer, IntroImage);
         // Levels 2 and 3 get their own illustration. Any other value, including 1, falls back to
         // the default.
         switch (CritterEscape.CurrentPrologueLevel)
@@ -117,10 +117,10 @@ public class PrologueHUD : MonoBehaviour
                 break;
         }
         IntroImage.Alpha = 0f;
-        IntroText = new Sprite(GameUIAtlas2);
-        SpriteCollection.PushBack(l, IntroText);
-        IntroTitle = new Sprite(GameUIAtlas2);
-        SpriteCollection.PushBack(l, IntroTitle);
+        IntroText = new Sprite(Prologue2Mat);
+        SpriteCollection.PushBack(layer, IntroText);
+        IntroTitle = new Sprite(Prologue2Mat);
+        SpriteCollection.PushBack(layer, IntroTitle);
 
         DFocused = false;
         LastActive = false;
@@ -136,7 +136,7 @@ public class PrologueHUD : MonoBehaviour
         // IsIntro and marks the screen as modal.
         Redraw(Screen.width, Screen.height);
 
-        return l;
+        return layer;
     }
 
     /// <summary>
@@ -270,7 +270,7 @@ public class PrologueHUD : MonoBehaviour
     }
     /// <summary>
     /// Places the small knob. In JoystickFixed the knob is clamped to the ring's radius around
-    /// DFocus. In Joystick it follows the finger freely.
+    /// DFocus. In JoystickLoose it follows the finger freely.
     /// </summary>
     public static void UpdateJoystickToggle()
     {
@@ -287,9 +287,9 @@ public class PrologueHUD : MonoBehaviour
                         // Unit vector from the touch back toward the focus. The knob is placed
                         // JoystickRadius units from DFocus, on the side of the touch, so it stops
                         // at the ring edge instead of following the finger past it.
-                        var JoyAngle = new Vector2(CritterEscape.DFocus.x - CritterEscape.DTouch.x, CritterEscape.DFocus.y - CritterEscape.DTouch.y).normalized;
-                        var JoyX = CritterEscape.DFocus.x - JoyAngle.x * JoystickRadius * GUIAtlas.AspectMod.x;
-                        var JoyY = CritterEscape.DFocus.y - JoyAngle.y * JoystickRadius * GUIAtlas.AspectMod.y;
+                        var JoyDirection = new Vector2(CritterEscape.DFocus.x - CritterEscape.DTouch.x, CritterEscape.DFocus.y - CritterEscape.DTouch.y).normalized;
+                        var JoyX = CritterEscape.DFocus.x - JoyDirection.x * JoystickRadius * GUIAtlas.AspectMod.x;
+                        var JoyY = CritterEscape.DFocus.y - JoyDirection.y * JoystickRadius * GUIAtlas.AspectMod.y;
 
                         JoystickToggle.ScreenPosition = new Rect(JoyX - JoystickToggle.TexturePosition.width * 0.5f * GUIAtlas.AspectMod.x, JoyY - JoystickToggle.TexturePosition.height * 0.5f * GUIAtlas.AspectMod.y, JoystickToggle.TexturePosition.width * GUIAtlas.AspectMod.x, JoystickToggle.TexturePosition.height * GUIAtlas.AspectMod.y);
                     }
@@ -322,9 +322,8 @@ public class PrologueHUD : MonoBehaviour
     }
 
     /// <summary>
-    /// Replaces any current tooltip with tooltip ID. The new sprites are built
-    /// JoystickRadius-independent and TooltipOffset units off the right, then slid left into view
-    /// over 0.5 s.
+    /// Replaces any current tooltip with tooltip ID. The new sprites are built TooltipOffset units
+    /// off the right, then slid left into view over 0.5 s.
     /// </summary>
     public static void ActivateTooltip(int ID)
     {
@@ -372,14 +371,14 @@ public class PrologueHUD : MonoBehaviour
 
         // Negative offset slides left, reversing the +TooltipOffset that each SetupTooltip method
         // adds to PosX.
-        float veloX = -TooltipOffset * GUIAtlas.AspectMod.x;
+        float slideX = -TooltipOffset * GUIAtlas.AspectMod.x;
 
         foreach (Sprite s in TooltipImages)
         {
-            SelrolinGUIInterpolation.InterpolateGUI(s, SelrolinGUIInterpolation.ModTypes.POSITION, SelrolinGUIInterpolation.InterpolationTypes.EASEOUT, new Vector3(0f, 0f, 0f), new Vector3(veloX, 0f, 0f), 0.5f);
+            SelrolinGUIInterpolation.InterpolateGUI(s, SelrolinGUIInterpolation.ModTypes.POSITION, SelrolinGUIInterpolation.InterpolationTypes.EASEOUT, new Vector3(0f, 0f, 0f), new Vector3(slideX, 0f, 0f), 0.5f);
         }
-        SelrolinGUIInterpolation.InterpolateGUI(TooltipMessage, SelrolinGUIInterpolation.ModTypes.POSITION, SelrolinGUIInterpolation.InterpolationTypes.EASEOUT, new Vector3(0f, 0f, 0f), new Vector3(veloX, 0f, 0f), 0.5f);
-        TooltipPanel.AnimatePosition(new Vector3(veloX, 0f, 0f), 0.5f, SelrolinGUIInterpolation.InterpolationTypes.EASEOUT);
+        SelrolinGUIInterpolation.InterpolateGUI(TooltipMessage, SelrolinGUIInterpolation.ModTypes.POSITION, SelrolinGUIInterpolation.InterpolationTypes.EASEOUT, new Vector3(0f, 0f, 0f), new Vector3(slideX, 0f, 0f), 0.5f);
+        TooltipPanel.AnimatePosition(new Vector3(slideX, 0f, 0f), 0.5f, SelrolinGUIInterpolation.InterpolationTypes.EASEOUT);
     }
 
     /// <summary>
@@ -392,13 +391,13 @@ public class PrologueHUD : MonoBehaviour
         if (TooltipActive)
         {
             TooltipActive = false;
-            float veloX = TooltipOffset * GUIAtlas.AspectMod.x;
+            float slideX = TooltipOffset * GUIAtlas.AspectMod.x;
             foreach (Sprite s in TooltipImages)
             {
-                SelrolinGUIInterpolation.InterpolateGUI(s, SelrolinGUIInterpolation.ModTypes.POSITION, SelrolinGUIInterpolation.InterpolationTypes.EASEIN, new Vector3(0f, 0f, 0f), new Vector3(veloX, 0f, 0f), 0.5f);
+                SelrolinGUIInterpolation.InterpolateGUI(s, SelrolinGUIInterpolation.ModTypes.POSITION, SelrolinGUIInterpolation.InterpolationTypes.EASEIN, new Vector3(0f, 0f, 0f), new Vector3(slideX, 0f, 0f), 0.5f);
             }
-            SelrolinGUIInterpolation.InterpolateGUI(TooltipMessage, SelrolinGUIInterpolation.ModTypes.POSITION, SelrolinGUIInterpolation.InterpolationTypes.EASEIN, new Vector3(0f, 0f, 0f), new Vector3(veloX, 0f, 0f), 0.5f);
-            TooltipPanel.AnimatePosition(new Vector3(veloX, 0f, 0f), 0.5f, SelrolinGUIInterpolation.InterpolationTypes.EASEIN);
+            SelrolinGUIInterpolation.InterpolateGUI(TooltipMessage, SelrolinGUIInterpolation.ModTypes.POSITION, SelrolinGUIInterpolation.InterpolationTypes.EASEIN, new Vector3(0f, 0f, 0f), new Vector3(slideX, 0f, 0f), 0.5f);
+            TooltipPanel.AnimatePosition(new Vector3(slideX, 0f, 0f), 0.5f, SelrolinGUIInterpolation.InterpolationTypes.EASEIN);
             return true;
         }
         return false;
