@@ -402,33 +402,33 @@ public class AchievementsManager : MonoBehaviour
 		{
 			return;
 		}
-		bool flag = CritterEscape.TotalButterfliesCollected >= 100;
-		bool flag2 = CritterEscape.TotalPickupsCollected >= 1500;
-		bool flag3 = CritterEscape.WelkGuardsKOd >= 500;
-		bool flag4 = CritterEscape.KOdByWelkGuard >= 500;
-		bool flag5 = CritterEscape.ScientistsAlerted >= 100;
-		bool flag6 = CritterEscape.ScientistsKOd >= 100;
-		bool flag7 = CritterEscape.CagesOpened >= 100;
-		bool flag8 = CritterEscape.CrittersSacrificed >= 100;
-		bool flag9 = CritterEscape.CrittersRescued >= 100;
-		bool flag10 = CritterEscape.KOdByOozePit >= 50;
-		bool flag11 = CritterEscape.KOdByTCB >= 200;
-		bool flag12 = CritterEscape.KOdByFirePit >= 50;
-		bool flag13 = CritterEscape.GuardamatonsKOd >= 300;
-		bool flag14 = CritterEscape.KOdByGuardamaton >= 300;
-		bool flag15 = CritterEscape.KOdByLaserGrid >= 100;
-		bool flag16 = CritterEscape.RampagePickupsCollected >= 250;
-		bool flag17 = CritterEscape.GhostPickupsCollected >= 200;
-		bool flag18 = CritterEscape.WelkHatPickupsCollected >= 100;
-		bool flag19 = CritterEscape.FlashPickupsCollected >= 150;
-		bool flag20 = CritterEscape.GaseousPickupsCollected >= 100;
-		bool flag21 = CritterEscape.AlarmsCanceledByPickups >= 25;
-		bool flag22 = CritterEscape.EscapeAlertedGuardByPickup >= 10;
-		bool flag23 = CritterEscape.SwitchesHit >= 100;
-		bool flag24 = CritterEscape.KOdEnemiesWithTraps >= 100;
-		bool flag25 = CritterEscape.KOdByTraps >= 250;
-		bool flag26 = CritterEscape.LevelsReplayed >= 50;
-		if (flag && flag2 && flag3 && flag4 && flag5 && flag6 && flag7 && flag8 && flag9 && flag10 && flag11 && flag12 && flag13 && flag14 && flag15 && flag16 && flag17 && flag18 && flag19 && flag20 && flag21 && flag22 && flag23 && flag24 && flag25 && flag26 && CritterEscape.GetAchievementCount() == 324)
+		bool butterfliesDone = CritterEscape.TotalButterfliesCollected >= 100;
+		bool totalPickupsDone = CritterEscape.TotalPickupsCollected >= 1500;
+		bool welkGuardsKOdDone = CritterEscape.WelkGuardsKOd >= 500;
+		bool kosByWelkGuardDone = CritterEscape.KOdByWelkGuard >= 500;
+		bool scientistsAlertedDone = CritterEscape.ScientistsAlerted >= 100;
+		bool scientistsKOdDone = CritterEscape.ScientistsKOd >= 100;
+		bool cagesOpenedDone = CritterEscape.CagesOpened >= 100;
+		bool crittersSacrificedDone = CritterEscape.CrittersSacrificed >= 100;
+		bool crittersRescuedDone = CritterEscape.CrittersRescued >= 100;
+		bool oozePitKOsDone = CritterEscape.KOdByOozePit >= 50;
+		bool tcbKOsDone = CritterEscape.KOdByTCB >= 200;
+		bool firePitKOsDone = CritterEscape.KOdByFirePit >= 50;
+		bool guardamatonsKOdDone = CritterEscape.GuardamatonsKOd >= 300;
+		bool kosByGuardamatonDone = CritterEscape.KOdByGuardamaton >= 300;
+		bool laserGridKOsDone = CritterEscape.KOdByLaserGrid >= 100;
+		bool rampagePickupsDone = CritterEscape.RampagePickupsCollected >= 250;
+		bool ghostPickupsDone = CritterEscape.GhostPickupsCollected >= 200;
+		bool welkHatPickupsDone = CritterEscape.WelkHatPickupsCollected >= 100;
+		bool flashPickupsDone = CritterEscape.FlashPickupsCollected >= 150;
+		bool gaseousPickupsDone = CritterEscape.GaseousPickupsCollected >= 100;
+		bool alarmsCanceledDone = CritterEscape.AlarmsCanceledByPickups >= 25;
+		bool pickupEscapesDone = CritterEscape.EscapeAlertedGuardByPickup >= 10;
+		bool switchesHitDone = CritterEscape.SwitchesHit >= 100;
+		bool trapEnemyKOsDone = CritterEscape.KOdEnemiesWithTraps >= 100;
+		bool trapCritterKOsDone = CritterEscape.KOdByTraps >= 250;
+		bool levelsReplayedDone = CritterEscape.LevelsReplayed >= 50;
+		if (butterfliesDone && totalPickupsDone && welkGuardsKOdDone && kosByWelkGuardDone && scientistsAlertedDone && scientistsKOdDone && cagesOpenedDone && crittersSacrificedDone && crittersRescuedDone && oozePitKOsDone && tcbKOsDone && firePitKOsDone && guardamatonsKOdDone && kosByGuardamatonDone && laserGridKOsDone && rampagePickupsDone && ghostPickupsDone && welkHatPickupsDone && flashPickupsDone && gaseousPickupsDone && alarmsCanceledDone && pickupEscapesDone && switchesHitDone && trapEnemyKOsDone && trapCritterKOsDone && levelsReplayedDone && CritterEscape.GetAchievementCount() == 324)
 		{
 			PlayerPrefs.SetInt("AC36", 1);
 		}
@@ -454,8 +454,8 @@ public class AchievementsManager : MonoBehaviour
 	{
 		if (instance == null)
 		{
-			GameObject gameObject = new GameObject("AchievementsManager");
-			instance = gameObject.AddComponent<AchievementsManager>();
+			GameObject managerObject = new GameObject("AchievementsManager");
+			instance = managerObject.AddComponent<AchievementsManager>();
 		}
 	}
 
