@@ -29,8 +29,8 @@ public class Encryptor
 	        {
 	        	using(CryptoStream csEncrypt = new CryptoStream(msEncrypt, CryptoProvider.CreateEncryptor(), CryptoStreamMode.Write))
 	            {
-	         		byte[] test = Serializer<TSource>.Serialize(encryptThis);
-	                csEncrypt.Write(test, 0, test.Length);
+	         		byte[] plainBytes = Serializer<TSource>.Serialize(encryptThis);
+	                csEncrypt.Write(plainBytes, 0, plainBytes.Length);
 	                // FlushFinalBlock writes the PKCS7 padding; the stream is read before
 	                // disposal, so it must be called here.
 	                csEncrypt.FlushFinalBlock();
