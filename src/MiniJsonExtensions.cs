@@ -3,14 +3,14 @@ using System.Collections.Generic;
 
 public static class MiniJsonExtensions
 {
-    public static string toJson(this Hashtable obj)
+    public static string toJson(this Hashtable table)
     {
-        return MiniJSON.jsonEncode(obj);
+        return MiniJSON.jsonEncode(table);
     }
 
-    public static string toJson(this Dictionary<string, string> obj)
+    public static string toJson(this Dictionary<string, string> dictionary)
     {
-        return MiniJSON.jsonEncode(obj);
+        return MiniJSON.jsonEncode(dictionary);
     }
 
     public static ArrayList arrayListFromJson(this string json)
