@@ -337,11 +337,11 @@ public class CritterEscape : MonoBehaviour
         SmokePrefab = (GameObject)Resources.Load("Effects/Smoke");
         StaticSpherePrefab = (GameObject)Resources.Load("Effects/StaticSphere");
         SnowPrefab = (GameObject)Resources.Load("Effects/Snow");
-        foreach (System.Reflection.FieldInfo clip in typeof(CritterEscape).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
+        foreach (System.Reflection.FieldInfo field in typeof(CritterEscape).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
         {
-            if (clip.FieldType == typeof(AudioClip))
+            if (field.FieldType == typeof(AudioClip))
             {
-                clip.SetValue(null, Resources.Load("Sounds/" + clip.Name, typeof(AudioClip)));
+                field.SetValue(null, Resources.Load("Sounds/" + field.Name, typeof(AudioClip)));
             }
         }
         LoadGameData();
@@ -466,11 +466,11 @@ public class CritterEscape : MonoBehaviour
             {
                 // The menu's layer id is re-fetched from Setup on every open. The table entry is
                 // overwritten rather than duplicated.
-                int num = SetupMenu(CurrentMenu);
+                int layerId = SetupMenu(CurrentMenu);
                 if (SpriteCamera.LayerNames.ContainsKey(name)){
-                    SpriteCamera.LayerNames[name] = num;
+                    SpriteCamera.LayerNames[name] = layerId;
                 } else {
-                    SpriteCamera.LayerNames.Add(name, num);
+                    SpriteCamera.LayerNames.Add(name, layerId);
                 }
                 // RenderList was cleared when the previous menu closed, so only the new menu's
                 // layer is rendered.
@@ -1412,19 +1412,19 @@ public class CritterEscape : MonoBehaviour
                 // Bonus levels do not load a scene named after their global number. Below 144 the
                 // scene is the level minus 24 (133 → Level109, 143 → Level119). From 144 on it is
                 // the level plus 19 (144 → Level163, 146 → Level165).
-                int savedLevel = 0;
+                int sceneLevel = 0;
                 // bonus level
                 if(CurrentLevel < 144)
                 {
-                    savedLevel = CurrentLevel - 24;
+                    sceneLevel = CurrentLevel - 24;
                 }
                 else
                 {
-                    savedLevel = CurrentLevel + 19;
+                    sceneLevel = CurrentLevel + 19;
                 }
 
-                Debug.Log("Loading Level:  CurrentLevel[" + CurrentLevel + "]   Scene[Level" + savedLevel + "]");
-                Application.LoadLevel("Level" + savedLevel);
+                Debug.Log("Loading Level:  CurrentLevel[" + CurrentLevel + "]   Scene[Level" + sceneLevel + "]");
+                Application.LoadLevel("Level" + sceneLevel);
             }
 			else if(CurrentChapter == 6) // TUTORIAL
 			{
@@ -1672,14 +1672,14 @@ public class CritterEscape : MonoBehaviour
                 break;
             case ChallengeTypes.Heroic:
                 // HEROIC CHALLENGE - Save all creatures
-                int rescueTest = RescuedCritters - LostCritters;
-                if (rescueTest > 0)
+                int netRescued = RescuedCritters - LostCritters;
+                if (netRescued > 0)
                 {
-                    if (rescueTest == TrappedCritters)
+                    if (netRescued == TrappedCritters)
                     {
                         Achieved += 1;
                     }
-                    CrittersRescued += rescueTest;
+                    CrittersRescued += netRescued;
                     AchievementsManager.CheckForAchievement("CrittersRescued", CrittersRescued);
                 }
                 break;
@@ -1727,27 +1727,28 @@ public class CritterEscape : MonoBehaviour
         }
 
 
-        int chapDone = 0;
+        int firstLockedBonus = 0;
         // Finds the first locked bonus level among L133..L146 (j = 1..14). Every one of those keys
         // must exist in LevelData, or the indexer throws.
         for (int j = 1; j < 15; j++)
         {
             if (LevelData["L" + (j + 132).ToString()]["L"] == 0)
             {
-                // If all fourteen are unlocked, chapDone stays 0. The threshold 25 * 0 is then 0,
-                // so the check below always passes and sets L132.
-                chapDone = j;
+                // If all fourteen are unlocked, firstLockedBonus stays 0. The threshold 25 * 0 is
+                // then 0, so the check below always passes and sets L132.
+                firstLockedBonus = j;
                 break;
             }
         }
 
         int completionCount = GetAchievementCount();
-        // Each bonus step needs 25 more points. For example, chapDone 2 needs 50 and unlocks L134.
-        if (completionCount >= 25 * chapDone)
+        // Each bonus step needs 25 more points. For example, firstLockedBonus 2 needs 50 and
+        // unlocks L134.
+        if (completionCount >= 25 * firstLockedBonus)
         {
-            int li = chapDone + 132;
+            int bonusLevel = firstLockedBonus + 132;
             UnlockedBonusLevel = true;
-            LevelData["L" + li.ToString()]["L"] = 1;
+            LevelData["L" + bonusLevel.ToString()]["L"] = 1;
         }
 
         // The UC1/UC2 prefs make UnlockedNewChapter fire only the first time each threshold (36,
@@ -2372,20 +2373,20 @@ public class CritterEscape : MonoBehaviour
 	/// Gets the adjusted index for a level's data array.
 	/// </summary>
 	/// <returns>The adjusted index.</returns>
-	public static int GetAdjustedIndex(int i){
+	public static int GetAdjustedIndex(int level){
 		// Maps a global level number to a position inside its chapter's level list. Levels 1–132
 		// use blocks of 36: 1 gives 0, 36 gives 35, 37 gives 0, and 132 gives 23. Levels from 133
 		// restart at 133: 133 gives 0 and 146 gives 13.
 		int adjustedIndex = 0;
-		if (i <= 132)
+		if (level <= 132)
         {
-            adjustedIndex = (i - 1) % 36;
+            adjustedIndex = (level - 1) % 36;
         }
         else
         {
 			// Bonus levels start at 133, so subtracting 133 makes the first bonus level index 0
 			// instead of continuing the 36-level pattern.
-			adjustedIndex = (i - (132 + 1)) % 36;
+			adjustedIndex = (level - (132 + 1)) % 36;
         }
 		
 		Debug.Log ("adjustedindex" + adjustedIndex);
