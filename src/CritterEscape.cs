@@ -1446,8 +1446,6 @@ public class CritterEscape : MonoBehaviour
                     LevelNeedsTransition = false;
                 }
 
-                // For example, level 40 in chapter 1 gives 40 - 36 = 4.
-                int sceneLevel1 = CurrentLevel - ((CurrentChapter) * 36);
 				xmGameData.selectChapterNum = CurrentChapter;
 				xmGameData.selectLevelNum = CurrentLevel;
                 Application.LoadLevel("Level" + xmGameData.selectLevelNum);
