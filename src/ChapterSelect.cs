@@ -1215,7 +1215,7 @@ public class ChapterSelect : MonoBehaviour
 		}
 		else
 		{
-			LevelSelect.ResetPositions();
+			LevelSelect.ResetCurrentLevel();
 			CritterEscape.CurrentZone = 0;
 			CritterEscape.CurrentChapter = cIndex;
 			CritterEscape.DisplayMenu("LevelSelect");

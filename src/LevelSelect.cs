@@ -375,10 +375,10 @@ public class LevelSelect : MonoBehaviour{
     }
 
 // ----------------------------------------------------------------
-// Title: ResetPositions
+// Title: ResetCurrentLevel
 // Description: Resets the current level
 // ----------------------------------------------------------------
-public static void ResetPositions()
+public static void ResetCurrentLevel()
 {
 	CritterEscape.CurrentLevel = 0;
 }
@@ -714,7 +714,7 @@ IEnumerator LeftHit()
     float spd = 800;
     // The left shift stops after 95% of a screen and the right shift after a full screen. The snap
     // easing in DoUpdate covers the rest once Shifting clears.
-    float w2 = Screen.width*0.95f;
+    float shiftDistance = Screen.width*0.95f;
 
     while( Shifting ){
         // Speed grows 5% each frame starting from 800 pixels per second, so the shift speeds up.
@@ -723,7 +723,7 @@ IEnumerator LeftHit()
         float amt = Time.deltaTime * spd;
         TouchX += amt;
         Total += amt;
-        if( Total > w2 ){
+        if( Total > shiftDistance ){
             Shifting = false;
         }
         yield return null;
@@ -740,14 +740,14 @@ IEnumerator RightHit()
 
     float Total = 0;
     float spd = 800;
-    float w2 = Screen.width;
+    float shiftDistance = Screen.width;
 
     while( Shifting ){
         spd *= 1.05f;
         float amt = Time.deltaTime * spd;
         TouchX -= amt;
         Total += amt;
-        if( Total > w2 ){
+        if( Total > shiftDistance ){
             Shifting = false;
         }
         yield return null;
