@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// <summary>
 /// First-play screen that asks the player to pick touch controls. All sprites and panels are
 /// static, so only one instance of this screen can be laid out at a time, and Setup must run before
-/// Redraw, UpdateButtonAlphas or any input handling touches them.
+/// Redraw, UpdateSelector or any input handling touches them.
 /// </summary>
 public class SelectController : MonoBehaviour
 {
@@ -74,7 +74,7 @@ public class SelectController : MonoBehaviour
 		SetControl_Selected.TexturePosition = GUIAtlas.HelpAtlas_GRAPHIC_ControlSelector;
 
 		TimeStarted = Time.time;
-		// Redraw must run before UpdateButtonAlphas, because the selector copies the picture rects
+		// Redraw must run before UpdateSelector, because the selector copies the picture rects
 		// that Redraw computes. This screen does not position the selector here, so the selector
 		// sits at its default rect until a scheme is picked.
 		Redraw(Screen.width,Screen.height);
@@ -128,10 +128,9 @@ public class SelectController : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Despite the name, this only moves the selector frame onto the current scheme's picture,
-	/// shifted 3 units left.
+	/// Moves the selector frame onto the current scheme's picture, shifted 3 units left.
 	/// </summary>
-	public static void UpdateButtonAlphas()
+	public static void UpdateSelector()
 	{
 		if(CritterEscape.ControlScheme == CritterEscape.ControlSchemes.JoystickFixed)
 		{
@@ -258,7 +257,7 @@ public class SelectController : MonoBehaviour
 
 		CritterEscape.ControlScheme = scheme;
 		CritterEscape.PlaySound(CritterEscape.sClick,new Vector3(0.0f,0.0f,0.0f));
-		UpdateButtonAlphas();
+		UpdateSelector();
 
 		// The delay lets the thump and click play out before the menu is replaced. isTapped keeps
 		// further taps during this wait from starting a second coroutine.
