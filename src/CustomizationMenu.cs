@@ -44,7 +44,7 @@ public class CustomizationMenu : MonoBehaviour {
 	public static float HoldCounter = 0;
 	public static float LastHoldTime = 0;
 	
-	protected bool a1 = false;
+	protected bool introAnimationStarted = false;
 	protected bool a2 = false;
 	protected bool a3 = false;
 	
@@ -152,8 +152,8 @@ public class CustomizationMenu : MonoBehaviour {
 				OrderedSet.Add(i);
 			}
 		}
-		string str = "Hat Order: [ ";
-		int j = 0;
+		string hatOrder = "Hat Order: [ ";
+		int pageIndex = 0;
 		foreach(int id in OrderedSet)
 		{
 			string name = GetNameForHatId(id);
@@ -161,10 +161,10 @@ public class CustomizationMenu : MonoBehaviour {
 			// whatever activePage was before.
 			if(name==CritterEscape.ActiveHat)
 			{
-				activePage=j;
+				activePage=pageIndex;
 			}
-			j++;
-			str += id + ", ";
+			pageIndex++;
+			hatOrder += id + ", ";
 			Sprite Container = new Sprite(mCustomizationAtlas);
 			SpriteCollection.PushBack(layer, Container);
 			Container.TexturePosition = GetContainerRectForCustomization(id);
@@ -240,8 +240,8 @@ public class CustomizationMenu : MonoBehaviour {
 			}
 		}
 		
-		str+="]";
-		Debug.Log(str);
+		hatOrder+="]";
+		Debug.Log(hatOrder);
 		ButtonBack = new Sprite(mCustomizationAtlas);
 		SpriteCollection.PushBack(layer, ButtonBack);
 		ButtonBack.TexturePosition = new Rect(GUIAtlas.CustomizationAtlas_GRAPHIC_BackButton);
@@ -291,8 +291,8 @@ public class CustomizationMenu : MonoBehaviour {
 	{
 		float h = (float)screenWidth;
 		float v = (float)screenHeight;
-		float hM = (float)h * 0.5f; // horizontal middle
-		float vM = (float)v * 0.5f; // vertical middle
+		float hM = h * 0.5f; // horizontal middle
+		float vM = v * 0.5f; // vertical middle
 		float hMod = GUIAtlas.AspectMod.x; // modifier for screen scaling
 		float vMod = GUIAtlas.AspectMod.y; // modifier for screen scaling
 		
@@ -324,32 +324,32 @@ public class CustomizationMenu : MonoBehaviour {
 		float n = Screen.width;
 		float nDist = n * dMod;
 		float v = Screen.height;
-		float hM = (float)n * 0.5f; // horizontal middle
-		float vM = (float)v * 0.5f; // vertical middle
+		float hM = n * 0.5f; // horizontal middle
+		float vM = v * 0.5f; // vertical middle
 		float hMod = GUIAtlas.AspectMod.x; // modifier for screen scaling
 		float vMod = GUIAtlas.AspectMod.y; // modifier for screen scaling
 		
 		float offsets = 35f;
 
-		float j=0;
+		float cardIndex=0;
 		foreach(int id in OrderedSet)
 		{
-			float k = TouchX + nDist*j;
-			j++;
+			float cardX = TouchX + nDist*cardIndex;
+			cardIndex++;
 				
-			Containers[id].ScreenPosition = new Rect(k + hM - Containers[id].TexturePosition.width*hMod*0.5f, vM - (Containers[id].TexturePosition.height*0.5f + offsets)*vMod, Containers[id].TexturePosition.width*hMod, Containers[id].TexturePosition.height*vMod);
-			Prices[id].SetPosition(new Rect(k + hM - Prices[id].TotalWidth*0.5f*hMod, vM - (Prices[id].TotalHeight*0.5f + offsets - 98f)*vMod, 0f, 0f));
-			PriceContainers[id].ScreenPosition = new Rect(k + hM - PriceContainers[id].TexturePosition.width*hMod*0.5f, vM - (PriceContainers[id].TexturePosition.height*0.5f + offsets - 98f)*vMod, PriceContainers[id].TexturePosition.width*hMod, PriceContainers[id].TexturePosition.height*vMod);
-			Logos[id].ScreenPosition = new Rect(k + hM - Logos[id].TexturePosition.width*hMod*0.5f, vM - (Logos[id].TexturePosition.height*0.5f - 2f + offsets)*vMod, Logos[id].TexturePosition.width*hMod, Logos[id].TexturePosition.height*vMod);
-			TypeIcons[id].ScreenPosition = new Rect(k + hM - (TypeIcons[id].TexturePosition.width*0.5f - 83)*hMod, vM - (TypeIcons[id].TexturePosition.height*0.5f + 70f + offsets)*vMod, TypeIcons[id].TexturePosition.width*hMod, TypeIcons[id].TexturePosition.height*vMod);
-			Titles[id].ScreenPosition = new Rect(k + hM - Titles[id].TexturePosition.width*hMod*0.5f, vM - (Titles[id].TexturePosition.height*0.5f + offsets + 102f)*vMod, Titles[id].TexturePosition.width*hMod, Titles[id].TexturePosition.height*vMod);
-			Descriptions[id].ScreenPosition = new Rect(k + hM - Descriptions[id].TexturePosition.width*hMod*0.5f, vM - (Descriptions[id].TexturePosition.height*0.5f + offsets - 163f)*vMod, Descriptions[id].TexturePosition.width*hMod, Descriptions[id].TexturePosition.height*vMod);
+			Containers[id].ScreenPosition = new Rect(cardX + hM - Containers[id].TexturePosition.width*hMod*0.5f, vM - (Containers[id].TexturePosition.height*0.5f + offsets)*vMod, Containers[id].TexturePosition.width*hMod, Containers[id].TexturePosition.height*vMod);
+			Prices[id].SetPosition(new Rect(cardX + hM - Prices[id].TotalWidth*0.5f*hMod, vM - (Prices[id].TotalHeight*0.5f + offsets - 98f)*vMod, 0f, 0f));
+			PriceContainers[id].ScreenPosition = new Rect(cardX + hM - PriceContainers[id].TexturePosition.width*hMod*0.5f, vM - (PriceContainers[id].TexturePosition.height*0.5f + offsets - 98f)*vMod, PriceContainers[id].TexturePosition.width*hMod, PriceContainers[id].TexturePosition.height*vMod);
+			Logos[id].ScreenPosition = new Rect(cardX + hM - Logos[id].TexturePosition.width*hMod*0.5f, vM - (Logos[id].TexturePosition.height*0.5f - 2f + offsets)*vMod, Logos[id].TexturePosition.width*hMod, Logos[id].TexturePosition.height*vMod);
+			TypeIcons[id].ScreenPosition = new Rect(cardX + hM - (TypeIcons[id].TexturePosition.width*0.5f - 83)*hMod, vM - (TypeIcons[id].TexturePosition.height*0.5f + 70f + offsets)*vMod, TypeIcons[id].TexturePosition.width*hMod, TypeIcons[id].TexturePosition.height*vMod);
+			Titles[id].ScreenPosition = new Rect(cardX + hM - Titles[id].TexturePosition.width*hMod*0.5f, vM - (Titles[id].TexturePosition.height*0.5f + offsets + 102f)*vMod, Titles[id].TexturePosition.width*hMod, Titles[id].TexturePosition.height*vMod);
+			Descriptions[id].ScreenPosition = new Rect(cardX + hM - Descriptions[id].TexturePosition.width*hMod*0.5f, vM - (Descriptions[id].TexturePosition.height*0.5f + offsets - 163f)*vMod, Descriptions[id].TexturePosition.width*hMod, Descriptions[id].TexturePosition.height*vMod);
 
 			// The equipped border follows whichever card holds the active hat. When no card
 			// matches, it keeps its last position.
 			if(CritterEscape.ActiveHat == GetNameForHatId(id))
 			{
-				EquippedBorder.ScreenPosition = new Rect(k + hM - EquippedBorder.TexturePosition.width*hMod*0.5f, vM - (EquippedBorder.TexturePosition.height*0.5f + offsets)*vMod, EquippedBorder.TexturePosition.width*hMod, EquippedBorder.TexturePosition.height*vMod);
+				EquippedBorder.ScreenPosition = new Rect(cardX + hM - EquippedBorder.TexturePosition.width*hMod*0.5f, vM - (EquippedBorder.TexturePosition.height*0.5f + offsets)*vMod, EquippedBorder.TexturePosition.width*hMod, EquippedBorder.TexturePosition.height*vMod);
 			}
 		}
 	}
@@ -491,17 +491,17 @@ public class CustomizationMenu : MonoBehaviour {
 		// This is the offset past the last page boundary. C# % keeps the dividend's sign, so
 		// during overscroll past the first page (TouchX > 0) it comes out negative and pulls back
 		// toward 0. Example: TouchX -420 gives 120.
-		float distoo = -TouchX % nDist;
+		float snapOffset = -TouchX % nDist;
 		// After a drag toward later pages that passed 20% of a page, the target becomes the next
 		// page instead: 120 > 60 becomes -(300 - 120) = -180, which moves TouchX to -600. The last
 		// clause keeps this from pushing past the final page.
-		if(distoo>nDist*0.2f && TouchXAccel > 0 && TouchX > TotalPages*-nDist) {
-			distoo = (nDist - distoo) * -1f;
+		if(snapOffset>nDist*0.2f && TouchXAccel > 0 && TouchX > TotalPages*-nDist) {
+			snapOffset = (nDist - snapOffset) * -1f;
 		}
 		// After a drag toward earlier pages, the next page is taken only when the offset is over
 		// 80%. Otherwise the positive offset pulls back to the earlier boundary.
-		if(distoo>nDist*0.8f && TouchXAccel < 0) {
-			distoo = (nDist - distoo) * -1f;
+		if(snapOffset>nDist*0.8f && TouchXAccel < 0) {
+			snapOffset = (nDist - snapOffset) * -1f;
 		}
 		
 		activePage = Mathf.Round(Mathf.Abs(TouchX) / nDist);
@@ -509,24 +509,24 @@ public class CustomizationMenu : MonoBehaviour {
 			// The step is proportional to the remaining distance (5 per real second), so the
 			// motion eases in. Once within 1 px it lands exactly on a page multiple, so the loop
 			// stops.
-			TouchX += distoo * (Time.realtimeSinceStartup - lastTime) * 5f;
-			if(Mathf.Abs(distoo) < 1f) {
+			TouchX += snapOffset * (Time.realtimeSinceStartup - lastTime) * 5f;
+			if(Mathf.Abs(snapOffset) < 1f) {
 				TouchX = Mathf.Round(TouchX / nDist) * nDist;
 			}
 		}
 
 		// The icons are laid out again only while dragging or while the snap is still moving,
 		// which avoids work on idle frames.
-		if(Holding || distoo != lastDistance) {
+		if(Holding || snapOffset != lastDistance) {
 			UpdateIcons();
 		}
 		lastTime = Time.realtimeSinceStartup;
-		lastDistance = distoo;
+		lastDistance = snapOffset;
 	}
 	
 	public void DoClick()
 	{
-	    float x = (float)Input.mousePosition.x;
+	    float x = Input.mousePosition.x;
 	    
 	    // OnMouseDown
 	    
@@ -540,8 +540,8 @@ public class CustomizationMenu : MonoBehaviour {
 					// mouseHold is the pointer x from the previous frame (it is reset at the end
 					// of this method), so this is the drag since last frame. Dragging left gives a
 					// positive value and pulls TouchX further negative, toward later pages.
-					float distoo = mouseHold.x - x;
-					TouchX -= distoo;
+					float dragDelta = mouseHold.x - x;
+					TouchX -= dragDelta;
 					
 					// Overscroll is limited to 0.48 of a page past either end. With nDist 300 that
 					// is TouchX at most 144, or at least (17 + 0.48) * -300 = -5244.
@@ -556,9 +556,9 @@ public class CustomizationMenu : MonoBehaviour {
 					
 					// Only the sign is kept. DoUpdate uses it to decide which neighbouring page to
 					// snap toward after release.
-					if(distoo>0)
+					if(dragDelta>0)
 					    TouchXAccel = 1f;
-					else if(distoo<0)
+					else if(dragDelta<0)
 					    TouchXAccel = -1f;
 				    Holding = true;
 			    }
@@ -730,9 +730,9 @@ public class CustomizationMenu : MonoBehaviour {
 		
 		float timeElapsed = Time.realtimeSinceStartup - startTime;
 		
-		if (timeElapsed > 0.1f && a1==false)
+		if (timeElapsed > 0.1f && introAnimationStarted==false)
 		{
-			a1 = true;
+			introAnimationStarted = true;
 		}
 	}
 	
@@ -826,8 +826,8 @@ public class CustomizationMenu : MonoBehaviour {
 
 		float screenX = Screen.width;
 		float screenY = Screen.height;
-		float hM = (float)screenX * 0.5f; // horizontal middle
-		float vM = (float)screenY * 0.5f; // vertical middle
+		float hM = screenX * 0.5f; // horizontal middle
+		float vM = screenY * 0.5f; // vertical middle
 		float hMod = GUIAtlas.AspectMod.x; // modifier for screen scaling
 		float vMod = GUIAtlas.AspectMod.y; // modifier for screen scaling
 
