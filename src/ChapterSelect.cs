@@ -864,12 +864,12 @@ public class ChapterSelect : MonoBehaviour
 		
 		activeChapter = Mathf.Floor(-TouchX / Screen.width);
 		
-		int tChapter = 0;
+		int chapterCount = 0;
 		int zIndex = 0;
 		foreach (ZoneData zData in CritterEscape.Zones)
 		{
-			tChapter += zData.Chapters.Count;
-			if (tChapter > activeChapter)
+			chapterCount += zData.Chapters.Count;
+			if (chapterCount > activeChapter)
 			{
 				zIndex = zData.Index;
 				break;
@@ -910,8 +910,8 @@ public class ChapterSelect : MonoBehaviour
 	
 		if (!mouseDownLastFrame && mouseDownThisFrame)
 		{
-			mouseHold = new Vector2((float)x, (float)y);
-			mouseDown = new Vector2((float)x, (float)y);
+			mouseHold = new Vector2(x, y);
+			mouseDown = new Vector2(x, y);
 			
 			HasTouched = true;
 		}
@@ -922,7 +922,7 @@ public class ChapterSelect : MonoBehaviour
 		{
 			if (mouseDownLastFrame && !mouseDownThisFrame)
 			{
-				mouseUp = new Vector2((float)x, (float)y);
+				mouseUp = new Vector2(x, y);
 				
 				// A tap must be released within 1 s of pressing, and its x must be within 15 px of
 				// the previous frame's position.
@@ -954,7 +954,7 @@ public class ChapterSelect : MonoBehaviour
 													&& CritterEscape.GHP3))
 												{
 													cIndex = cData.Index;
-													this.zIndex = zData.Index;
+													zIndex = zData.Index;
 													StartCoroutine("GotoLevelSelect");
 												}
 											}
@@ -967,7 +967,7 @@ public class ChapterSelect : MonoBehaviour
 											if (ChapterCtnrSprites[cData.Index].ScreenPosition.Contains(mouseUp))
 											{
 												cIndex = cData.Index;
-												this.zIndex = zData.Index;
+												zIndex = zData.Index;
 												StartCoroutine("GotoLevelSelect");
 											}
 										}
@@ -1032,7 +1032,7 @@ public class ChapterSelect : MonoBehaviour
 		}
 		// Updated every frame, including while input is blocked, so a later drag starts without a
 		// jump.
-		mouseHold = new Vector2((float)x, (float)y);
+		mouseHold = new Vector2(x, y);
 	}
 	
 	/// <summary>
