@@ -456,11 +456,11 @@ public class HelpScreen : MonoBehaviour {
 				startTime = Time.realtimeSinceStartup;
 			}
 			
-			float timeSinceLevelLoad = (Time.realtimeSinceStartup - startTime);
+			float timeSinceOpened = (Time.realtimeSinceStartup - startTime);
 			
 			// The frame slide starts 0.1 s after the first frame and runs only once per component,
 			// guarded by introAnimationStarted.
-			if( timeSinceLevelLoad > 0.100f && ! introAnimationStarted ) {
+			if( timeSinceOpened > 0.100f && ! introAnimationStarted ) {
 				introAnimationStarted = true;
 				// Each piece eases from its Redraw position by the given offset over 20*0.01 = 0.2
 				// s. Positive y moves a piece down, negative y moves it up.
