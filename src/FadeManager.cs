@@ -14,7 +14,6 @@ public class FadeManager : PrefabSingleton<FadeManager> {
 
     IEnumerator FadeCamera() {
         Duration delay = new Duration(2f);
-        float starting = 1f;
         while (!delay.IsDone()) {
             yield return null;
         }
@@ -38,7 +37,6 @@ public class FadeManager : PrefabSingleton<FadeManager> {
     /// </summary>
     public IEnumerator FadeCoroutine(Color start, Color end, bool destroy) {
 		Duration delay = new Duration(1f);
-        float starting = 0f;
 
         while (!delay.IsDone()) {
             // Value01 runs from 0 to 1 over the duration, so colour goes from start to end.
