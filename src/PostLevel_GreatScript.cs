@@ -9,14 +9,14 @@ public class PostLevel_GreatScript : PostLevel_BaseScript
 	/// <summary>
 	/// Remembers which intro clip was chosen so the idle delay can match its length.
 	/// </summary>
-	private int i;
+	private int introClip;
 
 	public override void PlayIntro()
 	{
 		base.PlayIntro();
 		
-        i = Random.Range(1, 4);
-        Critter.animation.Play("Score_Good_" + i);
+        introClip = Random.Range(1, 4);
+        Critter.animation.Play("Score_Good_" + introClip);
 		
 		StartCoroutine("PlayIdle");
 	}
@@ -25,7 +25,7 @@ public class PostLevel_GreatScript : PostLevel_BaseScript
 	{
         // Clip 2 waits 3 s and clips 1 and 3 wait 2 s; any other value would switch to idle at
         // once.
-        switch (i)
+        switch (introClip)
         {
             case 1:
                 yield return new WaitForSeconds(2);
