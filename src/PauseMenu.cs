@@ -424,7 +424,7 @@ public class PauseMenu : MonoBehaviour
         // The description is centred horizontally, 70 base units above the screen centre.
         DescriptionText.ScreenPosition = new Rect(midX - (DescriptionText.TexturePosition.width * 0.5f * aspectX), midY - (70.0f * aspectY), DescriptionText.TexturePosition.width * aspectX, DescriptionText.TexturePosition.height * aspectY);
         
-		float titletWidth = TitleText.TexturePosition.width;
+		float titleWidth = TitleText.TexturePosition.width;
 
         float levelWidth = LevelText.TotalWidth;
 
@@ -434,7 +434,7 @@ public class PauseMenu : MonoBehaviour
 		// For example, star 40, level 60 and title 200 give (340)/2 = 170. The star then starts at
 		// midX-170, the level at midX-110 and the title at midX-30, and the title ends at
 		// midX+170.
-		float totalWidth = (titletWidth + levelWidth + chTexWidth + 40) * 0.5f;
+		float totalWidth = (titleWidth + levelWidth + chTexWidth + 40) * 0.5f;
 
 		CStarLeft.ScreenPosition  = new Rect(midX - (totalWidth * aspectX), midY - ((CStarLeft.TexturePosition.height * 0.5f) + 120.0f) * aspectY, chTexWidth * aspectX, CStarLeft.TexturePosition.height * aspectY);
 
@@ -443,9 +443,9 @@ public class PauseMenu : MonoBehaviour
         // Chapter "6" has no level number, so its title is centred on its own instead of being
         // placed in the row.
         if(CritterEscape.Zones[CritterEscape.CurrentZone].Chapters[CritterEscape.CurrentChapter].Index.ToString()=="6")
-            TitleText.ScreenPosition  = new Rect(midX - (titletWidth * 0.5f * aspectX), midY - ((TitleText.TexturePosition.height * 0.5f) + 120.0f) * aspectY, titletWidth * aspectX, TitleText.TexturePosition.height * aspectY);
+            TitleText.ScreenPosition  = new Rect(midX - (titleWidth * 0.5f * aspectX), midY - ((TitleText.TexturePosition.height * 0.5f) + 120.0f) * aspectY, titleWidth * aspectX, TitleText.TexturePosition.height * aspectY);
         else
-            TitleText.ScreenPosition  = new Rect(midX - ((totalWidth-(chTexWidth+40+levelWidth)) * aspectX), midY - ((TitleText.TexturePosition.height * 0.5f) + 120.0f) * aspectY, titletWidth * aspectX, TitleText.TexturePosition.height * aspectY);
+            TitleText.ScreenPosition  = new Rect(midX - ((totalWidth-(chTexWidth+40+levelWidth)) * aspectX), midY - ((TitleText.TexturePosition.height * 0.5f) + 120.0f) * aspectY, titleWidth * aspectX, TitleText.TexturePosition.height * aspectY);
 
         ReloadLevel.ScreenPosition = new Rect(40 * aspectX, 60 * aspectY, ReloadLevel.TexturePosition.width * aspectX, ReloadLevel.TexturePosition.height * aspectY);
         Mute.ScreenPosition = new Rect(180 * aspectX, 55 * aspectY, Mute.TexturePosition.width * aspectX, Mute.TexturePosition.height * aspectY);
