@@ -41,7 +41,7 @@ public class MoreMuckMenu : MonoBehaviour
     public static float TimeStarted;
 
     public static bool SetupCompleted;
-    protected bool a1, a2, a3, Tapped;
+    protected bool adListRequested, Tapped;
     protected float startTime;
 
     protected Vector2 mouseDown;
@@ -427,10 +427,10 @@ public class MoreMuckMenu : MonoBehaviour
 
         float delta = Time.realtimeSinceStartup - startTime;
 
-        // a1 ensures the ad coroutine starts once, 0.1 seconds after the first frame.
-        if (delta > 0.1f && !a1)
+        // The ad coroutine starts once, 0.1 seconds after the first frame.
+        if (delta > 0.1f && !adListRequested)
         {
-            a1 = true;
+            adListRequested = true;
             StartCoroutine(GetAdList());
         }
 
