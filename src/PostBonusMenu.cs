@@ -33,22 +33,15 @@ public class PostBonusMenu : MonoBehaviour
 	public static float TimeTallyStarted;
 	
 	//Booleans to run intro animations only once
-	protected bool a1 = false; //BGTopStretch and BGBottomStretch come in
-	protected bool a2 = false;
-	protected bool a3 = false;
-	protected bool a4 = false;
-	protected bool a5 = false;
-	protected bool a6 = false;
-	protected bool a7 = false;
-	protected bool a8 = false;
-	protected bool a9 = false;
-	protected bool a10 = false;
-	protected bool a11 = false;
-	/// <summary>
-	/// Steps are numbered by creation, not by firing time; HandleIntroAnimations fires them by
-	/// elapsed time (a6 at 0.5s before a3 at 0.6s, a4 last at 1.8s).
-	/// </summary>
-	protected bool a12 = false; //Allows clicks to be accepted
+	protected bool bgShown = false; //BGTopStretch and BGBottomStretch come in
+	protected bool panelShown = false;
+	protected bool crystalTallyShown = false;
+	protected bool phraseShown = false;
+	protected bool levelTextShown = false;
+	protected bool reloadShown = false;
+	protected bool mainMenuShown = false;
+	protected bool continueShown = false;
+	protected bool clicksUnlocked = false; //Allows clicks to be accepted
 
 	// Touch Input
 	protected Vector2 mouseDown;
@@ -494,9 +487,9 @@ public class PostBonusMenu : MonoBehaviour
 			startTime = Time.realtimeSinceStartup;
 		float time = Time.realtimeSinceStartup-startTime;
 		
-		if(time>0.1f && !a1)				//BGTopStretch and BGBottomStretch come in
+		if(time>0.1f && !bgShown)				//BGTopStretch and BGBottomStretch come in
 		{	
-			a1 = true;
+			bgShown = true;
 
 			// The offset equals frame height plus the 40-unit bar used in Redraw, so the top bar
 			// and top frame travel together.
@@ -525,9 +518,9 @@ public class PostBonusMenu : MonoBehaviour
 										 new Vector3(0, (GUIAtlas.LoadingTextAtlas_GRAPHIC_FrameBottom.height+30)*-GUIAtlas.AspectMod.y, 0), 0.2f);
 		}
 				
-		if(time>0.3f && !a2)				//Illustration, PanelMain and panel covers fade in
+		if(time>0.3f && !panelShown)				//Illustration, PanelMain and panel covers fade in
 		{	
-			a2 = true;																		
+			panelShown = true;																		
 			MainPanel.AnimateAlpha(1, 0.3f, SelrolinGUIInterpolation.InterpolationTypes.EASEIN);
 			
 			// Covers only reach 0.3 alpha, leaving the panel partly visible beneath them.
@@ -568,16 +561,16 @@ public class PostBonusMenu : MonoBehaviour
 										 new Vector3(1, 0, 0), 0.3f);
 		}
 						
-		if(time>0.5f && !a6)				//Show the level number
+		if(time>0.5f && !levelTextShown)				//Show the level number
 		{	
-			a6 = true;
+			levelTextShown = true;
 			
 			LevelText.AnimateAlpha(1f,0.3f,SelrolinGUIInterpolation.InterpolationTypes.EASEIN);
 		}
 					
-		if(time>0.6f && !a3)				//Crystal badge comes in and the tally counts up
+		if(time>0.6f && !crystalTallyShown)				//Crystal badge comes in and the tally counts up
 		{	
-			a3 = true;
+			crystalTallyShown = true;
 			
 			SelrolinGUIInterpolation.InterpolateGUI( CrystalImage, 
 										 SelrolinGUIInterpolation.ModTypes.SCALE, 
@@ -589,9 +582,9 @@ public class PostBonusMenu : MonoBehaviour
 			ActivateUpdateCrystalText();
 		}
 
-		if(time>1.0f && !a9)				//Restart Button comes in
+		if(time>1.0f && !reloadShown)				//Restart Button comes in
 		{	
-			a9 = true;
+			reloadShown = true;
 		
 			SelrolinGUIInterpolation.InterpolateGUI( ReloadLevel, 
 										 SelrolinGUIInterpolation.ModTypes.SCALE, 
@@ -600,9 +593,9 @@ public class PostBonusMenu : MonoBehaviour
 										 new Vector3(1, 0, 0), 1.5f);
 		}
 		
-		if(time>1.1f && !a10)				//Main Menu Button comes in
+		if(time>1.1f && !mainMenuShown)				//Main Menu Button comes in
 		{	
-			a10 = true;
+			mainMenuShown = true;
 		
 			SelrolinGUIInterpolation.InterpolateGUI( MainMenu, 
 										 SelrolinGUIInterpolation.ModTypes.SCALE, 
@@ -611,9 +604,9 @@ public class PostBonusMenu : MonoBehaviour
 										 new Vector3(1, 0, 0), 1.5f);
 		}
 				
-		if(time>1.2f && !a11)				//Continue Button comes in
+		if(time>1.2f && !continueShown)				//Continue Button comes in
 		{	
-			a11 = true;
+			continueShown = true;
 		
 			SelrolinGUIInterpolation.InterpolateGUI( Continue, 
 										 SelrolinGUIInterpolation.ModTypes.SCALE, 
@@ -622,9 +615,9 @@ public class PostBonusMenu : MonoBehaviour
 										 new Vector3(1, 0, 0), 1.5f);
 		}
 		
-		if(time>1.8f && !a4)				//Intro Phrase comes in
+		if(time>1.8f && !phraseShown)				//Intro Phrase comes in
 		{	
-			a4 = true;
+			phraseShown = true;
 			
 			// Scales down from 10 to 1, so the heading appears to drop onto the screen.
 			SelrolinGUIInterpolation.InterpolateGUI( Phrase, 
@@ -636,10 +629,10 @@ public class PostBonusMenu : MonoBehaviour
 		
 		// Clicks open only after 3s, once the last step (the 1.8s heading, lasting 0.2s) has
 		// finished.
-		if(time>3 && !a12)
+		if(time>3 && !clicksUnlocked)
 		{	
 
-			a12 = true;
+			clicksUnlocked = true;
 			isReadyToReceiveClicks = true;
 		}
 	}
