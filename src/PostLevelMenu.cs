@@ -98,7 +98,7 @@ public class PostLevelMenu : MonoBehaviour {
 		
 		
 		// Level Text
-		int LevelCount = CritterEscape.GetAdjustedIndex();
+		int levelIndex = CritterEscape.GetAdjustedIndex();
 		ChapterData chapter = CritterEscape.Zones[CritterEscape.CurrentZone].Chapters[CritterEscape.CurrentChapter];
 		
 		/**
@@ -249,15 +249,15 @@ public class PostLevelMenu : MonoBehaviour {
 		LevelText = new TextLabel(layer, mLoadingTextAtlas, GUIAtlas.LoadingTextAtlas_NUMBERS_YellowLevelNumber);
 		
 		// The index is compared as a string, so 5 and 0 are matched by value. Chapter 5 shows "B -
-		// " with the raw count, while other chapters show count+1. For example, chapter 3 with
-		// LevelCount 2 shows "3 - 3".
+		// " with the raw index, while other chapters show index+1. For example, chapter 3 with
+		// levelIndex 2 shows "3 - 3".
 		if (chapter.Index.ToString() == "5") {
-			LevelText.SetText("B - "+LevelCount);
+			LevelText.SetText("B - "+levelIndex);
 		} else if (chapter.Index.ToString() == "0") {
-			// The prologue uses the same count+1 numbering, prefixed with 0.
-			LevelText.SetText("0 - "+(LevelCount+1)); // prologue
+			// The prologue uses the same index+1 numbering, prefixed with 0.
+			LevelText.SetText("0 - "+(levelIndex+1)); // prologue
 		} else {
-			LevelText.SetText(chapter.Index+" - "+(LevelCount+1));
+			LevelText.SetText(chapter.Index+" - "+(levelIndex+1));
 		}
 		LevelText.SetAlpha(0.0F);
 		
@@ -485,7 +485,7 @@ public class PostLevelMenu : MonoBehaviour {
 	public static int adCounter;
 	
 	// Declarations
-	protected bool a1, a2, a3, a4, a5, a6, a7, a8, a9, a10, a11, a12, a13, a14, a15;
+	protected bool bgShown, panelShown, star1Shown, phraseShown, levelTextShown, star2Shown, star3Shown, reloadShown, mainMenuShown, continueShown, clicksUnlocked, escapeCheckShown, crystalCheckShown, challengeCheckShown;
 	protected Vector2 mouseDown, mouseUp;
 	protected bool mouseDownLastFrame = false;
 	protected bool mouseDownThisFrame = false;
@@ -937,9 +937,9 @@ public class PostLevelMenu : MonoBehaviour {
 		/**
 		 * Backgrounds
 		 */
-		if (deltaTime > 0.1F && !a1) {
+		if (deltaTime > 0.1F && !bgShown) {
 			
-			a1 = true;
+			bgShown = true;
 			
 			SelrolinGUIInterpolation.InterpolateGUI(BGTopStretch, SelrolinGUIInterpolation.ModTypes.POSITION, SelrolinGUIInterpolation.InterpolationTypes.EASEOUT, new Vector3(0.0F, 0.0F, 0.0F), new Vector3(0.0F, (GUIAtlas.LoadingTextAtlas_GRAPHIC_FrameTop.height+40)*GUIAtlas.AspectMod.y, 0.0F), 0.2F);
 			SelrolinGUIInterpolation.InterpolateGUI(BGBottomStretch, SelrolinGUIInterpolation.ModTypes.POSITION, SelrolinGUIInterpolation.InterpolationTypes.EASEOUT, new Vector3(0.0F, 0.0F, 0.0F), new Vector3(0.0F, -(GUIAtlas.LoadingTextAtlas_GRAPHIC_FrameBottom.height+30)*GUIAtlas.AspectMod.y, 0.0F), 0.2F);
@@ -952,9 +952,9 @@ public class PostLevelMenu : MonoBehaviour {
 		/**
 		 * Panel
 		 */
-		if (deltaTime > 0.3F && !a2) {
+		if (deltaTime > 0.3F && !panelShown) {
 		
-			a2 = true;
+			panelShown = true;
 			
 			MainPanel.AnimateAlpha(1.0F, 0.3F, SelrolinGUIInterpolation.InterpolationTypes.EASEIN);
 			
@@ -969,9 +969,9 @@ public class PostLevelMenu : MonoBehaviour {
 		/**
 		 * Level
 		 */
-		if (deltaTime > 0.5F && !a6) {
+		if (deltaTime > 0.5F && !levelTextShown) {
 			
-			a6 = true;
+			levelTextShown = true;
 			
 			LevelText.AnimateAlpha(1.0F, 0.3F, SelrolinGUIInterpolation.InterpolationTypes.EASEIN);
 			
@@ -980,9 +980,9 @@ public class PostLevelMenu : MonoBehaviour {
 		/**
 		 * Star1
 		 */
-		if (deltaTime > 0.6F && !a3) {
+		if (deltaTime > 0.6F && !star1Shown) {
 
-			a3 = true;
+			star1Shown = true;
 			
 			SelrolinGUIInterpolation.InterpolateGUI(Star1, SelrolinGUIInterpolation.ModTypes.ALPHA, SelrolinGUIInterpolation.InterpolationTypes.EASEOUT, new Vector3(0.0F, 0.0F, 0.0F), new Vector3(1.0F, 0.0F, 0.0F), 0.2F);
 			
@@ -994,9 +994,9 @@ public class PostLevelMenu : MonoBehaviour {
 		/**
 		 * Star2
 		 */
-		if (deltaTime > 0.7F && !a7) {
+		if (deltaTime > 0.7F && !star2Shown) {
 		
-			a7 = true;
+			star2Shown = true;
 			
 			SelrolinGUIInterpolation.InterpolateGUI(Star2, SelrolinGUIInterpolation.ModTypes.ALPHA, SelrolinGUIInterpolation.InterpolationTypes.EASEOUT, new Vector3(0.0F, 0.0F, 0.0F), new Vector3(1.0F, 0.0F, 0.0F), 0.2F);
 			
@@ -1008,9 +1008,9 @@ public class PostLevelMenu : MonoBehaviour {
 		/**
 		 * Star3
 		 */
-		if (deltaTime > 0.8F && !a8) {
+		if (deltaTime > 0.8F && !star3Shown) {
 		
-			a8 = true;
+			star3Shown = true;
 			
 			SelrolinGUIInterpolation.InterpolateGUI(Star3, SelrolinGUIInterpolation.ModTypes.ALPHA, SelrolinGUIInterpolation.InterpolationTypes.EASEOUT, new Vector3(0.0F, 0.0F, 0.0F), new Vector3(1.0F, 0.0F, 0.0F), 0.2F);
 			
@@ -1022,9 +1022,9 @@ public class PostLevelMenu : MonoBehaviour {
 		/**
 		 * Reload Level
 		 */
-		if (deltaTime > 2.6F && !a9) {
+		if (deltaTime > 2.6F && !reloadShown) {
 		
-			a9 = true;
+			reloadShown = true;
 			
 			SelrolinGUIInterpolation.InterpolateGUI(ReloadLevel, SelrolinGUIInterpolation.ModTypes.SCALE, SelrolinGUIInterpolation.InterpolationTypes.ELASTIC, new Vector3(0.0F, 0.0F, 0.0F), new Vector3(1.0F, 0.0F, 0.0F), 1.5F);
 		
@@ -1033,9 +1033,9 @@ public class PostLevelMenu : MonoBehaviour {
 		/**
 		 * Main Menu
 		 */
-		if (deltaTime > 2.75F && !a10) {
+		if (deltaTime > 2.75F && !mainMenuShown) {
 		
-			a10 = true;
+			mainMenuShown = true;
 			
 			SelrolinGUIInterpolation.InterpolateGUI(MainMenu, SelrolinGUIInterpolation.ModTypes.SCALE, SelrolinGUIInterpolation.InterpolationTypes.ELASTIC, new Vector3(0.0F, 0.0F, 0.0F), new Vector3(1.0F, 0.0F, 0.0F), 1.5F);
 		
@@ -1044,9 +1044,9 @@ public class PostLevelMenu : MonoBehaviour {
 		/**
 		 * Continue
 		 */
-		if (deltaTime > 2.9F && !a11) {
+		if (deltaTime > 2.9F && !continueShown) {
 		
-			a11 = true;
+			continueShown = true;
 			
 			SelrolinGUIInterpolation.InterpolateGUI(Continue, SelrolinGUIInterpolation.ModTypes.SCALE, SelrolinGUIInterpolation.InterpolationTypes.ELASTIC, new Vector3(0.0F, 0.0F, 0.0F), new Vector3(1.0F, 0.0F, 0.0F), 1.5F);
 			
@@ -1055,9 +1055,9 @@ public class PostLevelMenu : MonoBehaviour {
 		/**
 		 * Level 1 Complete
 		 */
-		if (deltaTime > 1.3F && !a13) {
+		if (deltaTime > 1.3F && !escapeCheckShown) {
 		
-			a13 = true;
+			escapeCheckShown = true;
 			
 			SelrolinGUIInterpolation.InterpolateGUI(EscapeCheckboxVal, SelrolinGUIInterpolation.ModTypes.SCALE, SelrolinGUIInterpolation.InterpolationTypes.ELASTIC, new Vector3(0.0F, 0.0F, 0.0F), new Vector3(1.0F, 0.0F, 0.0F), 1.0F);
 		
@@ -1066,9 +1066,9 @@ public class PostLevelMenu : MonoBehaviour {
 		/**
 		 * Level 2 Complete
 		 */
-		if (deltaTime > 1.5F && !a14) {
+		if (deltaTime > 1.5F && !crystalCheckShown) {
 		
-			a14 = true;
+			crystalCheckShown = true;
 			
 			// The check mark appears only for goals that were met, which matches how the stars
 			// were counted in Setup.
@@ -1083,9 +1083,9 @@ public class PostLevelMenu : MonoBehaviour {
 		/**
 		 * Level 3 Complete
 		 */
-		if (deltaTime > 1.7F && !a15) {
+		if (deltaTime > 1.7F && !challengeCheckShown) {
 		
-			a15 = true;
+			challengeCheckShown = true;
 			
 			if (CritterEscape.GotAchievement) {
 			
@@ -1098,9 +1098,9 @@ public class PostLevelMenu : MonoBehaviour {
 		/**
 		 * Phrase
 		 */
-		if (deltaTime > 1.8F && !a4) {
+		if (deltaTime > 1.8F && !phraseShown) {
 			
-			a4 = true;
+			phraseShown = true;
 			
 			// The phrase shrinks from 10x down to its normal size.
 			SelrolinGUIInterpolation.InterpolateGUI(Phrase, SelrolinGUIInterpolation.ModTypes.SCALE, SelrolinGUIInterpolation.InterpolationTypes.EASEIN, new Vector3(10.0F, 0.0F, 0.0F), new Vector3(1.0F, 0.0F, 0.0F), 0.2F);
@@ -1126,9 +1126,9 @@ public class PostLevelMenu : MonoBehaviour {
 		
 		// Clicks are only accepted from 3.0 s. This is after the buttons start scaling in at 2.6
 		// to 2.9 s, so the hidden, zero-scale buttons cannot be pressed.
-		if (deltaTime > 3.0F && !a12) {
+		if (deltaTime > 3.0F && !clicksUnlocked) {
 			
-			a12 = true;
+			clicksUnlocked = true;
 			isReadyToReceiveClicks = true;
 		}
 	}
