@@ -101,8 +101,8 @@ public class MoreMuckMenu : MonoBehaviour
 
     public static void Redraw(int screenWidth, int screenHeight)
     {
-        float width = (float)screenWidth;
-        float height = (float)screenHeight;
+        float width = screenWidth;
+        float height = screenHeight;
         float centerX = width * 0.5f;
         float centerY = height * 0.5f;
 
@@ -122,10 +122,10 @@ public class MoreMuckMenu : MonoBehaviour
 
     public static void UpdateIcons()
     {
-        float screenWidth = (float)Screen.width;
+        float screenWidth = Screen.width;
         float pageWidth = screenWidth * dMod;
 
-        float screenHeight = (float)Screen.height;
+        float screenHeight = Screen.height;
         float centerX = screenWidth * 0.5f;
         float centerY = screenHeight * 0.5f;
 
@@ -215,7 +215,7 @@ public class MoreMuckMenu : MonoBehaviour
             return;
         }
 
-        float screenWidth = (float)Screen.width;
+        float screenWidth = Screen.width;
         float pageWidth = screenWidth * dMod;
 
         float dragX = 0f;
@@ -291,7 +291,7 @@ public class MoreMuckMenu : MonoBehaviour
     public void DoClick()
     {
         float mouseX = Input.mousePosition.x;
-        float mouseY = ((float)Screen.height) - Input.mousePosition.y;
+        float mouseY = Screen.height - Input.mousePosition.y;
         float pageWidth = Screen.width * dMod;
 
         // Press: records both the start of the tap and the reference point for per-frame drag

@@ -904,8 +904,8 @@ public class PauseMenu : MonoBehaviour
             {
                 // Hit areas are scaled from base resolution. For example, on a screen twice the
                 // base width, MuteHitArea x 160 and width 159 become 320 and 318.
-                float multX = (float)Screen.width / CritterEscape.BaseResolution.x;
-                float multY = (float)Screen.height / CritterEscape.BaseResolution.y;
+                float multX = Screen.width / CritterEscape.BaseResolution.x;
+                float multY = Screen.height / CritterEscape.BaseResolution.y;
                 
                 Rect adjustedReload = new Rect(ReloadLevelHitArea.x * multX, ReloadLevelHitArea.y * multY, ReloadLevelHitArea.width * multX, ReloadLevelHitArea.height * multY);
                 Rect adjustedHome = new Rect(MainMenuHitArea.x * multX, MainMenuHitArea.y * multY, MainMenuHitArea.width * multX, MainMenuHitArea.height * multY);

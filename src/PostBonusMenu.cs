@@ -204,8 +204,8 @@ public class PostBonusMenu : MonoBehaviour
 	/// </summary>
 	public static void Redraw(int screenWidth, int screenHeight)
 	{
-		float width = (float)screenWidth;
-		float height = (float)screenHeight;
+		float width = screenWidth;
+		float height = screenHeight;
 		float w = width * 0.5f;
 		float h = height * 0.5f;
 		
@@ -368,8 +368,8 @@ public class PostBonusMenu : MonoBehaviour
 	/// </summary>
 	System.Collections.IEnumerator UpdateCrystalText()
 	{
-		float width = (float)Screen.width;
-		float height = (float)Screen.height;
+		float width = Screen.width;
+		float height = Screen.height;
 		float w = width * 0.5f;
 		float h = height * 0.5f;
 		
@@ -452,8 +452,8 @@ public class PostBonusMenu : MonoBehaviour
 	/// </summary>
 	public void SetupLoadingScreen()
 	{
-		float width = (float)Screen.width;
-		float height = (float)Screen.height;
+		float width = Screen.width;
+		float height = Screen.height;
 		float w = width * 0.5f;
 		float h = height * 0.5f;
 		

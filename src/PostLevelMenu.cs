@@ -326,8 +326,8 @@ public class PostLevelMenu : MonoBehaviour {
 	
 	public static void Redraw(int screenWidth, int screenHeight) {
 		
-		float ScreenWidth = (float) screenWidth;
-		float ScreenHeight = (float) screenHeight;
+		float ScreenWidth = screenWidth;
+		float ScreenHeight = screenHeight;
 		
 		float HalfScreenWidth = ScreenWidth / 2.0F;
 		float HalfScreenHeight = ScreenHeight / 2.0F;
@@ -894,8 +894,8 @@ public class PostLevelMenu : MonoBehaviour {
 	/// </summary>
 	public void SetupLoadingScreen() {
 		
-		float ScreenWidth = (float) Screen.width;
-		float ScreenHeight = (float) Screen.height;
+		float ScreenWidth = Screen.width;
+		float ScreenHeight = Screen.height;
 		
 		float HalfScreenWidth = ScreenWidth / 2.0F;
 		float HalfScreenHeight = ScreenHeight / 2.0F;
