@@ -164,7 +164,7 @@ namespace UnityEngine
 
 		public void RotateAroundLocal(Vector3 axis, float angle)
 		{
-			localRotation = localRotation * Quaternion.AngleAxis(angle * 57.29578f, axis);
+			localRotation = localRotation * Quaternion.AngleAxis(angle * Mathf.Rad2Deg, axis);
 		}
 
 		static float Div(float a, float b)
