@@ -558,15 +558,15 @@ namespace UnityEngine
 				{
 					continue;
 				}
-				Component nc = (Component)Activator.CreateInstance(c.GetType(), true);
+				Component componentCopy = (Component)Activator.CreateInstance(c.GetType(), true);
 				Behaviour b = c as Behaviour;
 				if (b != null)
 				{
-					((Behaviour)nc).isEnabled = b.isEnabled;
+					((Behaviour)componentCopy).isEnabled = b.isEnabled;
 				}
-				copy.Attach(nc);
-				map[c] = nc;
-				ComponentAdded(nc);
+				copy.Attach(componentCopy);
+				map[c] = componentCopy;
+				ComponentAdded(componentCopy);
 			}
 			foreach (Transform child in source.transform.children)
 			{
@@ -709,8 +709,8 @@ namespace UnityEngine
 			{
 				return found;
 			}
-			MethodInfo none = null;
-			MethodInfo one = null;
+			MethodInfo withoutArgument = null;
+			MethodInfo withArgument = null;
 			for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 			{
 				foreach (MethodInfo m in t.GetMethods(InstanceMembers))
@@ -720,17 +720,17 @@ namespace UnityEngine
 						continue;
 					}
 					ParameterInfo[] ps = m.GetParameters();
-					if (ps.Length == 0 && none == null)
+					if (ps.Length == 0 && withoutArgument == null)
 					{
-						none = m;
+						withoutArgument = m;
 					}
-					else if (ps.Length == 1 && one == null && (value == null || ps[0].ParameterType.IsInstanceOfType(value) || (value is IConvertible && ps[0].ParameterType.IsPrimitive)))
+					else if (ps.Length == 1 && withArgument == null && (value == null || ps[0].ParameterType.IsInstanceOfType(value) || (value is IConvertible && ps[0].ParameterType.IsPrimitive)))
 					{
-						one = m;
+						withArgument = m;
 					}
 				}
 			}
-			found = value != null ? (one ?? none) : (none ?? one);
+			found = value != null ? (withArgument ?? withoutArgument) : (withoutArgument ?? withArgument);
 			methods[key] = found;
 			return found;
 		}
@@ -827,24 +827,24 @@ namespace UnityEngine
 				}
 				return;
 			}
-			object y = c.routine.Current;
+			object yielded = c.routine.Current;
 			c.yieldFrame = Time.frameCount;
-			WaitForSeconds wait = y as WaitForSeconds;
+			WaitForSeconds wait = yielded as WaitForSeconds;
 			if (wait != null)
 			{
 				c.resumeTime = (float)Time.now + wait.seconds;
 			}
-			IEnumerator nested = y as IEnumerator;
+			IEnumerator nested = yielded as IEnumerator;
 			if (nested != null)
 			{
-				y = StartCoroutine(c.owner, nested, null);
+				yielded = StartCoroutine(c.owner, nested, null);
 			}
-			Coroutine inner = y as Coroutine;
+			Coroutine inner = yielded as Coroutine;
 			if (inner != null && inner.done)
 			{
-				y = null;
+				yielded = null;
 			}
-			c.waitingOn = y;
+			c.waitingOn = yielded;
 		}
 
 		static void ResumeCoroutines(int phase)
@@ -860,27 +860,27 @@ namespace UnityEngine
 					c.done = true;
 					continue;
 				}
-				object y = c.waitingOn;
+				object yielded = c.waitingOn;
 				bool ready;
 				if (phase == 1)
 				{
-					ready = y is WaitForFixedUpdate;
+					ready = yielded is WaitForFixedUpdate;
 				}
 				else if (phase == 2)
 				{
-					ready = y is WaitForEndOfFrame;
+					ready = yielded is WaitForEndOfFrame;
 				}
-				else if (y is WaitForFixedUpdate || y is WaitForEndOfFrame || y is Coroutine)
+				else if (yielded is WaitForFixedUpdate || yielded is WaitForEndOfFrame || yielded is Coroutine)
 				{
 					ready = false;
 				}
-				else if (y is WaitForSeconds)
+				else if (yielded is WaitForSeconds)
 				{
 					ready = Time.now + 1e-6 >= c.resumeTime && c.yieldFrame < Time.frameCount;
 				}
 				else
 				{
-					ready = c.yieldFrame < Time.frameCount && IsDone(y);
+					ready = c.yieldFrame < Time.frameCount && IsDone(yielded);
 				}
 				if (ready)
 				{
@@ -889,18 +889,18 @@ namespace UnityEngine
 			}
 		}
 
-		static bool IsDone(object y)
+		static bool IsDone(object yielded)
 		{
-			if (y == null)
+			if (yielded == null)
 			{
 				return true;
 			}
-			PropertyInfo p = y.GetType().GetProperty("isDone", BindingFlags.Instance | BindingFlags.Public);
+			PropertyInfo p = yielded.GetType().GetProperty("isDone", BindingFlags.Instance | BindingFlags.Public);
 			if (p == null || p.PropertyType != typeof(bool))
 			{
 				return true;
 			}
-			return (bool)p.GetValue(y);
+			return (bool)p.GetValue(yielded);
 		}
 
 		internal static void StopCoroutines(MonoBehaviour owner, string methodName)
