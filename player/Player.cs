@@ -71,23 +71,23 @@ namespace PlayerHost
 			{
 				return;
 			}
-			string[] a = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-			switch (a[0])
+			string[] words = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+			switch (words[0])
 			{
 				case "frames":
-					Frames(Int(a, 1, 1));
+					Frames(Int(words, 1, 1));
 					break;
 				case "click":
-					Click(Int(a, 1, 0), Int(a, 2, 0));
+					Click(Int(words, 1, 0), Int(words, 2, 0));
 					break;
 				case "drag":
-					Drag(Int(a, 1, 0), Int(a, 2, 0), Int(a, 3, 0), Int(a, 4, 0), Int(a, 5, 10));
+					Drag(Int(words, 1, 0), Int(words, 2, 0), Int(words, 3, 0), Int(words, 4, 0), Int(words, 5, 10));
 					break;
 				case "key":
 					Hold(KeyArg(line), 1);
 					break;
 				case "hold":
-					Hold(KeyArg(string.Join(" ", a, 0, a.Length - 1)), Int(a, a.Length - 1, 1));
+					Hold(KeyArg(string.Join(" ", words, 0, words.Length - 1)), Int(words, words.Length - 1, 1));
 					break;
 				case "load":
 					Application.LoadLevel(line.Substring(4).Trim());
@@ -100,7 +100,7 @@ namespace PlayerHost
 					DfClick(line.Substring(7).Trim());
 					break;
 				case "scroll":
-					Input.SetAxis("Mouse ScrollWheel", a.Length > 1 ? float.Parse(a[1], CultureInfo.InvariantCulture) : 0f);
+					Input.SetAxis("Mouse ScrollWheel", words.Length > 1 ? float.Parse(words[1], CultureInfo.InvariantCulture) : 0f);
 					Frames(1);
 					break;
 				case "quit":
@@ -116,10 +116,10 @@ namespace PlayerHost
 			}
 		}
 
-		static int Int(string[] a, int index, int fallback)
+		static int Int(string[] words, int index, int fallback)
 		{
 			int v;
-			if (index < a.Length && int.TryParse(a[index], NumberStyles.Integer, CultureInfo.InvariantCulture, out v))
+			if (index < words.Length && int.TryParse(words[index], NumberStyles.Integer, CultureInfo.InvariantCulture, out v))
 			{
 				return v;
 			}
@@ -204,7 +204,7 @@ namespace PlayerHost
 			PrintDfControls();
 			PrintOnGUI();
 			PrintRenderers();
-			PrintObjects();
+			PrintReplacementShaders();
 		}
 
 		static void PrintSprites()
@@ -306,7 +306,7 @@ namespace PlayerHost
 			}
 		}
 
-		static void PrintObjects()
+		static void PrintReplacementShaders()
 		{
 			foreach (GameObject go in Engine.Objects)
 			{
