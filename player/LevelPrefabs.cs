@@ -17,14 +17,12 @@ namespace PlayerHost
 			Register("Prefabs/MeltingCritter", () => CritterRemains("MeltingCritter"));
 			Register("Prefabs/SlicedCritter", () => CritterRemains("SlicedCritter"));
 			Register("Prefabs/Butterfly", Butterfly);
-			foreach (string blank in new[] { "Poof", "Smoke", "Snow", "Transform" })
+			foreach (string name in new[] { "Poof", "Smoke", "Snow", "Transform" })
 			{
-				string name = blank;
 				Register("Effects/" + name, () => new GameObject(name));
 			}
-			foreach (string shown in new[] { "Alerted", "Confused", "Gaseous", "TargetPrefab" })
+			foreach (string name in new[] { "Alerted", "Confused", "Gaseous", "TargetPrefab" })
 			{
-				string name = shown;
 				Register("Effects/" + name, () => Shown(name, null, Vector3.zero));
 			}
 			Register("Effects/StaticSphere", () => Shown("StaticSphere", null, Vector3.zero, typeof(StaticSphere)));
@@ -321,15 +319,15 @@ namespace PlayerHost
 			gameEnd.timeLabel = Control<dfLabel>("TimeLabel", end);
 
 			GameObject message = Part("MessageItem", t, Vector3.zero);
-			MessageItem item1 = message.AddComponent<MessageItem>();
-			item1.panel = Control<dfPanel>("MessagePanel", message.transform);
-			Transform box = item1.panel.transform;
-			item1.mTitle = Control<dfLabel>("MessageTitle", box);
-			item1.mMessage = Control<dfLabel>("MessageText", box);
-			item1.left = Control<dfButton>("MessageLeft", box).gameObject.AddComponent<xmMessageItemClick>();
-			item1.right = Control<dfButton>("MessageRight", box).gameObject.AddComponent<xmMessageItemClick>();
-			item1.mLeftBtLabel = Control<dfLabel>("MessageLeftLabel", item1.left.transform);
-			item1.mRightBtLabel = Control<dfLabel>("MessageRightLabel", item1.right.transform);
+			MessageItem messageItem = message.AddComponent<MessageItem>();
+			messageItem.panel = Control<dfPanel>("MessagePanel", message.transform);
+			Transform box = messageItem.panel.transform;
+			messageItem.mTitle = Control<dfLabel>("MessageTitle", box);
+			messageItem.mMessage = Control<dfLabel>("MessageText", box);
+			messageItem.left = Control<dfButton>("MessageLeft", box).gameObject.AddComponent<xmMessageItemClick>();
+			messageItem.right = Control<dfButton>("MessageRight", box).gameObject.AddComponent<xmMessageItemClick>();
+			messageItem.mLeftBtLabel = Control<dfLabel>("MessageLeftLabel", messageItem.left.transform);
+			messageItem.mRightBtLabel = Control<dfLabel>("MessageRightLabel", messageItem.right.transform);
 
 			Part("xmCurrentChallange", t, Vector3.zero, typeof(xmCurrentChallange));
 			xmGameMessage banner = Part("xmGameMessage", t, Vector3.zero).AddComponent<xmGameMessage>();

@@ -183,9 +183,8 @@ namespace PlayerHost
 		static void StorePage(Menu menu, dfPanel page)
 		{
 			menu.tabStrip = MenuKit.Control<dfTabstrip>("TabStrip", page.transform);
-			foreach (Menu.StorePageType tab in Enum.GetValues(typeof(Menu.StorePageType)))
+			foreach (Menu.StorePageType type in Enum.GetValues(typeof(Menu.StorePageType)))
 			{
-				Menu.StorePageType type = tab;
 				MenuKit.Button("Tab_" + type, menu.tabStrip.transform, () => menu.ToStore(menu.storeFromType, type));
 			}
 			MenuKit.StoreItems(page.transform);
