@@ -1,12 +1,16 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
 /// <summary>
 /// Pit trap that opens shortly after the player steps on it, melts what is inside while open, and
 /// pulls victims toward its centre.
 /// </summary>
 public class Trap_TrapDoor : CETrap
 {
-	public UnityEngine.GameObject AnimatedAsset;
+	public GameObject AnimatedAsset;
 
-	public UnityEngine.ParticleEmitter Bubbles;
+	public ParticleEmitter Bubbles;
 
 	public bool IsOpen;
 
@@ -16,27 +20,26 @@ public class Trap_TrapDoor : CETrap
 
 	private bool IsCycling;
 
-	private System.Collections.Generic.List<UnityEngine.Transform> Victims;
+	private List<Transform> Victims;
 
 	/// <summary>
 	/// Timeline: 0.7s delay, bubbles and texture start, 0.5s later the pit counts as open, then it
 	/// closes 4.5s after that, so it is lethal for 4.5s of a 5.7s cycle.
 	/// </summary>
-	private System.Collections.IEnumerator TurnOn()
+	private IEnumerator TurnOn()
 	{
-		yield return new UnityEngine.WaitForSeconds(0.7f);
-		UnityEngine.ParticleEmitter emitter = this.Bubbles;
-		emitter.emit = true;
-		this.StartCoroutine("OpenPitTexture");
-		if (this.sActivate != null && CritterEscape.GameplayActive)
+		yield return new WaitForSeconds(0.7f);
+		Bubbles.emit = true;
+		StartCoroutine("OpenPitTexture");
+		if (sActivate != null && CritterEscape.GameplayActive)
 		{
-			CritterEscape.PlaySound(this.sActivate, this.CachedTransform.position, 4f);
+			CritterEscape.PlaySound(sActivate, CachedTransform.position, 4f);
 		}
-		yield return new UnityEngine.WaitForSeconds(0.5f);
-		this.IsOpen = true;
-		yield return new UnityEngine.WaitForSeconds(4.5f);
-		this.TurnOff();
-		this.IsCycling = false;
+		yield return new WaitForSeconds(0.5f);
+		IsOpen = true;
+		yield return new WaitForSeconds(4.5f);
+		TurnOff();
+		IsCycling = false;
 	}
 
 	/// <summary>
@@ -45,27 +48,24 @@ public class Trap_TrapDoor : CETrap
 	/// </summary>
 	public override void OnEnterFrame()
 	{
-		if (this.IsOpen && this.ResidingColliders.Count > 0)
+		if (IsOpen && ResidingColliders.Count > 0)
 		{
-			System.Collections.Generic.List<UnityEngine.Collider>.Enumerator enumerator = this.ResidingColliders.GetEnumerator();
-			while (enumerator.MoveNext())
+			foreach (Collider resident in ResidingColliders)
 			{
-				UnityEngine.Collider current = enumerator.Current;
-				this.OnTriggerCharacter(current);
+				OnTriggerCharacter(resident);
 			}
-			this.ResidingColliders.Clear();
+			ResidingColliders.Clear();
 		}
 	}
 
 	private void TurnOff()
 	{
-		UnityEngine.ParticleEmitter emitter = this.Bubbles;
-		emitter.emit = false;
-		this.StartCoroutine("ClosePitTexture");
-		this.IsOpen = false;
+		Bubbles.emit = false;
+		StartCoroutine("ClosePitTexture");
+		IsOpen = false;
 	}
 
-	public override void OnTriggerCharacter(UnityEngine.Collider obj)
+	public override void OnTriggerCharacter(Collider obj)
 	{
 		base.OnTriggerCharacter(obj);
 		if (obj == null)
@@ -81,30 +81,30 @@ public class Trap_TrapDoor : CETrap
 		{
 			return;
 		}
-		if (this.IsOpen)
+		if (IsOpen)
 		{
-			CEPlayer component = obj.gameObject.GetComponent<CEPlayer>();
+			CEPlayer player = obj.gameObject.GetComponent<CEPlayer>();
 			// Mighty Muck or the Hazmat hat keep the player from being melted, and HasDied stops
 			// repeat statistics.
-			if (this.AffectsPlayer && component != null && !component.HasDied && !component.MightyMuckActive && CritterEscape.ActiveHat != "Hazmat")
+			if (AffectsPlayer && player != null && !player.HasDied && !player.MightyMuckActive && CritterEscape.ActiveHat != "Hazmat")
 			{
-				if (component.HulkMode)
+				if (player.HulkMode)
 				{
-					component.HulkStop();
+					player.HulkStop();
 				}
 				CritterEscape.TrackEvent("Total Times Defeated", true);
 				CritterEscape.TrackEvent("Total Times Defeated by Ooze Pits", true);
 				// The counter is incremented before the achievement check, so the check always
 				// sees the new total.
-				AchievementsManager.CheckForAchievement("KOdByOozePit", CritterEscape.KOdByOozePit = CritterEscape.KOdByOozePit + 1);
-				AchievementsManager.CheckForAchievement("KOdByTraps", CritterEscape.KOdByTraps = CritterEscape.KOdByTraps + 1);
-				component.SetMelted();
-				this.DrawIn(component.CachedTransform);
+				AchievementsManager.CheckForAchievement("KOdByOozePit", ++CritterEscape.KOdByOozePit);
+				AchievementsManager.CheckForAchievement("KOdByTraps", ++CritterEscape.KOdByTraps);
+				player.SetMelted();
+				DrawIn(player.CachedTransform);
 			}
-			else if (this.AffectsEnemies && component == null)
+			else if (AffectsEnemies && player == null)
 			{
-				CECharacter componentInChildren = obj.GetComponent<CECharacter> ();
-				if (componentInChildren != null)
+				CECharacter character = obj.GetComponent<CECharacter> ();
+				if (character != null)
 				{
 					if (obj.GetComponent<NPC_RescuedCritter>() != null)
 					{
@@ -114,11 +114,11 @@ public class Trap_TrapDoor : CETrap
 							CritterEscape.TrackEvent("Total Caged Critters Defeated by Ooze Pits", true);
 							// Sacrificed critters are counted even when they have already died,
 							// but only living ones are melted and pulled in.
-							AchievementsManager.CheckForAchievement("CrittersSacrificed", CritterEscape.CrittersSacrificed = CritterEscape.CrittersSacrificed + 1);
-							if (!componentInChildren.HasDied)
+							AchievementsManager.CheckForAchievement("CrittersSacrificed", ++CritterEscape.CrittersSacrificed);
+							if (!character.HasDied)
 							{
-								componentInChildren.Melt();
-								this.DrawIn(componentInChildren.CachedTransform);
+								character.Melt();
+								DrawIn(character.CachedTransform);
 							}
 						}
 					}
@@ -131,11 +131,11 @@ public class Trap_TrapDoor : CETrap
 						}
 						CritterEscape.TrackEvent("Total Enemies Defeated", true);
 						CritterEscape.TrackEvent("Total Enemies Defeated by Ooze Pits", true);
-						AchievementsManager.CheckForAchievement("KOdEnemiesWithTraps", CritterEscape.KOdEnemiesWithTraps = CritterEscape.KOdEnemiesWithTraps + 1);
-						if (!componentInChildren.HasDied)
+						AchievementsManager.CheckForAchievement("KOdEnemiesWithTraps", ++CritterEscape.KOdEnemiesWithTraps);
+						if (!character.HasDied)
 						{
-							componentInChildren.Melt();
-							this.DrawIn(componentInChildren.CachedTransform);
+							character.Melt();
+							DrawIn(character.CachedTransform);
 						}
 					}
 				}
@@ -143,17 +143,17 @@ public class Trap_TrapDoor : CETrap
 		}
 		else
 		{
-			if (!this.ResidingColliders.Contains(obj))
+			if (!ResidingColliders.Contains(obj))
 			{
-				this.ResidingColliders.Add(obj);
+				ResidingColliders.Add(obj);
 			}
 			// Only a player who is not in disguise starts the opening sequence, and only when no
 			// earlier sequence is still running.
-			CEPlayer component2 = obj.gameObject.GetComponent<CEPlayer>();
-			if (component2 != null && !component2.DisguiseMode && !this.IsCycling)
+			CEPlayer player = obj.gameObject.GetComponent<CEPlayer>();
+			if (player != null && !player.DisguiseMode && !IsCycling)
 			{
-				this.IsCycling = true;
-				this.StartCoroutine(this.TurnOn());
+				IsCycling = true;
+				StartCoroutine(TurnOn());
 			}
 		}
 	}
@@ -161,28 +161,27 @@ public class Trap_TrapDoor : CETrap
 	public override void OnInitialized()
 	{
 		base.OnInitialized();
-		this.AnimatedAsset.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0f, 0f));
-		UnityEngine.ParticleEmitter bubbles = this.Bubbles;
-		bubbles.emit = false;
-		this.IsActive = true;
-		this.Victims = new System.Collections.Generic.List<UnityEngine.Transform>();
-		this.StartCoroutine("TractorLoop");
+		AnimatedAsset.renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, 0f));
+		Bubbles.emit = false;
+		IsActive = true;
+		Victims = new List<Transform>();
+		StartCoroutine("TractorLoop");
 	}
 
 	/// <summary>
 	/// Pulls victims every physics step while any exist, and otherwise polls every 0.3s.
 	/// </summary>
-	private System.Collections.IEnumerator TractorLoop()
+	private IEnumerator TractorLoop()
 	{
 		while (true)
 		{
-			if (this.Victims.Count > 0)
+			if (Victims.Count > 0)
 			{
-				this.TractorObjects();
-				yield return new UnityEngine.WaitForFixedUpdate();
+				TractorObjects();
+				yield return new WaitForFixedUpdate();
 				continue;
 			}
-			yield return new UnityEngine.WaitForSeconds(0.3f);
+			yield return new WaitForSeconds(0.3f);
 		}
 	}
 
@@ -190,23 +189,21 @@ public class Trap_TrapDoor : CETrap
 	/// Victims are never removed, so anything drawn in is pulled for the rest of this trap's
 	/// lifetime.
 	/// </summary>
-	private void DrawIn(UnityEngine.Transform theVictim)
+	private void DrawIn(Transform theVictim)
 	{
-		if (!this.Victims.Contains(theVictim))
+		if (!Victims.Contains(theVictim))
 		{
-			this.Victims.Add(theVictim);
+			Victims.Add(theVictim);
 		}
 	}
 
 	private void TractorObjects()
 	{
-		System.Collections.Generic.List<UnityEngine.Transform>.Enumerator enumerator = this.Victims.GetEnumerator();
-		while (enumerator.MoveNext())
+		foreach (Transform victim in Victims)
 		{
-			UnityEngine.Transform current = enumerator.Current;
-			if (!(current == null))
+			if (victim != null)
 			{
-				this.TractorObject(current);
+				TractorObject(victim);
 			}
 		}
 	}
@@ -215,61 +212,61 @@ public class Trap_TrapDoor : CETrap
 	/// The pull is horizontal at 4 units per second. The direction is normalised before y is
 	/// zeroed, so a height difference slows the pull.
 	/// </summary>
-	private void TractorObject(UnityEngine.Transform t)
+	private void TractorObject(Transform t)
 	{
-		UnityEngine.Vector3 normalized = (this.CachedTransform.position - t.position).normalized;
-		normalized.y = 0f;
-		t.position += normalized * UnityEngine.Time.deltaTime * 4f;
+		Vector3 pullDir = (CachedTransform.position - t.position).normalized;
+		pullDir.y = 0f;
+		t.position += pullDir * Time.deltaTime * 4f;
 	}
 
 	/// <summary>
 	/// Scrolls the texture by 0.05 per frame down to -0.5, which takes about 10 frames, and cancels
 	/// any closing scroll already running.
 	/// </summary>
-	private System.Collections.IEnumerator OpenPitTexture()
+	private IEnumerator OpenPitTexture()
 	{
-		if (this.IsClosing)
+		if (IsClosing)
 		{
-			this.StopCoroutine("ClosePitTexture");
-			this.IsClosing = false;
+			StopCoroutine("ClosePitTexture");
+			IsClosing = false;
 		}
-		this.IsOpening = true;
-		while (this.IsOpening)
+		IsOpening = true;
+		while (IsOpening)
 		{
-			float y = ((this.AnimatedAsset.renderer.material.GetTextureOffset("_MainTex")).y);
+			float y = AnimatedAsset.renderer.material.GetTextureOffset("_MainTex").y;
 			if (y > -0.5f)
 			{
-				this.AnimatedAsset.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0f, y - 0.05f));
+				AnimatedAsset.renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, y - 0.05f));
 				yield return null;
 				continue;
 			}
-			this.IsOpening = false;
-			this.AnimatedAsset.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0f, -0.5f));
+			IsOpening = false;
+			AnimatedAsset.renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, -0.5f));
 		}
 	}
 
 	/// <summary>
 	/// Mirror of OpenPitTexture that scrolls the offset back up to 0.
 	/// </summary>
-	private System.Collections.IEnumerator ClosePitTexture()
+	private IEnumerator ClosePitTexture()
 	{
-		if (this.IsOpening)
+		if (IsOpening)
 		{
-			this.StopCoroutine("OpenPitTexture");
-			this.IsOpening = false;
+			StopCoroutine("OpenPitTexture");
+			IsOpening = false;
 		}
-		this.IsClosing = true;
-		while (this.IsClosing)
+		IsClosing = true;
+		while (IsClosing)
 		{
-			float y = ((this.AnimatedAsset.renderer.material.GetTextureOffset("_MainTex")).y);
+			float y = AnimatedAsset.renderer.material.GetTextureOffset("_MainTex").y;
 			if (y < 0f)
 			{
-				this.AnimatedAsset.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0f, y + 0.05f));
+				AnimatedAsset.renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, y + 0.05f));
 				yield return null;
 				continue;
 			}
-			this.IsClosing = false;
-			this.AnimatedAsset.renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0f, 0f));
+			IsClosing = false;
+			AnimatedAsset.renderer.material.SetTextureOffset("_MainTex", new Vector2(0f, 0f));
 		}
 	}
 }
