@@ -17,21 +17,21 @@ public class CameraController : MonoBehaviour
 
 	public Vector3 offset = new Vector3(0f, 15f, -8f);
 
-	public Vector3 tilt = default(Vector3);
+	public Vector3 tilt;
 
 	public float zoom;
 
 	private Orientations LastOrientation;
 
-	private Vector3 BaseOffset = default(Vector3);
+	private Vector3 BaseOffset;
 
-	private Vector3 BaseTilt = default(Vector3);
+	private Vector3 BaseTilt;
 
 	private Transform CachedTransform;
 
-	private Vector3 TargetOffset = default(Vector3);
+	private Vector3 TargetOffset;
 
-	private Vector3 TargetTilt = default(Vector3);
+	private Vector3 TargetTilt;
 
 	private float TargetZoom = 2f;
 
@@ -46,7 +46,7 @@ public class CameraController : MonoBehaviour
 		// Default pitch of 60 degrees, matching tilt at zoom 2 in the standard range below.
 		BaseTilt = new Vector3(60f, 0f, 0f);
 		BaseOffset = new Vector3(0f, 15f, -8f);
-		CachedTransform = base.transform;
+		CachedTransform = transform;
 		CachedTransform.localEulerAngles = BaseTilt;
 	}
 
@@ -81,20 +81,20 @@ public class CameraController : MonoBehaviour
 		{
 			if (Input.touchCount > 1)
 			{
-				Touch touch = Input.GetTouch(0);
-				Touch touch2 = Input.GetTouch(1);
-				Vector2 vector = touch.position - touch2.position;
-				Vector2 vector2 = touch.position - touch.deltaPosition - (touch2.position - touch2.deltaPosition);
+				Touch firstTouch = Input.GetTouch(0);
+				Touch secondTouch = Input.GetTouch(1);
+				Vector2 touchGap = firstTouch.position - secondTouch.position;
+				Vector2 lastTouchGap = firstTouch.position - firstTouch.deltaPosition - (secondTouch.position - secondTouch.deltaPosition);
 				// Positive when the fingers move apart, so zoom drops and the camera closes in.
 				// The value is in squared pixels, hence the tiny scale factors.
-				float num = vector.sqrMagnitude - vector2.sqrMagnitude;
+				float pinchDelta = touchGap.sqrMagnitude - lastTouchGap.sqrMagnitude;
 				if (xmGameData.selectChapterNum == 5)
 				{
-					TargetZoom -= num * 5E-06f;
+					TargetZoom -= pinchDelta * 5E-06f;
 				}
 				else
 				{
-					TargetZoom -= num * 3E-06f;
+					TargetZoom -= pinchDelta * 3E-06f;
 				}
 			}
 			if (Input.GetAxis("Mouse ScrollWheel") != 0f)
@@ -115,12 +115,12 @@ public class CameraController : MonoBehaviour
 				TargetZoom = 3.2f;
 			}
 			// This is always true after the clamp, so chapter 5 maps its whole 0.8 to 3.2 range.
-			// For example, zoom 3.2 gives num2 1.2, tilt 68 and offset z -3.2.
+			// For example, zoom 3.2 gives zoomStep 1.2, tilt 68 and offset z -3.2.
 			if (TargetZoom <= 3.2f)
 			{
-				float num2 = TargetZoom - 2f;
-				TargetTilt = new Vector3(50f + 15f * num2, 0f, 0f);
-				TargetOffset = new Vector3(0f, 10f, -8f + 4f * num2);
+				float zoomStep = TargetZoom - 2f;
+				TargetTilt = new Vector3(50f + 15f * zoomStep, 0f, 0f);
+				TargetOffset = new Vector3(0f, 10f, -8f + 4f * zoomStep);
 			}
 		}
 		else
@@ -137,13 +137,13 @@ public class CameraController : MonoBehaviour
 			// 3, tilt is 89 and offset z is -1, so the view is almost top-down.
 			if (TargetZoom <= 3f)
 			{
-				float num3 = TargetZoom - 2f;
-				if (num3 > 1f)
+				float zoomStep = TargetZoom - 2f;
+				if (zoomStep > 1f)
 				{
-					num3 = 1f;
+					zoomStep = 1f;
 				}
-				TargetTilt = new Vector3(60f + 29f * num3, 0f, 0f);
-				TargetOffset = new Vector3(0f, 15f, -8f + 7f * num3);
+				TargetTilt = new Vector3(60f + 29f * zoomStep, 0f, 0f);
+				TargetOffset = new Vector3(0f, 15f, -8f + 7f * zoomStep);
 			}
 		}
 		CritterEscape.LastZoomLevel = TargetZoom;
@@ -185,10 +185,10 @@ public class CameraController : MonoBehaviour
 
 	public void TurnTowardPoint(Vector3 thePosition, float speed)
 	{
-		Vector3 vector = thePosition - CachedTransform.position;
-		if (vector != Vector3.zero)
+		Vector3 relPos = thePosition - CachedTransform.position;
+		if (relPos != Vector3.zero)
 		{
-			CachedTransform.rotation = Quaternion.Slerp(CachedTransform.rotation, Quaternion.LookRotation(vector), speed * Time.deltaTime);
+			CachedTransform.rotation = Quaternion.Slerp(CachedTransform.rotation, Quaternion.LookRotation(relPos), speed * Time.deltaTime);
 		}
 	}
 
@@ -201,10 +201,10 @@ public class CameraController : MonoBehaviour
 
 	public void FacePoint(Vector3 thePosition)
 	{
-		Vector3 vector = thePosition - CachedTransform.position;
-		if (vector != Vector3.zero)
+		Vector3 relPos = thePosition - CachedTransform.position;
+		if (relPos != Vector3.zero)
 		{
-			CachedTransform.rotation = Quaternion.LookRotation(vector);
+			CachedTransform.rotation = Quaternion.LookRotation(relPos);
 		}
 	}
 
