@@ -14,7 +14,7 @@ public class RETargetingUtility {
 	public static REObject FindObjectWithName(string internalName)
 	{
 		// The first match in list order wins. Returns null when nothing matches.
-		List<REObject> theObjects = (REGame.GetGameInstanceObject() as REGame).GetAllObjects();
+		List<REObject> theObjects = REGame.GetGameInstanceObject().GetAllObjects();
 		foreach (REObject theObject in theObjects)
 		{
 			if (theObject.InternalName == internalName)
@@ -25,7 +25,7 @@ public class RETargetingUtility {
 	public static List<REObject> FindAllObjectsWithName(string internalName)
 	{
 		List<REObject> objectsWithName = new List<REObject>();
-		List<REObject> theObjects = (REGame.GetGameInstanceObject() as REGame).GetAllObjects();
+		List<REObject> theObjects = REGame.GetGameInstanceObject().GetAllObjects();
 		foreach (REObject theObject in theObjects)
 		{
 			if (theObject.InternalName == internalName)
@@ -38,7 +38,7 @@ public class RETargetingUtility {
 
 	public static REObject GetRandomObject()
 	{
-		List<REObject> theObjects = (REGame.GetGameInstanceObject() as REGame).GetAllObjects();
+		List<REObject> theObjects = REGame.GetGameInstanceObject().GetAllObjects();
 		if (theObjects.Count > 0)
 		{
 			// The int overload of Random.Range excludes the upper bound, so the index stays within
@@ -54,7 +54,7 @@ public class RETargetingUtility {
 	public static REObject GetNearestObject(Vector3 source)
 	{
 		REObject nearest = null;
-		List<REObject> theObjects = (REGame.GetGameInstanceObject() as REGame).GetAllObjects();
+		List<REObject> theObjects = REGame.GetGameInstanceObject().GetAllObjects();
 		if (theObjects.Count > 0)
 		{
 			// Seeding with element 0 makes an empty result impossible once the list is non-empty.
@@ -81,7 +81,7 @@ public class RETargetingUtility {
 	public static REObject GetNearestObject(Vector3 source, float WithinRange)
 	{
 		REObject nearest = null;
-		List<REObject> theObjects = (REGame.GetGameInstanceObject() as REGame).GetAllObjects();
+		List<REObject> theObjects = REGame.GetGameInstanceObject().GetAllObjects();
 		if (theObjects.Count > 0)
 		{
 			Vector3 vectorToSource = new Vector3();
@@ -108,7 +108,7 @@ public class RETargetingUtility {
 
 	public static REUnit FindUnitWithName(string internalName)
 	{
-		List<REUnit> theUnits = (REGame.GetGameInstanceObject() as REGame).GetAllUnits();
+		List<REUnit> theUnits = REGame.GetGameInstanceObject().GetAllUnits();
 		foreach (REUnit theUnit in theUnits)
 		{
 			if (theUnit.InternalName == internalName)
@@ -118,7 +118,7 @@ public class RETargetingUtility {
 	}
 	public static REUnit FindUnitWithName(string internalName, string ofFaction)
 	{
-		List<REUnit> theUnits = (REGame.GetGameInstanceObject() as REGame).GetAllUnits(ofFaction);
+		List<REUnit> theUnits = REGame.GetGameInstanceObject().GetAllUnits(ofFaction);
 		foreach (REUnit theUnit in theUnits)
 		{
 			if (theUnit.InternalName == internalName)
@@ -129,7 +129,7 @@ public class RETargetingUtility {
 	public static List<REUnit> FindAllUnitsWithName(string internalName)
 	{
 		List<REUnit> unitsWithName = new List<REUnit>();
-		List<REUnit> theUnits = (REGame.GetGameInstanceObject() as REGame).GetAllUnits();
+		List<REUnit> theUnits = REGame.GetGameInstanceObject().GetAllUnits();
 		foreach (REUnit theUnit in theUnits)
 		{
 			if (theUnit.InternalName == internalName)
@@ -140,7 +140,7 @@ public class RETargetingUtility {
 	public static List<REUnit> FindAllUnitsWithName(string internalName, string ofFaction)
 	{
 		List<REUnit> unitsWithName = new List<REUnit>();
-		List<REUnit> theUnits = (REGame.GetGameInstanceObject() as REGame).GetAllUnits(ofFaction);
+		List<REUnit> theUnits = REGame.GetGameInstanceObject().GetAllUnits(ofFaction);
 		foreach (REUnit theUnit in theUnits)
 		{
 			if (theUnit.InternalName == internalName)
@@ -151,7 +151,7 @@ public class RETargetingUtility {
 
 	public static REUnit FindUnitOfType(string theType)
 	{
-		List<REUnit> theUnits = (REGame.GetGameInstanceObject() as REGame).GetAllUnits();
+		List<REUnit> theUnits = REGame.GetGameInstanceObject().GetAllUnits();
 		foreach (REUnit theUnit in theUnits)
 		{
 			if (theUnit.UnitType == theType)
@@ -161,7 +161,7 @@ public class RETargetingUtility {
 	}
 	public static REUnit FindUnitOfType(string theType, string ofFaction)
 	{
-		List<REUnit> theUnits = (REGame.GetGameInstanceObject() as REGame).GetAllUnits(ofFaction);
+		List<REUnit> theUnits = REGame.GetGameInstanceObject().GetAllUnits(ofFaction);
 		foreach (REUnit theUnit in theUnits)
 		{
 			if (theUnit.UnitType == theType)
@@ -172,7 +172,7 @@ public class RETargetingUtility {
 	public static List<REUnit> FindAllUnitsOfType(string theType)
 	{
 		List<REUnit> unitsOfType = new List<REUnit>();
-		List<REUnit> theUnits = (REGame.GetGameInstanceObject() as REGame).GetAllUnits();
+		List<REUnit> theUnits = REGame.GetGameInstanceObject().GetAllUnits();
 		foreach (REUnit theUnit in theUnits)
 		{
 			if (theUnit.UnitType == theType)
@@ -183,7 +183,7 @@ public class RETargetingUtility {
 	public static List<REUnit> FindAllUnitsOfType(string theType, string ofFaction)
 	{
 		List<REUnit> unitsOfType = new List<REUnit>();
-		List<REUnit> theUnits = (REGame.GetGameInstanceObject() as REGame).GetAllUnits(ofFaction);
+		List<REUnit> theUnits = REGame.GetGameInstanceObject().GetAllUnits(ofFaction);
 		foreach (REUnit theUnit in theUnits)
 		{
 			if (theUnit.UnitType == theType)
@@ -196,7 +196,7 @@ public class RETargetingUtility {
 
 	public static REUnit GetRandomUnit()
 	{
-		List<REUnit> theUnits = (REGame.GetGameInstanceObject() as REGame).GetAllUnits();
+		List<REUnit> theUnits = REGame.GetGameInstanceObject().GetAllUnits();
 		if (theUnits.Count > 0)
 		{
 			return theUnits[Random.Range(0, theUnits.Count)];
@@ -206,7 +206,7 @@ public class RETargetingUtility {
 	}
 	public static REUnit GetRandomUnit(string ofFaction)
 	{
-		List<REUnit> theUnits = (REGame.GetGameInstanceObject() as REGame).GetAllUnits(ofFaction);
+		List<REUnit> theUnits = REGame.GetGameInstanceObject().GetAllUnits(ofFaction);
 		if (theUnits.Count > 0)
 		{
 			return theUnits[Random.Range(0, theUnits.Count)];
@@ -220,7 +220,7 @@ public class RETargetingUtility {
 	public static REUnit GetNearestUnit(Vector3 source)
 	{
 		REUnit nearest = null;
-		List<REUnit> theUnits = (REGame.GetGameInstanceObject() as REGame).GetAllUnits();
+		List<REUnit> theUnits = REGame.GetGameInstanceObject().GetAllUnits();
 		if (theUnits.Count > 0)
 		{
 			// Same seeding as the object version. An empty unit list returns null.
@@ -244,7 +244,7 @@ public class RETargetingUtility {
 	public static REUnit GetNearestUnit(Vector3 source, string ofFaction)
 	{
 		REUnit nearest = null;
-		List<REUnit> theUnits = (REGame.GetGameInstanceObject() as REGame).GetAllUnits(ofFaction);
+		List<REUnit> theUnits = REGame.GetGameInstanceObject().GetAllUnits(ofFaction);
 		if (theUnits.Count > 0)
 		{
 			nearest = theUnits[0];
@@ -268,7 +268,7 @@ public class RETargetingUtility {
 	public static REUnit GetNearestUnit(Vector3 source, float WithinRange)
 	{
 		REUnit nearest = null;
-		List<REUnit> theUnits = (REGame.GetGameInstanceObject() as REGame).GetAllUnits();
+		List<REUnit> theUnits = REGame.GetGameInstanceObject().GetAllUnits();
 		if (theUnits.Count > 0)
 		{
 			Vector3 vectorToSource = new Vector3();
@@ -291,7 +291,7 @@ public class RETargetingUtility {
 	public static REUnit GetNearestUnit(Vector3 source, string ofFaction, float WithinRange)
 	{
 		REUnit nearest = null;
-		List<REUnit> theUnits = (REGame.GetGameInstanceObject() as REGame).GetAllUnits(ofFaction);
+		List<REUnit> theUnits = REGame.GetGameInstanceObject().GetAllUnits(ofFaction);
 		if (theUnits.Count > 0)
 		{
 			Vector3 vectorToSource = new Vector3();
