@@ -123,7 +123,7 @@ public class NPC_Guardamaton : CEEnemy
                             if( Target.HasDied == false )
                             {
                                 // The player in Hulk mode is never attacked; critters always are.
-                                if( ((GameObject)Target.gameObject) != ((GameObject)CritterEscape.Player.gameObject) || CritterEscape.Player.HulkMode == false )
+                                if( Target.gameObject != CritterEscape.Player.gameObject || CritterEscape.Player.HulkMode == false )
                                 {
                                     PerformAttack( Target );
                                 }
@@ -172,20 +172,20 @@ public class NPC_Guardamaton : CEEnemy
                 // A zero radius means a hidden player and every critter are both ignored.
                 if( CritterEscape.Player.StealthMode ) { viewDistance = 0; }
                 REUnit TargetUnit = GetNearestUnit( "Team1", viewDistance );
-                CECharacter nt = null;
-                if( TargetUnit != null ) { nt = TargetUnit.gameObject.GetComponent<CECharacter>(); }
+                CECharacter candidate = null;
+                if( TargetUnit != null ) { candidate = TargetUnit.gameObject.GetComponent<CECharacter>(); }
                 bool aggro = false;
 
-                if( nt != null )
+                if( candidate != null )
                 {
-                    if( ObjectInFieldOfView( nt.CachedTransform ) || CritterEscape.Alarmed ) { aggro = true; }
-                    else if( ((GameObject)nt.gameObject) == ((GameObject)CritterEscape.Player.gameObject) )
+                    if( ObjectInFieldOfView( candidate.CachedTransform ) || CritterEscape.Alarmed ) { aggro = true; }
+                    else if( candidate.gameObject == CritterEscape.Player.gameObject )
                     {
                         // A Hulk player outside the field of view is still spotted if there is no
                         // wall between them and they are within plain ViewDistance.
-                        if( CritterEscape.Player.HulkMode && BlockedByWall( nt.CachedTransform )==false )
+                        if( CritterEscape.Player.HulkMode && BlockedByWall( candidate.CachedTransform )==false )
                         {
-                            sqrDistanceToPlayer = ( CachedTransform.position - nt.CachedTransform.position ).sqrMagnitude;
+                            sqrDistanceToPlayer = ( CachedTransform.position - candidate.CachedTransform.position ).sqrMagnitude;
                             if( sqrDistanceToPlayer < ViewDistance * ViewDistance ) { aggro = true; }
                         }
                     }
@@ -212,9 +212,9 @@ public class NPC_Guardamaton : CEEnemy
                             Suspecting = 0;
                             // Alerts and the assailant hand-over happen only when the target
                             // changes, not on every tick.
-                            if( nt != LastTarget )
+                            if( candidate != LastTarget )
                             {
-                                if( nt.HasDied == false )
+                                if( candidate.HasDied == false )
                                 {
                                     // The guard is removed from the old target's assailant list so
                                     // that critter stops playing its scared run.
@@ -243,10 +243,10 @@ public class NPC_Guardamaton : CEEnemy
                                 CritterEscape.TimesSeenByEnemies++;
                             }
 
-                            Target = nt;
+                            Target = candidate;
                             
                             if( Target.Assailants.Contains( me ) == false ) { Target.Assailants.Add( me ); }
-                            LastTarget = nt;
+                            LastTarget = candidate;
                             AlwaysPathfind = false;
                         }
                     }
@@ -317,7 +317,7 @@ public class NPC_Guardamaton : CEEnemy
             {
                 if( tempTarget != null )
                 {
-                    if( ((GameObject)tempTarget.gameObject) == ((GameObject)CritterEscape.Player.gameObject) )
+                    if( tempTarget.gameObject == CritterEscape.Player.gameObject )
                     {
                         CritterEscape.TrackEvent( "Total Times Defeated", true );
                         CritterEscape.TrackEvent( "Total Times Defeated by Guardamaton", true );
