@@ -247,10 +247,10 @@ public class NPC_TCB3 : CEEnemy {
 			blast.transform.position = CachedTransform.position + new Vector3( 0, 3.8f, 0 );
 
 			// Retrieve the components from the laser blast
-			LaserBlastIntro mtt = blast.GetComponent<LaserBlastIntro>();
+			LaserBlastIntro laserBlast = blast.GetComponent<LaserBlastIntro>();
 
 			// Set the target
-			mtt.Target = target.CachedTransform;
+			laserBlast.Target = target.CachedTransform;
 
 			// Disable the render component of the sensor until the routine is over
 			ScannerRenderer.enabled = false;
