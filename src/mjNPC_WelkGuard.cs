@@ -15,9 +15,9 @@ public class mjNPC_WelkGuard : CEEnemy {
             SetFaction("Team2");
             ActivateAI(0.25f);
             RoamToCurrentWaypoint();
-            base.animation.Play("combat_idle");
+            animation.Play("combat_idle");
 
-            me = base.GetComponent<CECharacter>();
+            me = GetComponent<CECharacter>();
             AlertReady = true;
             ResetTargetTimer = 0;
 
@@ -65,19 +65,19 @@ public class mjNPC_WelkGuard : CEEnemy {
                         CritterEscape.EnemiesDefeated++;
                         CritterEscape.Player.HulkAttack(CachedTransform);
                         HasDied = true;
-                        base.animation.Play("knockdown");
+                        animation.Play("knockdown");
 
                         CritterEscape.TrackEvent("Total Enemies Defeated", true);
                         CritterEscape.TrackEvent("Total Enemies Defeated by Rampage", true);
 
-                        // The assignment runs before the call, so the counter is incremented first
-                        // and the new total is what gets checked.
-                        AchievementsManager.CheckForAchievement("WelkGuardsKOd", CritterEscape.WelkGuardsKOd = CritterEscape.WelkGuardsKOd + 1);
+                        // The counter is incremented before the call, so the new total is what gets
+                        // checked.
+                        AchievementsManager.CheckForAchievement("WelkGuardsKOd", ++CritterEscape.WelkGuardsKOd);
 
                         // The return skips the rest of the tick and HasDied blocks later ticks, so
                         // one guard is counted only once. The object lingers 2 seconds so the
                         // knockdown animation can play.
-                        Destroy(this.gameObject, 2.0f);
+                        Destroy(gameObject, 2.0f);
                         return;
                     }
                 }
@@ -90,7 +90,7 @@ public class mjNPC_WelkGuard : CEEnemy {
                     {
                         Stun(3);
                         CritterEscape.PlaySound(sGassed, Vector3.zero);
-                        base.animation.Play("dazed");
+                        animation.Play("dazed");
                         return;
                     }
                 }
@@ -153,7 +153,7 @@ public class mjNPC_WelkGuard : CEEnemy {
                                 CritterEscape.TrackEvent("Total Welk Guard Deaggros", true);
 
                                 ActionDelay(2.5f);
-                                base.animation.Play("confused");
+                                animation.Play("confused");
                                 DropTarget();
 
                                 PlayDeaggroClip();
@@ -168,7 +168,7 @@ public class mjNPC_WelkGuard : CEEnemy {
                         confused.transform.parent = CachedTransform;
 
                         ActionDelay(2.5f);
-                        base.animation.Play("confused");
+                        animation.Play("confused");
                         DropTarget();
 
                         PlayDeaggroClip();
@@ -177,56 +177,56 @@ public class mjNPC_WelkGuard : CEEnemy {
                         CritterEscape.TrackEvent("Total Welk Guard Deaggros", true);
 
                         // Increment first, then the new total goes to the achievement check.
-                        AchievementsManager.CheckForAchievement("EscapeAlertedGuardByPickup", CritterEscape.EscapeAlertedGuardByPickup = CritterEscape.EscapeAlertedGuardByPickup + 1);
+                        AchievementsManager.CheckForAchievement("EscapeAlertedGuardByPickup", ++CritterEscape.EscapeAlertedGuardByPickup);
                     }
                 }
                 else
                 {
                     ResetTargetTimer = 0;
 
-                    float VD = ViewDistance;
+                    float viewDistance = ViewDistance;
                     if (CritterEscape.Alarmed)
                     {
                         // The big bonus makes an alarmed guard pick up Team1 units from nearly
                         // anywhere. Stealth is checked after it, so stealth still wins and sees
                         // nothing.
-                        VD += 1000f;
+                        viewDistance += 1000f;
                     }
                     if (CritterEscape.Player.StealthMode)
                     {
-                        VD = 0f;
+                        viewDistance = 0f;
                     }
 
-                    REUnit nearestEnemy = GetNearestUnit("Team1", VD);
-                    CECharacter casted = null;
+                    REUnit nearestEnemy = GetNearestUnit("Team1", viewDistance);
+                    CECharacter candidate = null;
                     if (nearestEnemy != null)
                     {
-                        casted = nearestEnemy.gameObject.GetComponent<CECharacter>();
+                        candidate = nearestEnemy.gameObject.GetComponent<CECharacter>();
                     }
 
-                    bool atarget = false;
-                    if (casted != null)
+                    bool sighted = false;
+                    if (candidate != null)
                     {
                         // Field of view is skipped while alarmed. Otherwise a hulk player behind
                         // the guard can still be noticed if no wall blocks the line and they are
                         // within the plain ViewDistance.
-                        if (ObjectInFieldOfView(casted.CachedTransform) || CritterEscape.Alarmed)
+                        if (ObjectInFieldOfView(candidate.CachedTransform) || CritterEscape.Alarmed)
                         {
-                            atarget = true;
+                            sighted = true;
                         }
-                        else if (casted.gameObject == CritterEscape.Player.gameObject)
+                        else if (candidate.gameObject == CritterEscape.Player.gameObject)
                         {
-                            if (CritterEscape.Player.HulkMode && !BlockedByWall(casted.CachedTransform))
+                            if (CritterEscape.Player.HulkMode && !BlockedByWall(candidate.CachedTransform))
                             {
-                                distance = (CachedTransform.position - casted.CachedTransform.position).sqrMagnitude;
+                                distance = (CachedTransform.position - candidate.CachedTransform.position).sqrMagnitude;
                                 if (distance < ViewDistance * ViewDistance)
                                 {
-                                    atarget = true;
+                                    sighted = true;
                                 }
                             }
                         }
 
-                        if (atarget == true)
+                        if (sighted == true)
                         {
                             if (!CritterEscape.Alarmed)
                             {
@@ -242,12 +242,12 @@ public class mjNPC_WelkGuard : CEEnemy {
                                         {
                                             ActionDelay(0.5f);
 
-                                            base.animation.Play("confused");
+                                            animation.Play("confused");
 
                                             PlayDeaggroClip();
 
-                                            GameObject confused = (GameObject)GameObject.Instantiate(pAlerted, CachedTransform.position + Vector3.up * CC.center.y * 2, Quaternion.identity);
-                                            confused.transform.parent = CachedTransform;
+                                            GameObject alerted = (GameObject)GameObject.Instantiate(pAlerted, CachedTransform.position + Vector3.up * CC.center.y * 2, Quaternion.identity);
+                                            alerted.transform.parent = CachedTransform;
                                         }
                                         
                                         Suspecting++;
@@ -274,7 +274,7 @@ public class mjNPC_WelkGuard : CEEnemy {
                                 // Alert effects only play when the target changes. LastTarget
                                 // gives up this guard's slot in its Assailants first, so the guard
                                 // never stays listed on two targets.
-                                if ((casted != LastTarget) && (!casted.HasDied))
+                                if ((candidate != LastTarget) && (!candidate.HasDied))
                                 {
                                     if (LastTarget != null)
                                     {
@@ -295,8 +295,8 @@ public class mjNPC_WelkGuard : CEEnemy {
                                             AlertReady = false;
                                         }
 
-                                        GameObject confused = (GameObject)GameObject.Instantiate(pAlerted, CachedTransform.position + Vector3.up * CC.center.y * 2, Quaternion.identity);
-                                        confused.transform.parent = CachedTransform;
+                                        GameObject alerted = (GameObject)GameObject.Instantiate(pAlerted, CachedTransform.position + Vector3.up * CC.center.y * 2, Quaternion.identity);
+                                        alerted.transform.parent = CachedTransform;
                                     }
                                 }
 
@@ -312,13 +312,13 @@ public class mjNPC_WelkGuard : CEEnemy {
                                     }
                                 }
 
-                                Target = casted;
+                                Target = candidate;
                                 if (!Target.Assailants.Contains(me))
                                 {
                                     Target.Assailants.Add(me);
                                 }
 
-                                LastTarget = casted;
+                                LastTarget = candidate;
                                 AlwaysPathfind = false;
                             }
                         }
@@ -327,12 +327,12 @@ public class mjNPC_WelkGuard : CEEnemy {
                             // A failed sighting does not cancel a target that is already held.
                             if (Target != null)
                             {
-                                atarget = true;
+                                sighted = true;
                             }
                         }
                     }
 
-                    if (!atarget)
+                    if (!sighted)
                     {
                         if (IsIdle)
                         {
@@ -407,7 +407,7 @@ public class mjNPC_WelkGuard : CEEnemy {
              // ActionDelay is called before the outcome is applied, so the guard is held for three
              // seconds while the catch resolves.
              ActionDelay(3);
-             base.animation.Play("melee_attack1");
+             animation.Play("melee_attack1");
 
              if (target != null)
              {
@@ -417,7 +417,7 @@ public class mjNPC_WelkGuard : CEEnemy {
                      CritterEscape.TrackEvent("Total Times Defeated", true);
                      CritterEscape.TrackEvent("Total Times Defeated by Welk Guard", true);
 
-                     AchievementsManager.CheckForAchievement("KOdByWelkGuard", CritterEscape.KOdByWelkGuard = CritterEscape.KOdByWelkGuard + 1);
+                     AchievementsManager.CheckForAchievement("KOdByWelkGuard", ++CritterEscape.KOdByWelkGuard);
 
                      CritterEscape.Player.SetCaught(CachedTransform);
                  }
@@ -426,7 +426,7 @@ public class mjNPC_WelkGuard : CEEnemy {
                      CritterEscape.TrackEvent("Total Caged Critters Defeated", true);
                      CritterEscape.TrackEvent("Total Caged Critters Defeated by Welk Guard", true);
 
-                     AchievementsManager.CheckForAchievement("CrittersSacrificed", CritterEscape.CrittersSacrificed = CritterEscape.CrittersSacrificed + 1);
+                     AchievementsManager.CheckForAchievement("CrittersSacrificed", ++CritterEscape.CrittersSacrificed);
 
                      target.Die();
                  }
@@ -457,7 +457,7 @@ public class mjNPC_WelkGuard : CEEnemy {
          FacePoint(target.CachedTransform.position);
          yield return new WaitForSeconds(0.2f);
 
-         base.animation.Play("salute");
+         animation.Play("salute");
          CritterEscape.PlaySound(sSalute, Vector3.zero);
          yield return new WaitForSeconds(1.7f);
 
@@ -486,8 +486,8 @@ public class mjNPC_WelkGuard : CEEnemy {
          Shadow.enabled = false;
          CurrentAnimationState = AnimationStates.ACTION;
          HasDied = true;
-         base.animation.Play("knockdown");
-         Destroy(this.gameObject, 2);
+         animation.Play("knockdown");
+         Destroy(gameObject, 2);
      }
 
      public override void Burn()
@@ -497,14 +497,14 @@ public class mjNPC_WelkGuard : CEEnemy {
          {
              // Burn and Melt count a defeat only if the guard is not already down. This stops a
              // double count with the rampage knockdown.
-             AchievementsManager.CheckForAchievement("WelkGuardsKOd", CritterEscape.WelkGuardsKOd = CritterEscape.WelkGuardsKOd + 1);
+             AchievementsManager.CheckForAchievement("WelkGuardsKOd", ++CritterEscape.WelkGuardsKOd);
              CurrentAnimationState = AnimationStates.ACTION;
              CritterEscape.EnemiesDefeated++;
              HasDied = true;
              Speed = 0;
-             base.animation.Play("burned");
+             animation.Play("burned");
              CritterEscape.PlaySound(sBurned, Vector3.zero, 0.7f);
-             Destroy(this.gameObject, 1.5f);
+             Destroy(gameObject, 1.5f);
          }
      }
 
@@ -513,14 +513,14 @@ public class mjNPC_WelkGuard : CEEnemy {
          base.Melt();
          if (!HasDied)
          {
-             AchievementsManager.CheckForAchievement("WelkGuardsKOd", CritterEscape.WelkGuardsKOd = CritterEscape.WelkGuardsKOd + 1);
+             AchievementsManager.CheckForAchievement("WelkGuardsKOd", ++CritterEscape.WelkGuardsKOd);
              CurrentAnimationState = AnimationStates.ACTION;
              CritterEscape.EnemiesDefeated++;
              HasDied = true;
              Speed = 0;
-             base.animation.Play("sink");
+             animation.Play("sink");
              CritterEscape.PlaySound(sSink, Vector3.zero, 0.7f);
-             Destroy(this.gameObject, 1.5f);
+             Destroy(gameObject, 1.5f);
          }
      }
 
@@ -531,30 +531,30 @@ public class mjNPC_WelkGuard : CEEnemy {
          {
              if (CritterEscape.Player != null)
              {
-                 float d = (CachedTransform.position - CritterEscape.Player.CachedTransform.position).sqrMagnitude;
+                 float distance = (CachedTransform.position - CritterEscape.Player.CachedTransform.position).sqrMagnitude;
 
                  // 1600 is 40² units squared, so guards more than 40 units from the player take no
                  // footstep turn. They just yield every frame and check again.
-                 if (d < 1600)
+                 if (distance < 1600)
                  {
                      // The step interval scales with RunSpeed / Speed, so walking steps come
                      // further apart than running ones. A zero Speed, as set by Burn or Melt,
                      // gives an infinite wait, but those paths also set HasDied.
-                     float aD = RunSpeed / Speed;
+                     float stepDelayScale = RunSpeed / Speed;
 
                      if ((!IsIdle) && CritterEscape.GameplayActive)
                      {
-                         // 0.000625 is 1/1600. Volume falls from 0.5 at distance 0 to 0 at 20
-                         // units (400 squared) and is clamped there.
-                         float v = 1f - (d * 0.000625f) - 0.5f;
-                         if (v < 0)
+                         // 0.000625 is 1/1600. Volume falls from 0.5 at distance 0 to 0 at about
+                         // 28 units (800 squared) and is clamped there.
+                         float volume = 1f - (distance * 0.000625f) - 0.5f;
+                         if (volume < 0)
                          {
-                             v = 0;
+                             volume = 0;
                          }
-                         CritterEscape.PlaySound(GetRandomFootStep(), Vector3.zero, v);
+                         CritterEscape.PlaySound(GetRandomFootStep(), Vector3.zero, volume);
                      }
 
-                     yield return new WaitForSeconds(0.225f * aD);
+                     yield return new WaitForSeconds(0.225f * stepDelayScale);
                  }
              }
 
@@ -683,7 +683,7 @@ public class mjNPC_WelkGuard : CEEnemy {
      {
          CanPlayFlavorClip = false;
          Random.seed++;
-         yield return new WaitForSeconds((float)Random.Range(3, 8));
+         yield return new WaitForSeconds(Random.Range(3, 8));
          CanPlayFlavorClip = true;
      }
 
