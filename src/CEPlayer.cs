@@ -1875,7 +1875,7 @@ public class CEPlayer : CECharacter
 	private IEnumerator ActivateDoTriforceAnimTemp(Transform t)
 	{
 		// Speed is saved here and restored after the 3 s showcase.
-		float spd = Speed;
+		float savedSpeed = Speed;
 		IsFrozen = true;
 		Speed = 0;
 		
@@ -1916,7 +1916,7 @@ public class CEPlayer : CECharacter
 		
 		IsFrozen = false;
 		
-		Speed = spd;
+		Speed = savedSpeed;
 		
 		if(MightyMuckActive)
 		{
@@ -1960,7 +1960,7 @@ public class CEPlayer : CECharacter
 			if((Speed + BonusSpeed) * SpeedMod > 0.7f)
 			{
 				//if our speed is great than or less than the default speed of the AI, we should adjust our footstep times accordingly - playing them faster or slower
-				float speedMod = RunSpeed / (Speed + BonusSpeed);
+				float stepDelayScale = RunSpeed / (Speed + BonusSpeed);
 				
 				if(!IsIdle && !StealthMode && CritterEscape.GameplayActive && CritterEscape.ActiveHat != "Ninja")
 				{
@@ -1973,8 +1973,8 @@ public class CEPlayer : CECharacter
                             CritterEscape.PlaySound(sHulkStep2, Vector3.zero);
                        
 						// Hulk steps wait 0.2 s on top of the shared 0.3 s below, for 0.5 s times
-						// speedMod in total.
-						yield return new WaitForSeconds(0.2f * speedMod);
+						// stepDelayScale in total.
+						yield return new WaitForSeconds(0.2f * stepDelayScale);
 					}	
 					else
 					{
@@ -1982,7 +1982,7 @@ public class CEPlayer : CECharacter
 					}
 				}
 
-				yield return new WaitForSeconds(0.3f * speedMod);
+				yield return new WaitForSeconds(0.3f * stepDelayScale);
 			}
 			else
 			{
@@ -2024,7 +2024,7 @@ public class CEPlayer : CECharacter
 			int layerMask = (1 << REGame.CollisionLayer);
 	        // In chapter 6 the critter tilts to the ground normal found within 10 units below,
 	        // keeping its yaw.
-	        layerMask |= (1 << (REGame.StaticObjectsLayer & 0x1F));
+	        layerMask |= (1 << REGame.StaticObjectsLayer);
 			RaycastHit hit;
 			if (Physics.Raycast(CachedTransform.position, -CachedTransform.up, out hit, 10, layerMask))
 	        {
@@ -2064,23 +2064,23 @@ public class CEPlayer : CECharacter
 			{
 				Vector3 prevPos = CachedTransform.position;
 				
-				float rank = (Speed + BonusSpeed) * SpeedMod * Time.deltaTime;
-				CC.Move(theDir * rank);
+				float stepLength = (Speed + BonusSpeed) * SpeedMod * Time.deltaTime;
+				CC.Move(theDir * stepLength);
 
-				CritterEscape.TotalDistanceTraveled += rank;
-				DistanceTraveled += rank;
+				CritterEscape.TotalDistanceTraveled += stepLength;
+				DistanceTraveled += stepLength;
 				
 				// A blocked move covers less than the requested step. When under 90% of the
-				// squared length is achieved, a slide of 0.7 × rank × (1 − delta) is added along
-				// the actual movement. For example, delta 0.5 adds 0.35 × rank.
+				// squared length is achieved, a slide of 0.7 × stepLength × (1 − delta) is added along
+				// the actual movement. For example, delta 0.5 adds 0.35 × stepLength.
 				float dSqrMag = Mathf.Abs((CachedTransform.position - prevPos).sqrMagnitude);
 				
-				// If rank is 0, this divides by zero and yields NaN, and the NaN comparison skips
+				// If stepLength is 0, this divides by zero and yields NaN, and the NaN comparison skips
 				// the slide.
-				float delta = (dSqrMag)/((rank) * (rank));
+				float delta = dSqrMag / (stepLength * stepLength);
 				if(delta < 0.9f){
-					Vector3 n = (CachedTransform.position - prevPos).normalized;
-					CC.Move((n * 0.7f) * rank * (1 - delta));
+					Vector3 slideDirection = (CachedTransform.position - prevPos).normalized;
+					CC.Move((slideDirection * 0.7f) * stepLength * (1 - delta));
 				}
 			}
 		}
@@ -2215,7 +2215,7 @@ public class CEPlayer : CECharacter
 			// The Helmet is replaced in place, reusing its name and parent. Renderers are then
 			// re-fetched, including inactive ones, so that later enable and disable calls reach
 			// the new helmet.
-			GameObject go = (GameObject)Instantiate(Resources.Load(path)) as GameObject;
+			GameObject go = (GameObject)Instantiate(Resources.Load(path));
 			
 			if(go != null)
 			{
