@@ -471,14 +471,14 @@ public class NPC_WelkGuard : CEEnemy {
 								PlayDeaggroClip();
 
 								// Create the alerted effect
-								GameObject question = ( GameObject ) Instantiate( pAlerted,
+								GameObject alerted = ( GameObject ) Instantiate( pAlerted,
 									CachedTransform.position + ( ( Vector3.up * CC.center.y ) * 2 ),
 									Quaternion.identity );
 								// During the Ninja-hat grace period this reaction happens only on
 								// the first tick (Suspecting == 0). Ticks 2 and 3 only count up.
 								// Once Suspecting reaches 3, the next sighting is treated as a
 								// real alert.
-								question.transform.parent = CachedTransform;
+								alerted.transform.parent = CachedTransform;
 							}
 
 							// Increase the suspecting flag by 1
@@ -516,13 +516,13 @@ public class NPC_WelkGuard : CEEnemy {
 									}
 
 									// Create the alerted effect
-									GameObject question = ( GameObject ) Instantiate( pAlerted,
+									GameObject alerted = ( GameObject ) Instantiate( pAlerted,
 										CachedTransform.position + ( ( Vector3.up * CC.center.y ) * 2 ),
 										Quaternion.identity );
 									// The effect and the alert sound appear only when the target
 									// changes, so keeping the same target does not repeat them
 									// each tick.
-									question.transform.parent = CachedTransform;
+									alerted.transform.parent = CachedTransform;
 								}
 							}
 
