@@ -18,7 +18,7 @@ public class Spawner : REActor {
 
 	public void StartActivationTimer(float delay)
 	{
-		this.ActivationDelay = delay;
+		ActivationDelay = delay;
 		LoopActivationTimer ();
 	}
 
@@ -43,8 +43,8 @@ public class Spawner : REActor {
 		// 4400 is a squared distance, about 66 units; at most 2 spawned characters are tracked.
 		if(distSq<4400 && ActiveNPCs.Count<2)
 		{
-			GameObject spw = (GameObject) Instantiate(SpawnPrefab, CachedTransform.position, CachedTransform.rotation);
-			CECharacter c = spw.GetComponent<CECharacter>();
+			GameObject spawned = (GameObject) Instantiate(SpawnPrefab, CachedTransform.position, CachedTransform.rotation);
+			CECharacter c = spawned.GetComponent<CECharacter>();
 			
 			if(c != null)
 			{
