@@ -1652,8 +1652,8 @@ public class CEPlayer : CECharacter
 	{
 		// The hit effect sits at the target's top, one collider height above its pivot, and is
 		// parented so it follows the target.
-		GameObject tempPoof = (GameObject)Instantiate(pHulkHit, target.position + (Vector3.up* target.collider.bounds.size.y), Quaternion.identity);
-		tempPoof.transform.parent = target.transform;
+		GameObject hitEffect = (GameObject)Instantiate(pHulkHit, target.position + (Vector3.up* target.collider.bounds.size.y), Quaternion.identity);
+		hitEffect.transform.parent = target.transform;
 	}
 	
 	private IEnumerator DoHulkAttack()
