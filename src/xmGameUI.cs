@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityMaps;
 using System.Collections;
 using System.Collections.Generic;
 

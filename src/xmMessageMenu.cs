@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityMaps;
 
 public class xmMessageMenu : MonoBehaviour {
 

@@ -1,4 +1,0 @@
-// Stand-in for the UnityMaps plug-in: the game only imports its namespace.
-namespace UnityMaps
-{
-}
