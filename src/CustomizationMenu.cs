@@ -45,8 +45,6 @@ public class CustomizationMenu : MonoBehaviour {
 	public static float LastHoldTime = 0;
 	
 	protected bool introAnimationStarted = false;
-	protected bool a2 = false;
-	protected bool a3 = false;
 	
 	protected bool showingHelp = false;
 	protected float startTime = 0f;
